@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
+{
+    internal partial class GridTabRadial : GridTab, IWorkingModeSwitchable
+    {
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Autodesk.Aec.Structural.DatabaseServices;
+using Autodesk.Aec.DatabaseServices;
+
+namespace Autodesk.Aec.ColumnGridEx
+{
+    class GridCustomColumnExCreateFactory
+    {
+        private GridCustomColumnExCreateFactory()
+        {
+        }
+        /// <summary>
+        /// Picks the subclass from the grid's enhanced type; any type other than Rectangular or
+        /// Radial throws NotSupportedException.
+        /// </summary>
+        internal static GridCustomColumnEx CreateFrom(ColumnGrid grid)
+        {
+            GridTypeEx gridType = grid.EnhancedData.GridType;
+            GridCustomColumnEx gridTypeEx = null;
+            if (gridType == GridTypeEx.Rectangular)
+            {
+                gridTypeEx = new GridCustomColumnRectangleEx(grid);
+            }
+            else if (gridType == GridTypeEx.Radial)
+            {
+                gridTypeEx = new GridCustomColumnRadialEx(grid);
+            }
+            else
+            {
+                throw new NotSupportedException();
+            }
+            return gridTypeEx;
+        }
+    }
+}
