@@ -474,7 +474,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     return true;
             }
 
-            if (extend == TypeOfExtension.Left || extend == TypeOfExtension.Up)
+            if (extend == TypeOfExtension.Left || extend == TypeOfExtension.Upper)
             {
                 if (topLeft_downRight)
                     return true;
@@ -506,7 +506,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     return true;
                 return false;
             }
-            if (extend == TypeOfExtension.Up)
+            if (extend == TypeOfExtension.Upper)
                 return (topLeft_downRight && LabelCustomSetting.AddLabelOnTop);
             if (extend == TypeOfExtension.Down)
                 return (!topLeft_downRight && LabelCustomSetting.AddLabelOnBottom);

@@ -5,10 +5,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.Aec.ColumnGrid;
-using Autodesk.Aec.ColumnGrid.Runtime;
-using Autodesk.Aec.ColumnGrid.Utils;
-using Autodesk.Aec.ColumnGridEx.Miscellaneous;
 
 namespace Autodesk.Aec.ColumnGridEx
 {

@@ -6,12 +6,9 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.Aec.Structural.Runtime;
 using Autodesk.Aec.Structural.DatabaseServices;
-using Autodesk.Aec.Geometry;
 
 namespace Autodesk.Aec.ColumnGridEx
 {
@@ -140,9 +137,9 @@ namespace Autodesk.Aec.ColumnGridEx
                 grid = Tx.GetObject(grid.Id, OpenMode.ForWrite) as ColumnGrid;
 
                 if (config is GridConfigurationRectangle)
-                    grid.EnhancedData.GridType = GridTypeEx.Rectangular;
+                    grid.EnhancedData.GridType = Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Rectangular;
                 else if (config is GridConfigurationRadial)
-                    grid.EnhancedData.GridType = GridTypeEx.Radial;
+                    grid.EnhancedData.GridType = Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial;
                 // The ECS is set on the saved grid before creating GridCustomColumnEx from it.
                 AecColumnGridExUtilities.SetEcs(grid, ((Autodesk.AutoCAD.DatabaseServices.Entity)grid).Ecs);
                 GridCustomColumnEx agc = GridCustomColumnEx.CreateFrom(grid);

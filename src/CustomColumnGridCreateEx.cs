@@ -5,8 +5,6 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.Aec.Structural.DatabaseServices;
-using Autodesk.Aec.Structural.DatabaseServices.Primitives;
-using Autodesk.Aec.Structural.Runtime;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.ColumnGridEx;
 

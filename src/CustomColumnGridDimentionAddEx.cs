@@ -16,7 +16,6 @@ namespace Autodesk.Aec.ColumnGridEx
     using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
     using Document = Autodesk.AutoCAD.ApplicationServices.Document;
     using Curve2d = Autodesk.AutoCAD.Geometry.Curve2d;
-    using Segment2d = Autodesk.Aec.Geometry.Segment2d;
     using LineSegment2d = Autodesk.AutoCAD.Geometry.LineSegment2d;
     using Line2d = Autodesk.AutoCAD.Geometry.Line2d;
     using CircularArc2d = Autodesk.AutoCAD.Geometry.CircularArc2d;
@@ -292,7 +291,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         }
                     }
 
-                    if (item.NodeLocation == NodeLocationType.Equal && pt.DistanceTo(node1Location) < maxDistance1)
+                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node1Location) < maxDistance1)
                     {
                         maxDistance1 = pt.DistanceTo(node1Location);
                         closestNode1 = item;
@@ -329,7 +328,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         }
                     }
 
-                    if (item.NodeLocation == NodeLocationType.Equal && pt.DistanceTo(node2Location) < maxDistance2)
+                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node2Location) < maxDistance2)
                     {
                         maxDistance2 = pt.DistanceTo(node2Location);
                         closestNode2 = item;

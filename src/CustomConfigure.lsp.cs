@@ -24,7 +24,7 @@ namespace Autodesk.Aec.ColumnGridEx
     /// Every setter raises CustomSettingChange only when the value actually differs, and only while
     /// messages are active, so repeated assignments of the same value stay silent.
     /// </summary>
-    public class CustomConfigure : Utility.SuspendableMessageSender
+    public class CustomConfigure : SuspendableMessageSender
     {
         internal delegate void OnLabelSettingChange(CustomSettingsChangeArgs arg);
 

@@ -72,7 +72,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     // Messages are suspended so the property writes below do not each notify
                     // listeners. SendMessage then raises one notification after RestoreMessage.
                     GridConfig.CustomSetting.SuspendMessage();
-                    if (hasLabelP == LabelStatus.All)
+                    if (hasLabelP == LabelStatus.Yes)
                     {
                         GridConfig.CustomSetting.AddLabelOnTop = true;
                     }
@@ -80,7 +80,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     {
                         GridConfig.CustomSetting.AddLabelOnTop = false;
                     }
-                    if (hasLabelN == LabelStatus.All)
+                    if (hasLabelN == LabelStatus.Yes)
                     {
                         GridConfig.CustomSetting.AddLabelOnBottom = true;
                     }
@@ -129,7 +129,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     var hasLabelP = m_arbitraryLabelsOfYDirection.HasLabelOnPNodes;
                     var hasLabelN = m_arbitraryLabelsOfYDirection.HasLabelOnNNodes;
                     GridConfig.CustomSetting.SuspendMessage();
-                    if (hasLabelP == LabelStatus.All)
+                    if (hasLabelP == LabelStatus.Yes)
                     {
                         GridConfig.CustomSetting.AddLabelOnLeft = true;
                     }
@@ -137,7 +137,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     {
                         GridConfig.CustomSetting.AddLabelOnLeft = false;
                     }
-                    if (hasLabelN == LabelStatus.All)
+                    if (hasLabelN == LabelStatus.Yes)
                     {
                         GridConfig.CustomSetting.AddLabelOnRight = true;
                     }

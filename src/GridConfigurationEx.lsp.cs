@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData.NumberDistanceList;
+using static Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData.NumberDistanceList;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
-using Autodesk.Aec.ColumnGridEx.ProjectFileIO;
 
 using Math = System.Math;
 
@@ -18,7 +16,7 @@ namespace Autodesk.Aec.ColumnGridEx
     /// CustomSetting changes to its own Change event and suspends or restores messages on every
     /// GridConfigureInfo it owns.
     /// </summary>
-    public abstract class GridConfiguration : Utility.SuspendableMessageSender
+    public abstract class GridConfiguration : SuspendableMessageSender
     {
         //data
         protected CustomConfigure m_customConfig = new CustomConfigure();
@@ -361,7 +359,7 @@ namespace Autodesk.Aec.ColumnGridEx
         public ColumnGrid CreateColumnGridByConfiguration()
         {
             ColumnGrid grid = new ColumnGrid();
-            grid.GridType = GridType.CustomGrid;
+            grid.GridType = GridType.Custom;
             grid.EnhancedData.IsEnhancedCustomGrid = true;
             List<Line> lines = GetAllLinesToGenerate();
             for (int i = 0; i < lines.Count; ++i)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.Aec.Geometry;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 using Point2d = Autodesk.AutoCAD.Geometry.Point2d;
@@ -17,7 +16,7 @@ namespace Autodesk.Aec.ColumnGridEx
     /// degrees, and ArcGridLineInfo[1] holds the rings, whose distances are radial steps; the
     /// centre of every generated line is the origin (0, 0).
     /// </summary>
-    public class GridConfigurationRadial :
+    public abstract class GridConfigurationRadial :
         GridConfiguration
     {
         #region properties
@@ -104,7 +103,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<Line> lines = new List<Line>();
             foreach (Line l in allLines)
             {
-                if (l.Type == Line.LineType.GridLineVertical && l.ExtendAttributes.IsDuplicated == false)
+                if (l.Type == Line.LineType.GridLine && l.ExtendAttributes.IsDuplicated == false)
                 {
                     lines.Add(l);
                 }
@@ -511,7 +510,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 case GridType.D3 :
                     AecColumnGridExUtilities.AecAssert("3D grid not supported");
                     return (false);
-                case GridType.Layout :
+                case GridType.Custom :
                     return (GetConfigurationFromGrid(GridCustomColumnEx.CreateFrom(grid)));
                 case GridType.Radial :
                     {

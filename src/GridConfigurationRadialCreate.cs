@@ -41,7 +41,7 @@ namespace Autodesk.Aec.ColumnGridEx
             linesX.AddRange(this.ArcGridLineInfo[0].GetAllGridLines().ToArray());
             // The two reversals can cancel: a MinYThenMinX sort on a counter-clockwise set leaves
             // the original order.
-            if (CustomSetting.XLabelSortKind == GridLabelPriorityDirection.MinYThenMinX)
+            if (CustomSetting.XLabelSortKind == SortStyle.Negitive)
                 linesX.Reverse();
 
             if (!this.ArcGridLineInfo[0].ClockWise)
@@ -119,7 +119,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
             List<Line> linesY = new List<Line>();
             linesY.AddRange(this.ArcGridLineInfo[1].GetAllGridLines().ToArray());
-            if (CustomSetting.YLabelSortKind == GridLabelPriorityDirection.MinYThenMinX)
+            if (CustomSetting.YLabelSortKind == SortStyle.Negitive)
                 linesY.Reverse();
             StandardLabelInfoCollection labelsY = new StandardLabelInfoCollection(
                 CustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(CustomSetting.SkipCharacters),

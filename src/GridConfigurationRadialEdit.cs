@@ -2,8 +2,6 @@ using System;
 
 using Autodesk.Aec.ColumnGridEx;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UiInterface;
-using Autodesk.Aec.ColumnGridEx.Internal;
 
 namespace Autodesk.Aec.ColumnGridEx
 {

@@ -4,17 +4,14 @@ using System.Drawing;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Utility;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Structural.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Runtime;
-using Autodesk.Aec.DatabaseServices.MultiFormatReader;
 using Line = Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData.Line;
 
 namespace Autodesk.Aec.ColumnGridEx
 {
-    public class GridConfigurationRectangle : GridConfiguration
+    public abstract class GridConfigurationRectangle : GridConfiguration
     {
         //Store the Retangle Info
         List<GridConfigureInfoRectangle> m_retGridLineInfo = new List<GridConfigureInfoRectangle>();
@@ -110,7 +107,7 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 // Label and origin-marker lines are returned by GetAllLines for display only. Only
                 // Normal, non-duplicated lines are created as grid lines.
-                if (line.Type == Line.LineType.Normal && !line.ExtendAttributes.IsDuplicated)
+                if (line.Type == Line.LineType.GridLine && !line.ExtendAttributes.IsDuplicated)
                 {
                     linesToGenerate.Add(line);
                 }
@@ -156,16 +153,16 @@ namespace Autodesk.Aec.ColumnGridEx
             GridType gridType = ((LayoutGrid2d)grid).GridType;
             switch(gridType)
             {
-                case GridType.CurvilinearGrid:
+                case GridType.Custom:
                     // A curvilinear grid is converted and handed to the GridCustomColumnEx
                     // overload. That overload accepts only the rectangle subtype and returns false
                     // otherwise.
                     GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom(grid);
                     return this.GetConfigurationFromGrid(gridEx);
-                case GridType.ParallelogramGrid:
+                case GridType.D3:
                     AecColumnGridExUtilities.AecAssert("3D grid not supported");                    
                     return false;
-                case GridType.UnstructuredGrid:
+                case GridType.Invalid:
                     AecColumnGridExUtilities.AecAssert("Grid type in-consistent");                   
                     return false;
                 case GridType.RectangularGrid:

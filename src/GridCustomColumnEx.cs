@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.Aec.DotNetUtils;
 using Autodesk.Aec.Structural.DatabaseServices;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.Aec.Utility;
-using Autodesk.Aec.Geometry;
 namespace Autodesk.Aec.ColumnGridEx
 {
     public abstract partial class GridCustomColumnEx
@@ -15,7 +13,7 @@ namespace Autodesk.Aec.ColumnGridEx
         public GridCustomColumnEx()
         {
             m_grid = new ColumnGrid();
-            m_grid.GridType = GridType.Custom;
+            m_grid.GridType = Autodesk.Aec.DatabaseServices.GridType.Custom;
             commonInitialize();
         }
         /// <summary>
@@ -24,7 +22,7 @@ namespace Autodesk.Aec.ColumnGridEx
         /// </summary>
         public GridCustomColumnEx(ColumnGrid grid)
         {
-            if (grid.GridType != GridType.Custom)
+            if (grid.GridType != Autodesk.Aec.DatabaseServices.GridType.Custom)
             {
                 throw new InvalidProgramException("Create for Custom Column Grid only!");
             }
@@ -39,7 +37,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 return m_grid;
             }
         }
-        public GridTypeEx GridType
+        public Autodesk.Aec.Structural.DatabaseServices.GridTypeEx GridType
         {
             get
             {
@@ -195,7 +193,7 @@ namespace Autodesk.Aec.ColumnGridEx
             }
         }
 
-        public LabelSortingStyle XLabelSortStyle
+        public Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle XLabelSortStyle
         {
             get
             {
@@ -208,7 +206,7 @@ namespace Autodesk.Aec.ColumnGridEx
             }
         }
 
-        public LabelSortingStyle YLabelSortStyle
+        public Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle YLabelSortStyle
         {
             get
             {
@@ -479,7 +477,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<GridCustomNode> nodesOnSegment = GetNodesOnSegment(segment);
             foreach (GridCustomNode node in nodesOnSegment)
             {
-                if (node.NodeLocation == NodeLocationType.First)
+                if (node.NodeLocation == NodeLocationType.Start)
                 {
                     return node;
                 }
@@ -492,7 +490,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<GridCustomNode> nodesOnSegment = GetNodesOnSegment(segment);
             foreach (GridCustomNode node in nodesOnSegment)
             {
-                if (node.NodeLocation == NodeLocationType.Last)
+                if (node.NodeLocation == NodeLocationType.End)
                 {
                     return node;
                 }

@@ -15,13 +15,13 @@ namespace Autodesk.Aec.ColumnGridEx
         /// </summary>
         internal static GridCustomColumnEx CreateFrom(ColumnGrid grid)
         {
-            GridTypeEx gridType = grid.EnhancedData.GridType;
+            Autodesk.Aec.Structural.DatabaseServices.GridTypeEx gridType = grid.EnhancedData.GridType;
             GridCustomColumnEx gridTypeEx = null;
-            if (gridType == GridTypeEx.Rectangular)
+            if (gridType == Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Rectangular)
             {
                 gridTypeEx = new GridCustomColumnRectangleEx(grid);
             }
-            else if (gridType == GridTypeEx.Radial)
+            else if (gridType == Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial)
             {
                 gridTypeEx = new GridCustomColumnRadialEx(grid);
             }

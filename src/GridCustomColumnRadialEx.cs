@@ -6,7 +6,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Utility;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Structural.DatabaseServices;
 
 namespace Autodesk.Aec.ColumnGridEx
@@ -38,7 +37,7 @@ namespace Autodesk.Aec.ColumnGridEx
         /// <returns></returns>
         public override Autodesk.Aec.Structural.DatabaseServices.GridTypeEx GetGridType()
         {
-            return GridTypeEx.Radial;
+            return Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial;
         }
 
         /// <summary>

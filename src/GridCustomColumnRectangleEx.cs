@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Utility;
 
 using Autodesk.AutoCAD.Runtime;
@@ -21,9 +20,9 @@ namespace Autodesk.Aec.ColumnGridEx
 	{
 		private bool m_bWarningDialogHasShown = false;
 		private bool m_bZeroMinorLengthContinue = false;
-		public override GridTypeEx GetGridType()
+		public override Autodesk.Aec.Structural.DatabaseServices.GridTypeEx GetGridType()
 		{
-			return GridTypeEx.CustomRectangle;
+			return Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Rectangular;
 		}
         public override GridCustomSegmentEx[] GetAllSegments()
         {
@@ -50,13 +49,13 @@ namespace Autodesk.Aec.ColumnGridEx
 			GridCustomNode nodeEnd = null;
 			foreach(GridCustomNode node in nodes)
 			{
-				if(node.NodeLocation == NodeLocationType.NodeStart)
+				if(node.NodeLocation == NodeLocationType.Start)
 				{
 					nodeStart = node;
 					// The location is computed but not used; only the node itself is returned.
 					Point3d ptStart = Grid.CustomGrid.GetLayoutNodeLocation(nodeStart.NodeId);
 				}
-				else if(node.NodeLocation == NodeLocationType.NodeEnd)
+				else if(node.NodeLocation == NodeLocationType.End)
 				{
 					nodeEnd = node;
 					Point3d ptEnd = Grid.CustomGrid.GetLayoutNodeLocation(nodeEnd.NodeId);

@@ -4,9 +4,7 @@ using Autodesk.AutoCAD.Geometry;
 
 using Autodesk.Aec.DatabaseServices;
 
-using Autodesk.Aec.Structural.GridStdComponents;
 
-using Autodesk.Aec.Geometry;
 
 namespace Autodesk.Aec.ColumnGridEx
 {

@@ -1,4 +1,5 @@
 using Autodesk.AutoCAD.ApplicationServices.Core;
+using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;

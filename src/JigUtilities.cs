@@ -5,9 +5,7 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.ApplicationServices;
 using Db = Autodesk.AutoCAD.DatabaseServices;
-using AecColumnGridExUtils;
 using Autodesk.Aec.ColumnGridEx;
-using Autodesk.Aec.ApplicationServices;
 using Geom = Autodesk.AutoCAD.Geometry;
 using Autodesk.Aec.Utility;
 using Autodesk.Aec.DatabaseServices;
@@ -67,7 +65,7 @@ namespace Autodesk.Aec.ColumnGridEx
             RotatedDimension linearDim = dimension as RotatedDimension;
             if (linearDim != null)
             {
-                return AecColumnGridExUtils.AecColumnGridExUtilities.GetStringFromDistance(measurement, dimension.Dimlunit, dimension.Dimdec);
+                return AecColumnGridExUtilities.GetStringFromDistance(measurement, dimension.Dimlunit, dimension.Dimdec);
             }
             Point3AngularDimension angularDim = dimension as Point3AngularDimension;
             if (angularDim != null)

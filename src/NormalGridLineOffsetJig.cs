@@ -1,10 +1,7 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Colors;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Structural.DatabaseServices;
-using Autodesk.Aec.Structural.Geometry;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;

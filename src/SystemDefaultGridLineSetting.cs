@@ -209,7 +209,7 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             get
             {
-                return LabelSortingStyle.Odd;
+                return Aec.Structural.DatabaseServices.LabelSortingStyle.Std;
             }
         }
 
@@ -217,7 +217,7 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             get
             {
-                return LabelSortingStyle.Odd;
+                return Aec.Structural.DatabaseServices.LabelSortingStyle.Std;
             }
         }
 

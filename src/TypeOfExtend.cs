@@ -2,10 +2,8 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.ApplicationServices;
 
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Structural;
 using Autodesk.Aec.DatabaseServices;
-using Autodesk.Aec.ColumnGridExUtils;
 
 namespace Autodesk.Aec.ColumnGridEx
 {

@@ -1,5 +1,4 @@
 using System;
-using Autodesk.Aec.ColumnGridEx.CommonUIControl;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 

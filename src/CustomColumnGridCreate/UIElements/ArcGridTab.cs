@@ -10,7 +10,6 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using System.Xml.Serialization;
     using Autodesk.AutoCAD.Geometry;
     using Autodesk.AutoCAD.Colors;
-    using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.GraphicsDisplay;
     using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 
     /// <summary>

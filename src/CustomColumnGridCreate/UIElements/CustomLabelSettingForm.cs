@@ -4,11 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Autodesk.AECC.Graphics.Util;
 using Autodesk.Aec.Structural.DatabaseServices;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 {
+    using LabelSortingStyle = Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle;
+
     /// <summary>
     /// Dialog that edits the labelling of one grid axis: the start label, its prefix, the direction
     /// and the letter sequence style. On OK it writes the same values into both configure objects
@@ -70,7 +71,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
                 // Combo index 0 means Order; every other style shows as index 1. The item order in
                 // InitializeComponent must match this.
-                if (this.m_customSetting.XLabelSortStyle == LabelSortingStyle.Order)
+                if (this.m_customSetting.XLabelSortStyle == LabelSortingStyle.Std)
                 {
                     this.cbSeq.SelectedIndex = 0;
                 }
@@ -95,7 +96,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 this.txPrefix.Text = customSettings.StartLabelY.PrefixString;
                 this.txNumber.Text = customSettings.StartLabelY.LabelStringForSorting;
 
-                if (m_customSetting.YLabelSortStyle == LabelSortingStyle.Order)
+                if (m_customSetting.YLabelSortStyle == LabelSortingStyle.Std)
                 {
                     this.cbSeq.SelectedIndex = 0;
                 }
@@ -164,13 +165,13 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 {
                     if (this.cbSeq.SelectedIndex == 0)
                     {
-                        Setting.XLabelSortStyle = LabelSortingStyle.Order;
-                        this.m_customSetting.XLabelSortStyle = LabelSortingStyle.Order;
+                        Setting.XLabelSortStyle = LabelSortingStyle.Std;
+                        this.m_customSetting.XLabelSortStyle = LabelSortingStyle.Std;
                     }
                     else
                     {
-                        Setting.XLabelSortStyle = LabelSortingStyle.Direction;
-                        this.m_customSetting.XLabelSortStyle = LabelSortingStyle.Direction;
+                        Setting.XLabelSortStyle = LabelSortingStyle.NoNumAtStart;
+                        this.m_customSetting.XLabelSortStyle = LabelSortingStyle.NoNumAtStart;
                     }
                 }
             }
@@ -201,13 +202,13 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 {
                     if (this.cbSeq.SelectedIndex == 0)
                     {
-                        Setting.YLabelSortStyle = LabelSortingStyle.Order;
-                        this.m_customSetting.YLabelSortStyle = LabelSortingStyle.Order;
+                        Setting.YLabelSortStyle = LabelSortingStyle.Std;
+                        this.m_customSetting.YLabelSortStyle = LabelSortingStyle.Std;
                     }
                     else
                     {
-                        Setting.YLabelSortStyle = LabelSortingStyle.Direction;
-                        this.m_customSetting.YLabelSortStyle = LabelSortingStyle.Direction;
+                        Setting.YLabelSortStyle = LabelSortingStyle.NoNumAtStart;
+                        this.m_customSetting.YLabelSortStyle = LabelSortingStyle.NoNumAtStart;
                     }
                 }
             }

@@ -1,4 +1,3 @@
-using Autodesk.Aec.Ace.Application.Interface;
 
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate;
 

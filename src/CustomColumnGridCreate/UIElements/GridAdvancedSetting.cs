@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using System.Resources;
-using Autodesk.Aec.Ace.Application.Interface;
 
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;

@@ -247,7 +247,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         private void InitializeAecComponent()
         {
             //It's mandatory to initialize bubble style at the very first.
-            GridBubble  referenceBubble = AecColumnGridExUtilities.GetHardWireGridBubble(SystemDefaultGridLineSetting.LabelStyleName);
+            ObjectId referenceBubble = AecColumnGridExUtilities.GetHardWireGridBubble(SystemDefaultGridLineSetting.LabelStyleName);
         }
         void UpdateDlgGeoToRegistry()
         {

@@ -4,20 +4,9 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AEC;
-using Autodesk.AEC.Geometry;
-using Autodesk.Aec.ColumnGridEx.Utils;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Model;
-using Autodesk.Aec.ColumnGridEx.DbObjects;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements.Dialogs;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Visualize;
 using Autodesk.Aec.DatabaseServices;
-using Autodesk.Aec.ColumnGridEx.View;
-using Autodesk.Aec.ColumnGridEx.ViewModel;
-using Autodesk.Aec.Utils;
-using Autodesk.Aec.PropertyData.DatabaseServices;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 {

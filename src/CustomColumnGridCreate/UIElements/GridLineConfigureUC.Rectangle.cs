@@ -2,15 +2,9 @@ using System;
 using System.Windows.Forms;
 
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AEC;
-using Autodesk.AEC.Geometry;
-using Autodesk.Aec.ColumnGridEx.Utils;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Model;
-using Autodesk.Aec.ColumnGridEx.DbObjects;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements.Dialogs;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 {

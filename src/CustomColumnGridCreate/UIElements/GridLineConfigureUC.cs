@@ -1,12 +1,8 @@
 using System.Windows.Forms;
 
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AEC.Geometry;
-using Autodesk.Aec.ColumnGridEx.Utils;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
-using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Model;
-using Autodesk.Aec.ColumnGridEx.DbObjects;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 {

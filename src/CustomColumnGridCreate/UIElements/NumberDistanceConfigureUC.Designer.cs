@@ -10,6 +10,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using System.Linq;
     using System.Collections.Specialized;
     using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
+    using SystemDefaultGridLineSetting = Autodesk.Aec.ColumnGridEx.SystemDefaultGridLineSetting;
 
     using System.Runtime.InteropServices;
     using System.Xml;

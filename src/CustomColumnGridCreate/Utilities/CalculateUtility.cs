@@ -10,6 +10,7 @@ using CoordinateConfigureData = Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
 {
+	using TypeOfExtend = Autodesk.Aec.ColumnGridEx.TypeOfExtension;
 	class CalculateUtility
 	{
         /// <summary>
