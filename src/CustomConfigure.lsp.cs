@@ -45,6 +45,7 @@ namespace Autodesk.Aec.ColumnGridEx
         bool m_bIsMainBeforeSub = true;
         char m_splitChar = '.';
         bool m_bIsClockWiseArc = false;
+        internal bool ReArrangeLabels { get; set; }
 
         /// <summary>
         /// Start labels begin as "1" for the X direction and "A" for the Y direction, built with

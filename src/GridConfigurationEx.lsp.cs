@@ -30,6 +30,8 @@ namespace Autodesk.Aec.ColumnGridEx
             }
         }
         internal GridValidateResult GridValidness { get; set; }
+        internal bool Dirty { get; set; }
+        internal CreateType GetCreateType() { return this is GridConfigurationRadial ? CreateType.RadialGridCreate : CreateType.RectGridCreate; }
 
         /// <summary>
         /// Child configurations are suspended together with this object so a batch edit raises no

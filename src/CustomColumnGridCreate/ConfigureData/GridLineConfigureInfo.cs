@@ -50,7 +50,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData
 		/// <summary>
 		/// The number Distance Data
 		/// </summary>
-		public NumberDistanceList NumberDistances
+		internal NumberDistanceList NumberDistances
 		{
 			get
 			{

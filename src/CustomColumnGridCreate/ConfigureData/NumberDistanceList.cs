@@ -10,7 +10,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 /// any edit. DataChange carries the details of inserts, removals and item edits. Both are raised
 /// only while messages are active.
 /// </summary>
-internal class NumberDistanceList : SuspendableMessageSender, ICollection<NumberDistanceList.NumberDistancePair>
+internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessageSender, ICollection<NumberDistanceList.NumberDistancePair>
 {
     /// <summary>
     /// Applies to the list and to each pair currently in it. Pairs added afterwards are not
@@ -126,7 +126,7 @@ internal class NumberDistanceList : SuspendableMessageSender, ICollection<Number
     /// One segment: Number grid lines spaced Distance apart. GridLines holds one Line per counted
     /// grid line.
     /// </summary>
-    public class NumberDistancePair : SuspendableMessageSender
+    public class NumberDistancePair : Autodesk.Aec.ColumnGridEx.SuspendableMessageSender
     {
         internal delegate void ConfigureChangeHandle(NumberDistanceChangeArg changeArg);
 

@@ -5,12 +5,11 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using System.Text;
     using System.Windows.Forms;
     using System.Drawing;
-    using Autodesk.Aec.PropertyData.DatabaseServices;
     using Autodesk.AutoCAD.DatabaseServices;
     using System.Xml.Serialization;
     using Autodesk.AutoCAD.Geometry;
-    using Autodesk.AutoCAD.Colors;
     using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
+    using ArcGridLineConfigureUC = Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements.GridLineConfigureUCRadial;
 
     /// <summary>
     /// Hosts one ArcGridLineConfigureUC per tab. Tab 0 holds angular divisions and tab 1 holds
@@ -43,21 +42,21 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // every other page gets the rectangular bay-size type.
             for (int i = 0; i < this.tabControl1.TabCount; i++)
             {
-                ArcGridLineConfigureUC config = new ArcGridLineConfigureUC();
+                ArcGridLineConfigureUC config = new ArcGridLineConfigureUC(new GridConfigureInfoRadial(), i);
                 if (i == 0)
                 {
-                    config.NumberDistanceConfigureUC.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.ArcGrid;
-                    config.NumberDistanceConfigureUC.StringOfNumber = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_NUMBER");
-                    config.NumberDistanceConfigureUC.StringOfDistance = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_ANGLE");
+                    config.NumberDistanceConfigUC.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.Angle;
+                    config.NumberDistanceConfigUC.StringOfNumber = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_NUMBER");
+                    config.NumberDistanceConfigUC.StringOfDistance = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_ANGLE");
                     // The stored direction starts from the radio button's initial state, so the
                     // data and the UI agree before any click.
                     config.Configure.ClockWise = config.rbClockWise.Checked;
                 }
                 else
                 {
-                    config.NumberDistanceConfigureUC.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.RectangeGrid;
-                    config.NumberDistanceConfigureUC.StringOfNumber = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_NUMBER");
-                    config.NumberDistanceConfigureUC.StringOfDistance = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_SIZE");
+                    config.NumberDistanceConfigUC.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.Distances;
+                    config.NumberDistanceConfigUC.StringOfNumber = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_NUMBER");
+                    config.NumberDistanceConfigUC.StringOfDistance = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_SIZE");
                     // The default depth is scaled by the current factor so the edit box shows it
                     // in display units.
                     double ind = SystemDefaultGridLineSetting.IniIndepth * AecColumnGridExUtilities.GetCurrentFactor();
@@ -66,12 +65,13 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 }
                 // A preset change on either tab refreshes the presets on every tab, then re-raises
                 // PreSetValueChange.
-                config.NumberDistanceConfigureUC.PreSetDistancesChange += this.NumberDistanceConfigureUC_PreSetValuesChange;
+                config.NumberDistanceConfigUC.PreSetDistancesChange += this.NumberDistanceConfigureUC_PreSetValuesChange;
                 // The page is empty here, so the config becomes its Controls[0], which is where
                 // AxisUC and ArcUC look for it.
                 this.tabControl1.TabPages[i].Controls.Add(config);
-                config.Configure.Change += Config_Change;
+                config.Configure.Change += () => Config_Change(true);
                 config.Dock = DockStyle.Fill;
+                config.Clear += config.ClearData;
                 this.Configures.Add(config);
                 config.txIndepth.Validated += this.txIndepth_Validated;
                 // CheckedChanged fires on both check and uncheck, so each handler must mirror the
@@ -90,7 +90,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             foreach (ArcGridLineConfigureUC config in this.Configures)
             {
-                config.NumberDistanceConfigureUC.SetPreSetValues();
+                config.NumberDistanceConfigUC.SetPreSetValues();
             }
             
             this.OnPreSetValuesChange();
@@ -100,7 +100,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             foreach (ArcGridLineConfigureUC config in this.Configures)
             {
-                config.NumberDistanceConfigureUC.SetPreSetValues();
+                config.NumberDistanceConfigUC.SetPreSetValues();
             }
         }
         public event NumberDistanceConfigureUC.PreSetDistancesChangeHandle PreSetValueChange;
@@ -176,7 +176,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             foreach (ArcGridLineConfigureUC config in Configures)
             {
-                config.InitializeValuesFromRegistry();
+                config.InitializeValuesFromRegistry(false);
             }
         }
         internal void UpdateValuesToRegistry()
@@ -222,8 +222,6 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // enum's zero value.
             set
             {
-                this.Configures[0].Configure.InsertPointPosition = value;
-                this.Configures[1].Configure.InsertPointPosition = value;
                 m_insertPosition = value;
             }
         }
@@ -289,7 +287,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 config.lbOverallAngle.Text = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_TOTAL_ANGLE") + " " +
                                                 AecColumnGridExUtilities.GetStringFromAngle(total);
-                config.lbOverIndepth.Text = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_TOTAL_VERTICAL_SPAN") + " " +
+                config.lbOverallIndepth.Text = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_TOTAL_VERTICAL_SPAN") + " " +
                                                 AecColumnGridExUtilities.GetStringFromDistance(vertical);
             }
         }
@@ -327,7 +325,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 m_mode = value;
                 // When editing an existing radius grid, direction and depth are taken from tab 0's
                 // config and applied to every tab.
-                if (m_mode == WorkingMode.RadiusGridEdit)
+                if (m_mode == WorkingMode.Edit)
                 {
                     double factor = AecColumnGridExUtilities.GetCurrentFactor();
                     foreach (ArcGridLineConfigureUC config in this.Configures)

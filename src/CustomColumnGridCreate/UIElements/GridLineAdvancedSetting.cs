@@ -3,7 +3,6 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-    using Autodesk.Aec.PropertyData.DatabaseServices;
     using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 
     /// <summary>

@@ -12,6 +12,12 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 
     using Autodesk.Aec.ColumnGridEx;
+    using SystemDefaultGridLineSetting = Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData.SystemDefaultGridLineSetting;
+    using LabelSortingStyle = Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle;
+    using RectGridLineCreateConfiguration = Autodesk.Aec.ColumnGridEx.GridConfigurationRectangleCreate;
+    using ArcGridLineCreateConfiguration = Autodesk.Aec.ColumnGridEx.GridConfigurationRadialCreate;
+    using GridLineCreateConfiguration = Autodesk.Aec.ColumnGridEx.GridConfiguration;
+    using RectGridTab = Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements.GridTabRectangle;
     using Autodesk.AutoCAD.ApplicationServices;
     using Autodesk.AutoCAD.ApplicationServices.Core;
 
@@ -19,13 +25,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using Autodesk.AutoCAD.DatabaseServices;
     using Autodesk.AutoCAD.Geometry;
     using Autodesk.AutoCAD.Runtime;
-    using Autodesk.Aec.Geometry;
     using D2DPoint = Autodesk.AutoCAD.Geometry.Point2d;
     using D3Matrix = Autodesk.AutoCAD.Geometry.Matrix3d;
-    using Autodesk.Aec.Geometry.Projection;
     using Autodesk.Aec.DatabaseServices;
-    using Autodesk.AECStructure.Utility;
-    using Autodesk.Aec.UtilityExtension.CustomColumnGridCreate.UtilityClasses;
     using Autodesk.Aec.UtilityExtension.CustomColumnGridCreate;
 
     /// <summary>
@@ -122,7 +124,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             }
 
             // Initialize RectGridLineUC
-            m_rectGridTab = new RectGridTab();
+            m_rectGridTab = new RectGridTab(this.RectGridCreateConfigure.RetGridLineInfo);
             // Initialize ArcGridLineUC
             m_arcGridTab = new ArcGridTab();
 
@@ -141,10 +143,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // tabs are what the preview and the generated grid see.
                 this.RectGridCreateConfigure.RetGridLineInfo[i] = m_rectGridTab.Configures[i].Configure;
 
-                m_rectGridTab.Configures[i].Configure.Change += new GridLineConfigureInfo.ConfigureChangeHandle(Configure_Change);
-                m_rectGridTab.Configures[i].OnAttach += new RecGridLineConfigureUC.RectConfigureAttachHandle(GridLineConfigureForm_OnRecAttach);
+                m_rectGridTab.Configures[i].Configure.Change += () => Configure_Change(true);
+                m_rectGridTab.Configures[i].SetFrom += new GridLineConfigureUC.OnSetFromHandle(GridLineConfigureForm_OnRecAttach);
 
-                this.RectGridCreateConfigure.CustomSetting.LabelSettingChange += new CustomConfigure.OnLabelSettingChange(this.LabelsSetting_LabelSettingChange);//Add event change for CustomSetting
+                this.RectGridCreateConfigure.CustomSetting.CustomSettingChange += a => this.LabelsSetting_LabelSettingChange();//Add event change for CustomSetting
             }
 
             //Adding event handlers to ArcGridLineConfigureUC[2] Controls
@@ -152,14 +154,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 this.ArcGridCreateConfigure.ArcGridLineInfo[i] = m_arcGridTab.Configures[i].Configure;
 
-                m_arcGridTab.Configures[i].Configure.Change += new GridLineConfigureInfo.ConfigureChangeHandle(Configure_Change);
-                m_arcGridTab.Configures[i].Attach += new ArcGridLineConfigureUC.ArcConfigureAttachHandle(GridLineConfigureForm_OnArcAttach);
+                m_arcGridTab.Configures[i].Configure.Change += () => Configure_Change(true);
+                m_arcGridTab.Configures[i].SetFrom += new GridLineConfigureUC.OnSetFromHandle(GridLineConfigureForm_OnArcAttach);
 
-                this.ArcGridCreateConfigure.CustomSetting.LabelSettingChange += new CustomConfigure.OnLabelSettingChange(this.LabelsSetting_LabelSettingChange);//Add event change for CustomSetting
+                this.ArcGridCreateConfigure.CustomSetting.CustomSettingChange += a => this.LabelsSetting_LabelSettingChange();//Add event change for CustomSetting
             }
 
             m_rectGridTab.PreSetValueChange += new NumberDistanceConfigureUC.PreSetDistancesChangeHandle(Tab_PreSetValueChange);
             m_arcGridTab.PreSetValueChange += new NumberDistanceConfigureUC.PreSetDistancesChangeHandle(Tab_PreSetValueChange);                       
+            m_rectGridTab.Clear += m_rectGridTab.ClearPanels;
         }
 
         /// <summary>
@@ -215,7 +218,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     this.pnUCContainer.Controls[0].Visible = true;
                     this.pnUCContainer.Controls[1].Visible = false;
                 }
-                else if (value == CreateType.RadiusGridCreate)
+                else if (value == CreateType.RadialGridCreate)
                 {
                     this.pnUCContainer.Controls[0].Visible = false;
                     this.pnUCContainer.Controls[1].Visible = true;
@@ -241,9 +244,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     this.rbRadius.Enabled = false;
                     RectGridTab rectUc = this.pnUCContainer.Controls[0] as RectGridTab;
                     IWorkingModeSwitchable ucRectSwitchable = rectUc as IWorkingModeSwitchable;
-                    ucRectSwitchable.Mode = WorkingMode.RectGridEdit;
+                    ucRectSwitchable.Mode = WorkingMode.Edit;
                 }
-                else if (value == CreateType.RadiusGridEdit)
+                else if (value == CreateType.RadialGridEdit)
                 {
                     this.pnUCContainer.Controls[1].Visible = true;
                     this.pnUCContainer.Controls[0].Visible = false;
@@ -252,7 +255,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     this.rbRadius.Enabled = false;
                     ArcGridTab arcUc = this.pnUCContainer.Controls[1] as ArcGridTab;
                     IWorkingModeSwitchable ucArcSwitchable = arcUc as IWorkingModeSwitchable;
-                    ucArcSwitchable.Mode = WorkingMode.RadiusGridEdit;
+                    ucArcSwitchable.Mode = WorkingMode.Edit;
                 }
                 UpdateLabelConfigDataToUI();
                 OnRefresh();
@@ -312,7 +315,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             // This copy is taken before the form rebinds to config, so it holds the label setting
             // as it was when the edit began.
-            m_originCustomSetting = config.CustomSetting.Copy();
+            m_originCustomSetting = new CustomConfigure(); m_originCustomSetting.CopyFrom(config.CustomSetting);
 
             this.CreatedConfig = config;
             if (CreateType.RectGridCreate == config.GetCreateType())
@@ -325,27 +328,27 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     // reloads the distance list from it.
                     rectTab.Configures[i].Configure = this.RectGridCreateConfigure.RetGridLineInfo[i];
 
-                    rectTab.Configures[i].Configure.Change += new GridLineConfigureInfo.ConfigureChangeHandle(Configure_Change);
+                    rectTab.Configures[i].Configure.Change += () => Configure_Change(true);
                     rectTab.Configures[i].NumberDistanceConfigUC.UpdateFromNumberDistanceList(rectTab.Configures[i].Configure.NumberDistances);
                 }
                 // Switching to the edit type after rebinding makes the setter's UI sync and
                 // refresh act on the edited configuration, and locks the radio buttons.
                 this.GridLineCreateType = CreateType.RectGridEdit;
             }
-            else if (CreateType.RadiusGridCreate == config.GetCreateType())
+            else if (CreateType.RadialGridCreate == config.GetCreateType())
             {
                 ArcGridTab arcTab = this.pnUCContainer.Controls[1] as ArcGridTab;
                 for (int i = 0; i < arcTab.Configures.Count; i++)
                 {
                     arcTab.Configures[i].Configure = this.ArcGridCreateConfigure.ArcGridLineInfo[i];
 
-                    arcTab.Configures[i].Configure.Change += new GridLineConfigureInfo.ConfigureChangeHandle(Configure_Change);
-                    arcTab.Configures[i].NumberDistanceConfigureUC.UpdateFromNumberDistanceList(arcTab.Configures[i].Configure.NumberDistances);
+                    arcTab.Configures[i].Configure.Change += () => Configure_Change(true);
+                    arcTab.Configures[i].NumberDistanceConfigUC.UpdateFromNumberDistanceList(arcTab.Configures[i].Configure.NumberDistances);
                 }
-                this.GridLineCreateType = CreateType.RadiusGridEdit;      
+                this.GridLineCreateType = CreateType.RadialGridEdit;      
             }
 
-            config.CustomSetting.LabelSettingChange += new CustomConfigure.OnLabelSettingChange(this.LabelsSetting_LabelSettingChange);//Add event change for CustomSetting
+            config.CustomSetting.CustomSettingChange += a => this.LabelsSetting_LabelSettingChange();//Add event change for CustomSetting
 
 
             this.CreatedConfig.CustomSetting.ReArrangeLabels = false;
@@ -417,9 +420,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // Built only after IsMainBeforeSub, SkipCharacters, SplitChar and the sort style
                 // are set, because the collection is constructed from them.
                 StandardLabelInfoCollection lblInfoCollX = new StandardLabelInfoCollection(curCustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(curCustomSetting.SkipCharacters), curCustomSetting.SplitChar, curCustomSetting.XLabelSortStyle);
-                curCustomSetting.LabelSettingX.StartLabel = lblInfoCollX.CreateLabel(startXPrefix, startXLabel);
+                curCustomSetting.StartLabelX = lblInfoCollX.CreateLabel(startXPrefix, startXLabel);
                 StandardLabelInfoCollection lblInfoCollY = new StandardLabelInfoCollection(curCustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(curCustomSetting.SkipCharacters), curCustomSetting.SplitChar, curCustomSetting.YLabelSortStyle);
-                curCustomSetting.LabelSettingY.StartLabel = lblInfoCollY.CreateLabel(startYPrefix, startYLabel);
+                curCustomSetting.StartLabelY = lblInfoCollY.CreateLabel(startYPrefix, startYLabel);
 
                 // The custom pattern is kept in m_labelCustomSetting, apart from the live
                 // settings, and persisted under its own *Custom keys. It is the seed passed to
@@ -433,9 +436,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 m_labelCustomSetting.XLabelSortKind = (SortStyle)registry.GetInt(SystemDefaultGridLineSetting.XLabelSortKindCustomRegString, (int)SortStyle.Positive);
                 m_labelCustomSetting.YLabelSortKind = (SortStyle)registry.GetInt(SystemDefaultGridLineSetting.YLabelSortKindCustomRegString, (int)SortStyle.Positive);
                 StandardLabelInfoCollection lblInfoCollX_custom = new StandardLabelInfoCollection(curCustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(curCustomSetting.SkipCharacters), curCustomSetting.SplitChar, m_labelCustomSetting.XLabelSortStyle);
-                m_labelCustomSetting.LabelSettingX.StartLabel = lblInfoCollX_custom.CreateLabel(startXPrefix_custom, startXLabel_custom);
+                m_labelCustomSetting.StartLabelX = lblInfoCollX_custom.CreateLabel(startXPrefix_custom, startXLabel_custom);
                 StandardLabelInfoCollection lblInfoCollY_custom = new StandardLabelInfoCollection(curCustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(curCustomSetting.SkipCharacters), curCustomSetting.SplitChar, m_labelCustomSetting.YLabelSortStyle);
-                m_labelCustomSetting.LabelSettingY.StartLabel = lblInfoCollY_custom.CreateLabel(startYPrefix_custom, startYLabel_custom);
+                m_labelCustomSetting.StartLabelY = lblInfoCollY_custom.CreateLabel(startYPrefix_custom, startYLabel_custom);
 
                 // Replaces the plain "custom" item with a summary of the saved custom pattern,
                 // shortened to the combobox width. Index 3 must already exist, so
@@ -446,7 +449,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 curCustomSetting.RestoreMessage();
             }
 
-            this.m_rectGridTab.InitializeValuesFromRegistry();
+            this.m_rectGridTab.InitializeValuesFromRegistry(false);
             this.m_arcGridTab.InitializeValuesFromRegistry();
         }
 
@@ -487,19 +490,19 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             registry.Write(SystemDefaultGridLineSetting.YLabelSortStyleRegString, (int)curLabelSetting.YLabelSortStyle);
             // The start label is saved as two parts, prefix and sortable string, and rebuilt from
             // them with CreateLabel(prefix, label) on load.
-            registry.Write(SystemDefaultGridLineSetting.XLabelPrefixRegString, curLabelSetting.LabelSettingX.StartLabel.PrefixString);
-            registry.Write(SystemDefaultGridLineSetting.YLabelPrefixRegString, curLabelSetting.LabelSettingY.StartLabel.PrefixString);
-            registry.Write(SystemDefaultGridLineSetting.XLabelStartStringRegString, curLabelSetting.LabelSettingX.StartLabel.LabelStringForSorting);
-            registry.Write(SystemDefaultGridLineSetting.YLabelStartStringRegString, curLabelSetting.LabelSettingY.StartLabel.LabelStringForSorting);
+            registry.Write(SystemDefaultGridLineSetting.XLabelPrefixRegString, curLabelSetting.StartLabelX.PrefixString);
+            registry.Write(SystemDefaultGridLineSetting.YLabelPrefixRegString, curLabelSetting.StartLabelY.PrefixString);
+            registry.Write(SystemDefaultGridLineSetting.XLabelStartStringRegString, curLabelSetting.StartLabelX.LabelStringForSorting);
+            registry.Write(SystemDefaultGridLineSetting.YLabelStartStringRegString, curLabelSetting.StartLabelY.LabelStringForSorting);
 
             registry.Write(SystemDefaultGridLineSetting.XLabelSortKindCustomRegString, (int)m_labelCustomSetting.XLabelSortKind);
             registry.Write(SystemDefaultGridLineSetting.YLabelSortKindCustomRegString, (int)m_labelCustomSetting.YLabelSortKind);
             registry.Write(SystemDefaultGridLineSetting.XLabelSortStyleCustomRegString, (int)m_labelCustomSetting.XLabelSortStyle);
             registry.Write(SystemDefaultGridLineSetting.YLabelSortStyleCustomRegString, (int)m_labelCustomSetting.YLabelSortStyle);
-            registry.Write(SystemDefaultGridLineSetting.XLabelPrefixCustomRegString, m_labelCustomSetting.LabelSettingX.StartLabel.PrefixString);
-            registry.Write(SystemDefaultGridLineSetting.YLabelPrefixCustomRegString, m_labelCustomSetting.LabelSettingY.StartLabel.PrefixString);
-            registry.Write(SystemDefaultGridLineSetting.XLabelStartStringCustomRegString, m_labelCustomSetting.LabelSettingX.StartLabel.LabelStringForSorting);
-            registry.Write(SystemDefaultGridLineSetting.YLabelStartStringCustomRegString, m_labelCustomSetting.LabelSettingY.StartLabel.LabelStringForSorting);
+            registry.Write(SystemDefaultGridLineSetting.XLabelPrefixCustomRegString, m_labelCustomSetting.StartLabelX.PrefixString);
+            registry.Write(SystemDefaultGridLineSetting.YLabelPrefixCustomRegString, m_labelCustomSetting.StartLabelY.PrefixString);
+            registry.Write(SystemDefaultGridLineSetting.XLabelStartStringCustomRegString, m_labelCustomSetting.StartLabelX.LabelStringForSorting);
+            registry.Write(SystemDefaultGridLineSetting.YLabelStartStringCustomRegString, m_labelCustomSetting.StartLabelY.LabelStringForSorting);
 
             this.m_rectGridTab.UpdateValuesToRegistry();
             this.m_arcGridTab.UpdateValuesToRegistry();
@@ -517,7 +520,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 curInfo += "0";
             }
-            else if (this.CreatedConfig.GetCreateType() == CreateType.RadiusGridCreate)
+            else if (this.CreatedConfig.GetCreateType() == CreateType.RadialGridCreate)
             {
                 curInfo += "1";
             }
@@ -618,7 +621,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // This collection is used only to build the preset start labels. Its A1B1 style is
                 // not what decides numbering; the sort style is stored separately on the setting
                 // for each axis.
-                StandardLabelInfoCollection lblInfoColl = new StandardLabelInfoCollection(customSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(customSetting.SkipCharacters), customSetting.SplitChar, LabelSortingStyle.A1B1);
+                StandardLabelInfoCollection lblInfoColl = new StandardLabelInfoCollection(customSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(customSetting.SkipCharacters), customSetting.SplitChar, LabelSortingStyle.Std);
 
                 // Records the index now in effect so that a cancelled custom selection can roll
                 // back to it.
@@ -626,41 +629,41 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 if (cbXLabels.SelectedIndex == 0)
                 {
                     customSetting.XLabelSortKind = SortStyle.Positive;
-                    customSetting.LabelSettingX.StartLabel = lblInfoColl.CreateLabel("", "1", ""/* no prefix */, /* padding 0? */true);
-                    customSetting.XLabelSortStyle = LabelSortingStyle.A1B1;
+                    customSetting.StartLabelX = lblInfoColl.CreateLabel("", "1", ""/* no prefix */);
+                    customSetting.XLabelSortStyle = LabelSortingStyle.Std;
                 }
                 else if (cbXLabels.SelectedIndex == 1)
                 {
                     customSetting.XLabelSortKind = SortStyle.Positive;
                     // Index 3 has no branch here. The custom start label, sort kind and style stay
                     // as mergeCustomLabelSetting left them.
-                    customSetting.LabelSettingX.StartLabel = lblInfoColl.CreateLabel("", "A", ""/* no prefix */, /* padding 0? */true);
-                    customSetting.XLabelSortStyle = LabelSortingStyle.A1B1;
+                    customSetting.StartLabelX = lblInfoColl.CreateLabel("", "A", ""/* no prefix */);
+                    customSetting.XLabelSortStyle = LabelSortingStyle.Std;
                 }
                 else if (cbXLabels.SelectedIndex == 2)
                 {
                     customSetting.XLabelSortKind = SortStyle.Positive;
-                    customSetting.LabelSettingX.StartLabel = lblInfoColl.CreateLabel("", "A", ""/* no prefix */, /* padding 0? */true);
-                    customSetting.XLabelSortStyle = LabelSortingStyle.AAAB;
+                    customSetting.StartLabelX = lblInfoColl.CreateLabel("", "A", ""/* no prefix */);
+                    customSetting.XLabelSortStyle = LabelSortingStyle.NoNumAtStart;
                 }
 
                 m_currentComboboxIndexY = this.cbYLabels.SelectedIndex;
                 if (cbYLabels.SelectedIndex == 0)
                 {
                     customSetting.YLabelSortKind = SortStyle.Positive;
-                    customSetting.LabelSettingY.StartLabel = lblInfoColl.CreateLabel("", "1", ""/* no prefix */, /* padding 0? */true);
+                    customSetting.StartLabelY = lblInfoColl.CreateLabel("", "1", ""/* no prefix */);
                 }
                 else if (cbYLabels.SelectedIndex == 1)
                 {
                     customSetting.YLabelSortKind = SortStyle.Positive;
-                    customSetting.LabelSettingY.StartLabel = lblInfoColl.CreateLabel("", "A", ""/* no prefix */, /* padding 0? */true);
-                    customSetting.YLabelSortStyle = LabelSortingStyle.A1B1;
+                    customSetting.StartLabelY = lblInfoColl.CreateLabel("", "A", ""/* no prefix */);
+                    customSetting.YLabelSortStyle = LabelSortingStyle.Std;
                 }
                 else if (cbYLabels.SelectedIndex == 2)
                 {
                     customSetting.YLabelSortKind = SortStyle.Positive;
-                    customSetting.LabelSettingY.StartLabel = lblInfoColl.CreateLabel("", "A", ""/* no prefix */, /* padding 0? */true);
-                    customSetting.YLabelSortStyle = LabelSortingStyle.AAAB;
+                    customSetting.StartLabelY = lblInfoColl.CreateLabel("", "A", ""/* no prefix */);
+                    customSetting.YLabelSortStyle = LabelSortingStyle.NoNumAtStart;
                 }
 
                 if (cbSubGridPre.SelectedIndex == 0)
@@ -700,7 +703,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 this.lbSubGridLabelSample3.Location = new Point(this.lbSubGridLabelSample2.Location.X + this.lbSubGridLabelSample2.Width, this.lbSubGridLabelSample2.Location.Y);
 
                 // Update UI extension values.
-                if (this.CreatedConfig.GetCreateType() == CreateType.RadiusGridCreate)
+                if (this.CreatedConfig.GetCreateType() == CreateType.RadialGridCreate)
                 {
                     m_arcGridTab.UpdateLabelConfigUIToData();
                     ArcGridLineCreateConfiguration curConfigure = this.CreatedConfig as ArcGridLineCreateConfiguration;
@@ -800,15 +803,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // index 0 whatever the sort style. "A" with Positive needs A1B1 for index 1 or
                 // AAAB for index 2. Anything else, including a Negative kind, is shown as custom
                 // at index 3.
-                if (curLabelConfigAndData.LabelSettingX.StartLabel.LabelString == "1" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive)
+                if (curLabelConfigAndData.StartLabelX.LabelString == "1" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive)
                 {
                     cbXLabels.SelectedIndex = 0;
                 }
-                else if (curLabelConfigAndData.LabelSettingX.StartLabel.LabelString == "A" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive && curLabelConfigAndData.XLabelSortStyle == LabelSortingStyle.A1B1)
+                else if (curLabelConfigAndData.StartLabelX.LabelString == "A" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive && curLabelConfigAndData.XLabelSortStyle == LabelSortingStyle.Std)
                 {
                     cbXLabels.SelectedIndex = 1;
                 }
-                else if (curLabelConfigAndData.LabelSettingX.StartLabel.LabelString == "A" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive && curLabelConfigAndData.XLabelSortStyle == LabelSortingStyle.AAAB)
+                else if (curLabelConfigAndData.StartLabelX.LabelString == "A" && curLabelConfigAndData.XLabelSortKind == SortStyle.Positive && curLabelConfigAndData.XLabelSortStyle == LabelSortingStyle.NoNumAtStart)
                 {
                     cbXLabels.SelectedIndex = 2;
                 }
@@ -818,15 +821,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     updateToolTip_displayString(cbXLabels, GetCustomLabelSettingString(curLabelConfigAndData, /* isX */true, /* custom */true));
                 }
 
-                if (curLabelConfigAndData.LabelSettingY.StartLabel.LabelString == "1" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive)
+                if (curLabelConfigAndData.StartLabelY.LabelString == "1" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive)
                 {
                     cbYLabels.SelectedIndex = 0;
                 }
-                else if (curLabelConfigAndData.LabelSettingY.StartLabel.LabelString == "A" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive && curLabelConfigAndData.YLabelSortStyle == LabelSortingStyle.A1B1)
+                else if (curLabelConfigAndData.StartLabelY.LabelString == "A" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive && curLabelConfigAndData.YLabelSortStyle == LabelSortingStyle.Std)
                 {
                     cbYLabels.SelectedIndex = 1;
                 }
-                else if (curLabelConfigAndData.LabelSettingY.StartLabel.LabelString == "A" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive && curLabelConfigAndData.YLabelSortStyle == LabelSortingStyle.AAAB)
+                else if (curLabelConfigAndData.StartLabelY.LabelString == "A" && curLabelConfigAndData.YLabelSortKind == SortStyle.Positive && curLabelConfigAndData.YLabelSortStyle == LabelSortingStyle.NoNumAtStart)
                 {
                     cbYLabels.SelectedIndex = 2;
                 }
@@ -922,19 +925,19 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private string GetCustomLabelSettingString(CustomConfigure config, bool isLabelSettingX, bool isCustom)
         {
-            CustomConfigure.CustomLabelSetting lblStyle;
+            LabelInfo lblStyle;
             SortStyle lblKind;
             LabelSortingStyle labelStyle;
             if (isLabelSettingX)
             {
                 lblKind = config.XLabelSortKind;
-                lblStyle = config.LabelSettingX;
+                lblStyle = config.StartLabelX;
                 labelStyle = config.XLabelSortStyle;
             }
             else
             {
                 lblKind = config.YLabelSortKind;
-                lblStyle = config.LabelSettingY;
+                lblStyle = config.StartLabelY;
                 labelStyle = config.YLabelSortStyle;
             }
 
@@ -942,19 +945,19 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             string prefix = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_CUSTOM_LABEL") + "  ";
             // The three presets return their fixed pattern, with the custom prefix only when
             // isCustom is true. Any other setting always gets the prefix.
-            if (lblStyle.StartLabel.LabelString == "1" && lblKind == SortStyle.Positive)
+            if (lblStyle.LabelString == "1" && lblKind == SortStyle.Positive)
             {
                 result = "1,2,3... ";
                 if (isCustom)
                     result = prefix + result;
             }
-            else if (lblStyle.StartLabel.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.A1B1)
+            else if (lblStyle.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.Std)
             {
                 result = "A,B,C...A1,B1,C1";
                 if (isCustom)
                     result = prefix + result;
             }
-            else if (lblStyle.StartLabel.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.AAAB)
+            else if (lblStyle.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.NoNumAtStart)
             {
                 result = "A,B,C...AA,AB,AC";
                 if (isCustom)
@@ -963,7 +966,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             else
             {
                 StandardLabelInfoCollection lblInfoColl = new StandardLabelInfoCollection(config.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(config.SkipCharacters), config.SplitChar, labelStyle);
-                lblInfoColl.SetInitialLabel(lblStyle.StartLabel);
+                lblInfoColl.SetInitialLabel(lblStyle);
                 // reverse is true for Positive, which lists the labels start-first. Example: with
                 // a start label S and two appended labels L1 and L2, Positive gives "S,L1,L2..."
                 // and any other kind gives "...L2,L1,S".
@@ -1003,7 +1006,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // while there are no lines.
             if (this.CreatedConfig.GetAllLinesToGenerate().Count == 0)
             {
-                if (GridLineCreateType == CreateType.RadiusGridCreate || GridLineCreateType == CreateType.RectGridCreate)
+                if (GridLineCreateType == CreateType.RadialGridCreate || GridLineCreateType == CreateType.RectGridCreate)
                 {
                     this.CreatedConfig.Dirty = false;
                 }
@@ -1028,7 +1031,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 PreViewPainter pg = new PreViewPainter(e.Graphics, this.RectGridCreateConfigure);
                 pg.Draw();
             }
-            else if ((this.GridLineCreateType == CreateType.RadiusGridCreate || this.GridLineCreateType == CreateType.RadiusGridEdit))
+            else if ((this.GridLineCreateType == CreateType.RadialGridCreate || this.GridLineCreateType == CreateType.RadialGridEdit))
             {
                 PreViewPainter pg = new PreViewPainter(e.Graphics, this.ArcGridCreateConfigure);
                 pg.Draw();
@@ -1081,7 +1084,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 rbLinear.Checked = true;
             }
-            else if (GridLineCreateType == CreateType.RadiusGridCreate || GridLineCreateType == CreateType.RadiusGridEdit)
+            else if (GridLineCreateType == CreateType.RadialGridCreate || GridLineCreateType == CreateType.RadialGridEdit)
             {
                 rbRadius.Checked = true;
             }
@@ -1146,13 +1149,13 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             if (isXdirection)
             {
-                target.LabelSettingX = source.LabelSettingX.Copy();
+                target.StartLabelX = source.StartLabelX.Copy();
                 target.XLabelSortKind = source.XLabelSortKind;
                 target.XLabelSortStyle = source.XLabelSortStyle;
             }
             else
             {
-                target.LabelSettingY = source.LabelSettingY.Copy();
+                target.StartLabelY = source.StartLabelY.Copy();
                 target.YLabelSortKind = source.YLabelSortKind;
                 target.YLabelSortStyle = source.YLabelSortStyle;
             }
@@ -1171,7 +1174,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // messages are suspended, index 3 is accepted without opening the form.
                 if (this.CreatedConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isX */ true, m_labelCustomSetting);
+                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isX */ true, m_labelCustomSetting, m_labelCustomSetting);
                     DialogResult dr = form.ShowDialog();
                     if (DialogResult.OK == dr)
                     {
@@ -1204,7 +1207,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 if (this.CreatedConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isY */ false, m_labelCustomSetting);
+                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isY */ false, m_labelCustomSetting, m_labelCustomSetting);
                     DialogResult dr = form.ShowDialog();
                     if (DialogResult.OK == dr)
                     {
@@ -1355,7 +1358,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // The resulting type depends on which of the two radio handlers runs last. In the edit
             // types and CommonEdit it does nothing, which keeps the dialog locked to the edited
             // grid.
-            if (this.GridLineCreateType == CreateType.RectGridCreate || this.GridLineCreateType == CreateType.RadiusGridCreate)
+            if (this.GridLineCreateType == CreateType.RectGridCreate || this.GridLineCreateType == CreateType.RadialGridCreate)
             {
                 GridLineCreateType = CreateType.RectGridCreate;
             }
@@ -1363,9 +1366,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private void rbRadius_CheckedChanged(object sender, System.EventArgs e)
         {
-            if (this.GridLineCreateType == CreateType.RectGridCreate || this.GridLineCreateType == CreateType.RadiusGridCreate)
+            if (this.GridLineCreateType == CreateType.RectGridCreate || this.GridLineCreateType == CreateType.RadialGridCreate)
             {
-                GridLineCreateType = CreateType.RadiusGridCreate;
+                GridLineCreateType = CreateType.RadialGridCreate;
             }
         }
         #endregion

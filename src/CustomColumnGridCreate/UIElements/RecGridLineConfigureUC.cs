@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 
-using Autodesk.Aec.UtilityExtension.CustomColumnGridCreate.Utilites;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 {
@@ -24,8 +23,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             Configure = configure;
             // Sets label texts, so it must run after InitializeComponent has created them.
             LoadLocalizedStrings();
-            m_configuc = new NumberDistanceConfigureUC();
-            m_configuc.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.RectangeGrid;
+            m_configuc = new NumberDistanceConfigureUC((int)configure.ConfigureType);
+            m_configuc.ConfigureType = NumberDistanceConfigureUC.TypeOfConfigure.Distances;
             splitContainer1.Panel1.Controls.Add(m_configuc);
             m_configuc.Dock = DockStyle.Fill;
             // Must follow the creation of m_configuc, which is null until then.
@@ -64,7 +63,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         internal void InitializeValuesFromRegistry()
         {
-            NumberDistanceConfigUC.InitializeValuesFromRegistry();
+            NumberDistanceConfigUC.InitializeValuesFromRegistry(false, 0);
         }
 
         internal void UpdateValuesToRegistry()
