@@ -123,7 +123,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 linesY.Reverse();
             StandardLabelInfoCollection labelsY = new StandardLabelInfoCollection(
                 CustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(CustomSetting.SkipCharacters),
-                CustomSetting.SplitChar, CustomSetting.XLabelSortStyle);
+                CustomSetting.SplitChar, CustomSetting.YLabelSortStyle);
             LabelInfo initialLabelY = CustomSetting.StartLabelY;
             // Arc labels sit beyond the grid-line extension, so their offset is the label
             // extension plus the line extension.

@@ -452,7 +452,7 @@ namespace Autodesk.Aec.DatabaseServices
 
         public int AngularDisplayFormat { get; set; } = 0;
 
-        public double DwgScale { get; set; } = 1;
+        public double DwgScale { get; set; } = 100;
 
         public static ObjectId GetInstance(Database db, bool createIfNotFound)
         {

@@ -89,20 +89,6 @@ namespace Autodesk.AutoCAD.EditorInput
             }
             return found;
         }
-
-        internal string Display()
-        {
-            if (Count == 0)
-            {
-                return "";
-            }
-            List<string> names = new List<string>();
-            foreach (Keyword k in this)
-            {
-                names.Add(k.DisplayName ?? k.LocalName);
-            }
-            return " [" + string.Join("/", names) + "]";
-        }
     }
 
     public abstract class PromptOptions
@@ -410,7 +396,7 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             while (true)
             {
-                WriteMessage(options.Message + options.Keywords.Display() + ": ");
+                WriteMessage(options.Message);
                 text = Input.ReadLine();
                 if (text == null)
                 {

@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using Autodesk.Aec.ColumnGridEx;
+using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 using Xunit;
 using SortingStyle = Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle;
 
@@ -67,6 +69,24 @@ namespace ColumnGridEx.Tests
             Assert.Equal(StandardLabelInfoCollection.LabelParseResult.TooMuchDelimiter, labels.IsValid("A.1.2"));
             Assert.Equal(StandardLabelInfoCollection.LabelParseResult.BadFormat, labels.IsValid("1A"));
             Assert.Throws<FormatException>(() => labels.Parse("A-1"));
+        }
+
+        [Fact]
+        public void RingsOfARadialGridAreNumberedInTheVerticalStyle()
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Autodesk.AutoCAD.ApplicationServices.Document();
+            GridConfigurationRadialCreate config = new GridConfigurationRadialCreate();
+            config.CustomSetting.StartLabelY = new StandardLabelInfoCollection(true, new char[0], '.', SortingStyle.NoNumAtStart).Parse("Y");
+            config.CustomSetting.YLabelSortStyle = SortingStyle.NoNumAtStart;
+            config.CustomSetting.XLabelSortStyle = SortingStyle.Std;
+            config.ArcGridLineInfo[0].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
+            config.ArcGridLineInfo[0].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 90, true));
+            config.ArcGridLineInfo[1].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
+            config.ArcGridLineInfo[1].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(2, 3000, true));
+            config.RegenerateGridLinesAndLabels();
+
+            string[] rings = config.ArcGridLineInfo[1].GetAllGridLines().Select(l => l.ExtendAttributes.LeftTopLabel.Text).ToArray();
+            Assert.Equal(new[] { "Y", "AA", "AB" }, rings);
         }
     }
 }

@@ -270,6 +270,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // panel, so the preview paints from current data.
             CurrentConfig.RegenerateGridLinesAndLabels();
 
+            // The preview sits inside a group box, which a form's Refresh does not reach on every
+            // runtime.
+            pnPreview.Invalidate();
             base.Refresh();
         }
         /// <summary>
