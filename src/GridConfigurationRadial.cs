@@ -283,14 +283,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 for (int j = 0; j < nd.Number; ++j)
                 {
                     Line gridline = nd.GridLines[j];
-                    // Non-editable lines are skipped before the angle is accumulated, so they do
-                    // not advance the running angle of later spokes.
-                    if (gridline.ExtendAttributes.IsEditable == false)
-                        continue;
                     if (info.ClockWise == true)
                         roottotal = roottotal - nd.Distance;
                     else
                         roottotal = roottotal + nd.Distance;
+                    // Non-editable lines are skipped after the angle is accumulated, so they still
+                    // advance the running angle of later spokes.
+                    if (gridline.ExtendAttributes.IsEditable == false)
+                        continue;
                     // Degrees to radians; for example 90 degrees gives about 1.5708.
                     double roottemp = (double)(((3.1415926535897931 * roottotal) / 180.0));
                     double roottempex1 = getGridLineExtension(nd, true, additionalLineLength);
@@ -483,7 +483,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 {
                     throw (new InvalidProgramException("Line type error."));
                 }
-                if (EqualityUtility.FuzzyEqualAngles(line1.R, line2.R))
+                if (EqualityUtility.FuzzyEqualDistances(line1.R, line2.R))
                     return (0);
                 if (line1.R > line2.R)
                     return (-1);

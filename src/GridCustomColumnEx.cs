@@ -408,11 +408,10 @@ namespace Autodesk.Aec.ColumnGridEx
             string stringY = StartLabelStringY;
 
             string[] splittedStringY = stringY.Split(',');
-            // The Y parser is built with XLabelSortStyle, same as the X parser.
             StandardLabelInfoCollection standardInfoY = new StandardLabelInfoCollection(config.IsMainBeforeSub,
                                                                                 StandardLabelInfoCollection.ToCharArray(config.SkipCharacters),
                                                                                 SplitChar,
-                                                                                XLabelSortStyle);
+                                                                                YLabelSortStyle);
             if (splittedStringY.Length > 1)
             {
                 config.StartLabelY = standardInfoY.Parse(splittedStringY[1]);

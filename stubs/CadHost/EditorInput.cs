@@ -549,7 +549,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 {
                     return new PromptEntityResult(PromptStatus.OK, nearestAllowed.ObjectId, point);
                 }
-                WriteMessage(nearest != null && options.RejectMessage != null ? options.RejectMessage : "\nNothing selected.\n");
+                WriteMessage(options.RejectMessage ?? (nearest != null ? "\nThat object is not allowed.\n" : "\nNothing selected.\n"));
             }
         }
     }

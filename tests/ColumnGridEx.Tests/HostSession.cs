@@ -76,6 +76,12 @@ namespace ColumnGridEx.Tests
                 return;
             }
             m_answered.Add(form);
+            // A form that is hidden and shown again is answered again.
+            form.VisibleChanged += (sender, e) =>
+            {
+                m_answered.Remove(form);
+                m_seen.Remove(form);
+            };
             try
             {
                 m_dialogs.Dequeue()(form);
@@ -130,6 +136,15 @@ namespace ColumnGridEx.Tests
         {
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+        }
+
+        /// <summary>
+        /// Raises the click of the control, as a click of the user does after any change of its
+        /// state.
+        /// </summary>
+        public static void RaiseClick(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         /// <summary>

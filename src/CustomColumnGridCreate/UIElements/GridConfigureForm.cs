@@ -879,7 +879,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     GridConfigurationRadial customConfigRadial = CurrentConfig as GridConfigurationRadial;
                     // The radial direction follows the first arc line info, so that list needs at
                     // least one entry here.
-                    customConfigRadial.CustomSetting.IsClockWiseArc = m_arcConfigure.ArcGridLineInfo[0].ClockWise;
+                    customConfigRadial.CustomSetting.IsClockWiseArc = customConfigRadial.ArcGridLineInfo[0].ClockWise;
                 }
             }
             catch
