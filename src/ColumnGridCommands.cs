@@ -1,7 +1,11 @@
 using System.Windows.Forms;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
 using Autodesk.Aec.Structural.DatabaseServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Autodesk.Aec.ColumnGridEx
 {
@@ -25,6 +29,126 @@ namespace Autodesk.Aec.ColumnGridEx
             ColumnGrid grid = config.CreateColumnGridByConfiguration();
             CustomColumnGridCreateEx jig = new CustomColumnGridCreateEx(grid, config);
             CustomColumnGridCreateEx.DoItWithKeyWord(jig);
+        }
+
+        /// <summary>
+        /// Adds a grid line parallel to a picked one, at the offset dragged to or typed: a
+        /// straight line of a rectangular grid, a ring or a spoke of a radial grid.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDLINEADD")]
+        public static void AddGridLine()
+        {
+            using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
+            {
+                GridCustomColumnEx gridEx;
+                GridCustomSegmentEx segmentEx = PickGridLine(tr, out gridEx);
+                if (segmentEx == null)
+                {
+                    return;
+                }
+                ColumnGrid grid = gridEx.Grid;
+                GridCustomSegmentEx newSegmentEx = segmentEx.Copy();
+                if (segmentEx.ExtendType == TypeOfExtension.Arc)
+                {
+                    CircularArc2d arc = segmentEx.Segment.Curve as CircularArc2d;
+                    Arc selectedArc = JigUtilities.GetDbArcFromGeoArc(arc);
+                    selectedArc.TransformBy(grid.Ecs);
+                    GridLineOffsetJigArc jig = new GridLineOffsetJigArc(selectedArc, grid);
+                    if (jig.DoJig() != PromptStatus.OK)
+                    {
+                        return;
+                    }
+                    newSegmentEx.Segment.Curve = new CircularArc2d(arc.Center, jig.GetArc().Radius, arc.StartAngle, arc.EndAngle, arc.ReferenceVector, arc.IsClockWise);
+                }
+                else
+                {
+                    Line baseLine = new Line(new Point3d(segmentEx.Segment.StartPoint.X, segmentEx.Segment.StartPoint.Y, 0), new Point3d(segmentEx.Segment.EndPoint.X, segmentEx.Segment.EndPoint.Y, 0));
+                    baseLine.TransformBy(grid.Ecs);
+                    Line newLine;
+                    if (segmentEx.ExtendType == TypeOfExtension.Axes)
+                    {
+                        GridLineOffsetJigAxis jig = new GridLineOffsetJigAxis(baseLine, grid.Location, grid);
+                        if (jig.DoJig() != PromptStatus.OK)
+                        {
+                            return;
+                        }
+                        newLine = jig.GetLineToAdd();
+                    }
+                    else
+                    {
+                        GridLineOffsetJigRectangle jig = new GridLineOffsetJigRectangle(new LineSegment3d(baseLine.StartPoint, baseLine.EndPoint), grid);
+                        if (jig.DoJig() != PromptStatus.OK)
+                        {
+                            return;
+                        }
+                        newLine = jig.GetLineToAdd();
+                    }
+                    newLine.TransformBy(grid.Ecs.Inverse());
+                    newSegmentEx.Segment.Curve = new LineSegment2d(new Point2d(newLine.StartPoint.X, newLine.StartPoint.Y), new Point2d(newLine.EndPoint.X, newLine.EndPoint.Y));
+                }
+                grid.CustomGrid.Segments.Add(newSegmentEx.Segment);
+                gridEx.OnSegmentAdded(newSegmentEx);
+                grid.CustomGrid.UpdateParameters();
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Removes a picked grid line; an edge line's crossing lines are trimmed to the new edge.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDLINEREMOVE")]
+        public static void RemoveGridLine()
+        {
+            using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
+            {
+                GridCustomColumnEx gridEx;
+                GridCustomSegmentEx segmentEx = PickGridLine(tr, out gridEx);
+                if (segmentEx == null)
+                {
+                    return;
+                }
+                // The handlers tell an edge line by the index it had among its parallels, which
+                // a new grid does not carry yet.
+                gridEx.ReSortGridLines();
+                gridEx.BeforeSegmentRemoved(segmentEx);
+                gridEx.Grid.CustomGrid.Segments.Remove(segmentEx.Segment);
+                gridEx.OnSegmentRemoved(segmentEx);
+                gridEx.Grid.CustomGrid.UpdateParameters();
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Asks for a point on a grid line and opens its grid for write. Gives the grid's segment
+        /// nearest the point, or null when the user cancels.
+        /// </summary>
+        private static GridCustomSegmentEx PickGridLine(Transaction tr, out GridCustomColumnEx gridEx)
+        {
+            gridEx = null;
+            PromptEntityOptions options = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE"));
+            options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
+            options.AddAllowedClass(typeof(ColumnGrid), true);
+            PromptEntityResult result = AcadApp.DocumentManager.MdiActiveDocument.Editor.GetEntity(options);
+            if (result.Status != PromptStatus.OK)
+            {
+                return null;
+            }
+            ColumnGrid grid = tr.GetObject(result.ObjectId, OpenMode.ForWrite) as ColumnGrid;
+            gridEx = GridCustomColumnEx.CreateFrom(grid);
+            Point3d local = result.PickedPoint.TransformBy(grid.Ecs.Inverse());
+            Point2d point = new Point2d(local.X, local.Y);
+            GridCustomSegmentEx nearest = null;
+            double nearestDistance = double.MaxValue;
+            foreach (GridCustomSegmentEx segmentEx in gridEx.GetAllSegments())
+            {
+                double distance = segmentEx.Segment.Curve.GetClosestPointTo(point).Point.GetDistanceTo(point);
+                if (distance < nearestDistance)
+                {
+                    nearestDistance = distance;
+                    nearest = segmentEx;
+                }
+            }
+            return nearest;
         }
     }
 }

@@ -22,8 +22,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
         protected override DynamicDimensionDataCollection GetDynamicDimensionData(double dimScale)
         {
-            // Null means no dimensions are shown during the drag.
-            return null;
+            return m_dimDatas;
         }
 
         protected sealed override void OnDimensionValueChanged(DynamicDimensionChangedEventArgs e)

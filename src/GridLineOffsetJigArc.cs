@@ -156,6 +156,8 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 m_arcLine.Radius = m_originalArcLine.Radius - e.Value;
             }
+            // The cursor goes onto the new radius, so the Update that follows keeps it.
+            m_selectPoint = m_arcLine.StartPoint;
         }
 
     }

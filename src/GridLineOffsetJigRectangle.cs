@@ -136,8 +136,9 @@ namespace Autodesk.Aec.ColumnGridEx
         protected override void OnDimensionValuedChangedEx(DynamicDimensionChangedEventArgs e)
         {
             // Keeps the cursor's side of the base line and sets its distance to the typed value;
-            // if the cursor lies on the line the direction has zero length and is undefined.
-            Point3d closetPoint = m_baseLine.GetClosestPointTo(m_selectedPoint).Point;
+            // if the cursor lies on the line the direction has zero length and is undefined. The
+            // foot is taken on the infinite line, as in Update, so the distance is perpendicular.
+            Point3d closetPoint = m_baseLine.GetLine().GetClosestPointTo(m_selectedPoint).Point;
             Vector3d tmpVec = m_selectedPoint - closetPoint;
             tmpVec /= tmpVec.Length;
             tmpVec *= e.Value;

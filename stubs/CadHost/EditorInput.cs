@@ -326,6 +326,11 @@ namespace Autodesk.AutoCAD.EditorInput
                 DynamicDimensionDataCollection dims = m_jig.GetDynamicDimensionData(1.0);
                 if (dims != null && dims.Exists(d => d.Editable) && Editor.TryParseNumber(text, out double value))
                 {
+                    // An angle is typed in degrees and handed on in radians.
+                    if (dims.Find(d => d.Editable).Dimension is Point3AngularDimension)
+                    {
+                        value *= Math.PI / 180;
+                    }
                     m_jig.OnDimensionValueChanged(new DynamicDimensionChangedEventArgs(value));
                     Result = new PromptPointResult(PromptStatus.Other);
                     return (PromptPointResult)Result;
