@@ -59,7 +59,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 Vector3d edgeVect3 = new Vector3d(edgeVect.X, edgeVect.Y, 0).TransformBy(columnGrid.Ecs);
 
                 // Radial line from the chosen end of the first arc, pointing away from the arc
-                // center; GetDimPoint snaps onto its unbounded extension.
+                // center.
                 m_line1 = new Line(lineSelectPoint, lineSelectPoint+edgeVect3);
 
                 Point3d firstPoint1 = new Point3d(cv2.StartPoint.X, cv2.StartPoint.Y, 0).TransformBy(columnGrid.Ecs);
@@ -175,9 +175,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
         public Point3d GetDimPoint()
         {
-            // Closest point on the extended radial line, so the returned point can lie beyond the
-            // arc end. Before any sample it uses the origin.
-            return m_line1.GetClosestPointTo(m_currentPoint, true);
+            return m_currentPoint;
         }
 
 

@@ -1,7 +1,13 @@
 using System.Windows.Forms;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
+using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
+using AcadApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Autodesk.Aec.ColumnGridEx
 {
@@ -25,6 +31,184 @@ namespace Autodesk.Aec.ColumnGridEx
             ColumnGrid grid = config.CreateColumnGridByConfiguration();
             CustomColumnGridCreateEx jig = new CustomColumnGridCreateEx(grid, config);
             CustomColumnGridCreateEx.DoItWithKeyWord(jig);
+        }
+
+        /// <summary>
+        /// Adds a dimension for every bay along the sides of a grid, and on request the overall
+        /// ones as a second line.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDDIMENSIONADD")]
+        public static void AddGridDimensions()
+        {
+            Document doc = AcadApplication.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            using (Transaction tr = doc.TransactionManager.StartTransaction())
+            {
+                GridCustomColumnEx gridEx = SelectGrid(tr);
+                if (gridEx == null)
+                {
+                    return;
+                }
+                PromptKeywordOptions options = new PromptKeywordOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_DOUBLE_LINE"));
+                options.Keywords.Add("Yes", "Yes", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_YES"));
+                options.Keywords.Add("No", "No", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_NO"));
+                options.AllowNone = true;
+                PromptResult answer = ed.GetKeywords(options);
+                if (answer.Status == PromptStatus.Cancel)
+                {
+                    return;
+                }
+                new CustomColumnGridDimentionAddEx(gridEx).AddAllDimension(SystemDefaultGridLineSetting.DimDistanceToLineEdge, answer.StringResult == "Yes");
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Adds dimensions between pairs of picked grid lines, each dragged to its place or put on
+        /// the first one's line, until Enter at the first pick.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDDIMENSION")]
+        public static void AddGridDimension()
+        {
+            Editor ed = AcadApplication.DocumentManager.MdiActiveDocument.Editor;
+            IUndoDimDrag undoDrag = new DimensionUndoDrag();
+            while (true)
+            {
+                PromptEntityOptions firstOptions = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_FIRST_LINE"));
+                firstOptions.Keywords.Add("Undo", "Undo", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_UNDO"));
+                firstOptions.AllowNone = true;
+                PromptEntityResult first = PickGridLine(firstOptions, out GridCustomSegmentEx segment1);
+                if (first.Status == PromptStatus.Keyword)
+                {
+                    undoDrag.Undo();
+                    continue;
+                }
+                if (first.Status != PromptStatus.OK)
+                {
+                    return;
+                }
+                PromptEntityResult second = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_SECOND_LINE")), out GridCustomSegmentEx segment2);
+                if (second.Status != PromptStatus.OK)
+                {
+                    return;
+                }
+                if (second.ObjectId != first.ObjectId)
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE_REJECT_OTHER_GRID") + "\n");
+                    continue;
+                }
+
+                DimEntityJigEx jig;
+                if (segment1.ExtendType == TypeOfExtension.Arc && segment2.ExtendType == TypeOfExtension.Arc)
+                {
+                    jig = new ArcDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                else if (segment1.ExtendType == TypeOfExtension.Axes && segment2.ExtendType == TypeOfExtension.Axes)
+                {
+                    jig = new AxisDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                else
+                {
+                    jig = new RectDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                // A jig that refuses the pair has written why and measures nothing.
+                if (((Dimension)jig.GetEntity()).Measurement == 0)
+                {
+                    continue;
+                }
+
+                bool isFirstDimension = undoDrag.IsEmpty();
+                undoDrag.AddJig(jig);
+                if (!isFirstDimension)
+                {
+                    PromptKeywordOptions options = new PromptKeywordOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_DRAG_OR_SIMILAR"));
+                    options.Keywords.Add("Drag", "Drag", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_DRAG"));
+                    options.Keywords.Add("Similar", "Similar", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_SIMILAR"));
+                    string answer = ed.GetKeywords(options).StringResult;
+                    if (answer == "Similar")
+                    {
+                        undoDrag.AddSimilar();
+                        continue;
+                    }
+                    if (answer != "Drag")
+                    {
+                        return;
+                    }
+                }
+                if (undoDrag.Drag() != PromptStatus.OK)
+                {
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks for a grid made by this tool, with the checks of the create dialog's "Set from", and
+        /// opens it for write in the transaction; null when the user cancels.
+        /// </summary>
+        private static GridCustomColumnEx SelectGrid(Transaction tr)
+        {
+            Editor ed = AcadApplication.DocumentManager.MdiActiveDocument.Editor;
+            PromptEntityOptions options = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ"));
+            options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
+            options.AddAllowedClass(typeof(ColumnGrid), true);
+            while (true)
+            {
+                PromptEntityResult result = ed.GetEntity(options);
+                if (result.Status != PromptStatus.OK)
+                {
+                    return null;
+                }
+                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom(tr.GetObject(result.ObjectId, OpenMode.ForWrite) as ColumnGrid);
+                if (!gridEx.IsRecognisedGrid)
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG2") + "\n");
+                }
+                else if (!gridEx.ValidateSegmentEditable())
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG3") + "\n");
+                }
+                else
+                {
+                    return gridEx;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks for a grid line with the options, on a column grid only; on OK also gives the
+        /// grid's segment nearest the picked point.
+        /// </summary>
+        private static PromptEntityResult PickGridLine(PromptEntityOptions options, out GridCustomSegmentEx segmentEx)
+        {
+            Document doc = AcadApplication.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
+            options.AddAllowedClass(typeof(ColumnGrid), true);
+            PromptEntityResult result = ed.GetEntity(options);
+            segmentEx = null;
+            if (result.Status != PromptStatus.OK)
+            {
+                return result;
+            }
+            using (Transaction tr = doc.TransactionManager.StartTransaction())
+            {
+                ColumnGrid grid = tr.GetObject(result.ObjectId, OpenMode.ForRead) as ColumnGrid;
+                Point3d local = result.PickedPoint.TransformBy(grid.Ecs.Inverse());
+                Point2d point = new Point2d(local.X, local.Y);
+                double nearest = double.MaxValue;
+                foreach (GridCustomSegment segment in grid.CustomGrid.Segments)
+                {
+                    double distance = segment.Curve.GetClosestPointTo(point).Point.GetDistanceTo(point);
+                    if (distance < nearest)
+                    {
+                        nearest = distance;
+                        segmentEx = new GridCustomSegmentEx(segment);
+                    }
+                }
+                tr.Commit();
+            }
+            return result;
         }
     }
 }

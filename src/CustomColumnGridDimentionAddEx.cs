@@ -352,9 +352,8 @@ namespace Autodesk.Aec.ColumnGridEx
               && segmentEx2.ExtendType != TypeOfExtension.Arc
               && segmentEx2.ExtendType != TypeOfExtension.Axes)
             {
-                // Both values are read from segment 1.
                 LineSegment2d seg1 = segmentEx1.Segment.Curve as LineSegment2d;
-                LineSegment2d seg2 = segmentEx1.Segment.Curve as LineSegment2d;
+                LineSegment2d seg2 = segmentEx2.Segment.Curve as LineSegment2d;
                 if (null == seg1 || null == seg2)
                 {
                     throw new InvalidOperationException("The segment as grid axis is not line segment.");
