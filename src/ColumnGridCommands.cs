@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
+using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -38,33 +39,12 @@ namespace Autodesk.Aec.ColumnGridEx
         [CommandMethod("CUSTOMCOLUMNGRIDEDIT")]
         public static void EditColumnGrid()
         {
-            Document doc = AcadApp.DocumentManager.MdiActiveDocument;
-            PromptEntityOptions options = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ"));
-            options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
-            options.AddAllowedClass(typeof(ColumnGrid), true);
-            using (Transaction tr = doc.TransactionManager.StartTransaction())
+            using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                GridCustomColumnEx gridEx;
-                while (true)
+                GridCustomColumnEx gridEx = SelectGrid(tr);
+                if (gridEx == null)
                 {
-                    PromptEntityResult per = doc.Editor.GetEntity(options);
-                    if (per.Status != PromptStatus.OK)
-                    {
-                        return;
-                    }
-                    gridEx = GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(per.ObjectId, OpenMode.ForWrite));
-                    if (!gridEx.IsRecognisedGrid)
-                    {
-                        doc.Editor.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG2") + "\n");
-                    }
-                    else if (!gridEx.ValidateSegmentEditable())
-                    {
-                        doc.Editor.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG3") + "\n");
-                    }
-                    else
-                    {
-                        break;
-                    }
+                    return;
                 }
                 GridConfigureForm form = new GridConfigureForm(true);
                 GridConfiguration config = form.GetConfigFrom(gridEx.Grid, true);
@@ -90,12 +70,12 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                GridCustomColumnEx gridEx;
-                GridCustomSegmentEx segmentEx = PickGridLine(tr, out gridEx);
-                if (segmentEx == null)
+                PromptEntityResult picked = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE")), out GridCustomSegmentEx segmentEx);
+                if (picked.Status != PromptStatus.OK)
                 {
                     return;
                 }
+                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(picked.ObjectId, OpenMode.ForWrite));
                 ColumnGrid grid = gridEx.Grid;
                 GridCustomSegmentEx newSegmentEx = segmentEx.Copy();
                 if (segmentEx.ExtendType == TypeOfExtension.Arc)
@@ -151,12 +131,12 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                GridCustomColumnEx gridEx;
-                GridCustomSegmentEx segmentEx = PickGridLine(tr, out gridEx);
-                if (segmentEx == null)
+                PromptEntityResult picked = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE")), out GridCustomSegmentEx segmentEx);
+                if (picked.Status != PromptStatus.OK)
                 {
                     return;
                 }
+                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(picked.ObjectId, OpenMode.ForWrite));
                 // The handlers tell an edge line by the index it had among its parallels, which
                 // a new grid does not carry yet.
                 gridEx.ReSortGridLines();
@@ -165,6 +145,115 @@ namespace Autodesk.Aec.ColumnGridEx
                 gridEx.OnSegmentRemoved(segmentEx);
                 gridEx.Grid.CustomGrid.UpdateParameters();
                 tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Adds a dimension for every bay along the sides of a grid, and on request the overall
+        /// ones as a second line.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDDIMENSIONADD")]
+        public static void AddGridDimensions()
+        {
+            Document doc = AcadApp.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            using (Transaction tr = doc.TransactionManager.StartTransaction())
+            {
+                GridCustomColumnEx gridEx = SelectGrid(tr);
+                if (gridEx == null)
+                {
+                    return;
+                }
+                PromptKeywordOptions options = new PromptKeywordOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_DOUBLE_LINE"));
+                options.Keywords.Add("Yes", "Yes", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_YES"));
+                options.Keywords.Add("No", "No", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_NO"));
+                options.AllowNone = true;
+                PromptResult answer = ed.GetKeywords(options);
+                if (answer.Status == PromptStatus.Cancel)
+                {
+                    return;
+                }
+                new CustomColumnGridDimentionAddEx(gridEx).AddAllDimension(SystemDefaultGridLineSetting.DimDistanceToLineEdge, answer.StringResult == "Yes");
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Adds dimensions between pairs of picked grid lines, each dragged to its place or put on
+        /// the first one's line, until Enter at the first pick.
+        /// </summary>
+        [CommandMethod("CUSTOMCOLUMNGRIDDIMENSION")]
+        public static void AddGridDimension()
+        {
+            Editor ed = AcadApp.DocumentManager.MdiActiveDocument.Editor;
+            IUndoDimDrag undoDrag = new DimensionUndoDrag();
+            while (true)
+            {
+                PromptEntityOptions firstOptions = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_FIRST_LINE"));
+                firstOptions.Keywords.Add("Undo", "Undo", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_UNDO"));
+                firstOptions.AllowNone = true;
+                PromptEntityResult first = PickGridLine(firstOptions, out GridCustomSegmentEx segment1);
+                if (first.Status == PromptStatus.Keyword)
+                {
+                    undoDrag.Undo();
+                    continue;
+                }
+                if (first.Status != PromptStatus.OK)
+                {
+                    return;
+                }
+                PromptEntityResult second = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_SECOND_LINE")), out GridCustomSegmentEx segment2);
+                if (second.Status != PromptStatus.OK)
+                {
+                    return;
+                }
+                if (second.ObjectId != first.ObjectId)
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE_REJECT_OTHER_GRID") + "\n");
+                    continue;
+                }
+
+                DimEntityJigEx jig;
+                if (segment1.ExtendType == TypeOfExtension.Arc && segment2.ExtendType == TypeOfExtension.Arc)
+                {
+                    jig = new ArcDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                else if (segment1.ExtendType == TypeOfExtension.Axes && segment2.ExtendType == TypeOfExtension.Axes)
+                {
+                    jig = new AxisDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                else
+                {
+                    jig = new RectDimOffsetJig(first.ObjectId, segment1.Segment.Id, segment2.Segment.Id, first.PickedPoint);
+                }
+                // A jig that refuses the pair has written why and measures nothing.
+                if (((Dimension)jig.GetEntity()).Measurement == 0)
+                {
+                    continue;
+                }
+
+                bool isFirstDimension = undoDrag.IsEmpty();
+                undoDrag.AddJig(jig);
+                if (!isFirstDimension)
+                {
+                    PromptKeywordOptions options = new PromptKeywordOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_PR_GRID_DIMENSION_DRAG_OR_SIMILAR"));
+                    options.Keywords.Add("Drag", "Drag", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_DRAG"));
+                    options.Keywords.Add("Similar", "Similar", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_KW_GRID_DIMENSION_SIMILAR"));
+                    string answer = ed.GetKeywords(options).StringResult;
+                    if (answer == "Similar")
+                    {
+                        undoDrag.AddSimilar();
+                        continue;
+                    }
+                    if (answer != "Drag")
+                    {
+                        return;
+                    }
+                }
+                if (undoDrag.Drag() != PromptStatus.OK)
+                {
+                    return;
+                }
             }
         }
 
@@ -203,36 +292,72 @@ namespace Autodesk.Aec.ColumnGridEx
         }
 
         /// <summary>
-        /// Asks for a point on a grid line and opens its grid for write. Gives the grid's segment
-        /// nearest the point, or null when the user cancels.
+        /// Asks for a grid made by this tool, with the checks of the create dialog's "Set from", and
+        /// opens it for write in the transaction; null when the user cancels.
         /// </summary>
-        private static GridCustomSegmentEx PickGridLine(Transaction tr, out GridCustomColumnEx gridEx)
+        private static GridCustomColumnEx SelectGrid(Transaction tr)
         {
-            gridEx = null;
-            PromptEntityOptions options = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE"));
+            Editor ed = AcadApp.DocumentManager.MdiActiveDocument.Editor;
+            PromptEntityOptions options = new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ"));
             options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
             options.AddAllowedClass(typeof(ColumnGrid), true);
-            PromptEntityResult result = AcadApp.DocumentManager.MdiActiveDocument.Editor.GetEntity(options);
-            if (result.Status != PromptStatus.OK)
+            while (true)
             {
-                return null;
-            }
-            ColumnGrid grid = tr.GetObject(result.ObjectId, OpenMode.ForWrite) as ColumnGrid;
-            gridEx = GridCustomColumnEx.CreateFrom(grid);
-            Point3d local = result.PickedPoint.TransformBy(grid.Ecs.Inverse());
-            Point2d point = new Point2d(local.X, local.Y);
-            GridCustomSegmentEx nearest = null;
-            double nearestDistance = double.MaxValue;
-            foreach (GridCustomSegmentEx segmentEx in gridEx.GetAllSegments())
-            {
-                double distance = segmentEx.Segment.Curve.GetClosestPointTo(point).Point.GetDistanceTo(point);
-                if (distance < nearestDistance)
+                PromptEntityResult result = ed.GetEntity(options);
+                if (result.Status != PromptStatus.OK)
                 {
-                    nearestDistance = distance;
-                    nearest = segmentEx;
+                    return null;
+                }
+                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom(tr.GetObject(result.ObjectId, OpenMode.ForWrite) as ColumnGrid);
+                if (!gridEx.IsRecognisedGrid)
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG2") + "\n");
+                }
+                else if (!gridEx.ValidateSegmentEditable())
+                {
+                    ed.WriteMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG3") + "\n");
+                }
+                else
+                {
+                    return gridEx;
                 }
             }
-            return nearest;
+        }
+
+        /// <summary>
+        /// Asks for a grid line with the options, on a column grid only; on OK also gives the
+        /// grid's segment nearest the picked point.
+        /// </summary>
+        private static PromptEntityResult PickGridLine(PromptEntityOptions options, out GridCustomSegmentEx segmentEx)
+        {
+            Document doc = AcadApp.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            options.SetRejectMessage("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ_REJECT_MSG") + "\n");
+            options.AddAllowedClass(typeof(ColumnGrid), true);
+            PromptEntityResult result = ed.GetEntity(options);
+            segmentEx = null;
+            if (result.Status != PromptStatus.OK)
+            {
+                return result;
+            }
+            using (Transaction tr = doc.TransactionManager.StartTransaction())
+            {
+                ColumnGrid grid = tr.GetObject(result.ObjectId, OpenMode.ForRead) as ColumnGrid;
+                Point3d local = result.PickedPoint.TransformBy(grid.Ecs.Inverse());
+                Point2d point = new Point2d(local.X, local.Y);
+                double nearest = double.MaxValue;
+                foreach (GridCustomSegment segment in grid.CustomGrid.Segments)
+                {
+                    double distance = segment.Curve.GetClosestPointTo(point).Point.GetDistanceTo(point);
+                    if (distance < nearest)
+                    {
+                        nearest = distance;
+                        segmentEx = new GridCustomSegmentEx(segment);
+                    }
+                }
+                tr.Commit();
+            }
+            return result;
         }
     }
 }
