@@ -409,11 +409,6 @@ namespace Autodesk.Aec.DatabaseServices
             }
         }
 
-        public bool Has(string name)
-        {
-            return !GetAt(name).IsNull;
-        }
-
         public ObjectId GetAt(string name)
         {
             if (m_database.Dictionaries.TryGetValue(DictionaryName, out List<DBObject> records))

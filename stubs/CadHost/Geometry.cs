@@ -56,8 +56,6 @@ namespace Autodesk.AutoCAD.Geometry
             return len == 0 ? this : new Vector2d(X / len, Y / len);
         }
 
-        public Vector2d Negate() => new Vector2d(-X, -Y);
-
         public double DotProduct(Vector2d v) => X * v.X + Y * v.Y;
 
         /// <summary>
@@ -161,8 +159,6 @@ namespace Autodesk.AutoCAD.Geometry
             return len == 0 ? this : this / len;
         }
 
-        public Vector3d Negate() => -this;
-
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
 
         public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
@@ -201,16 +197,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         public bool IsEqualTo(Vector3d v) => (this - v).Length <= Tolerance.Global.EqualVector;
 
-        /// <summary>
-        /// Any unit vector perpendicular to this one.
-        /// </summary>
-        public Vector3d GetPerpendicularVector()
-        {
-            Vector3d n = GetNormal();
-            Vector3d other = Math.Abs(n.X) < 0.9 ? XAxis : YAxis;
-            return n.CrossProduct(other).GetNormal();
-        }
-
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
@@ -241,13 +227,6 @@ namespace Autodesk.AutoCAD.Geometry
         public double DistanceTo(Point3d p) => (this - p).Length;
 
         public Vector3d GetAsVector() => new Vector3d(X, Y, Z);
-
-        public Point2d Convert2d(Plane plane)
-        {
-            plane.GetCoordinateSystem(out Point3d origin, out Vector3d xAxis, out Vector3d yAxis);
-            Vector3d v = this - origin;
-            return new Point2d(v.DotProduct(xAxis), v.DotProduct(yAxis));
-        }
 
         public Point3d TransformBy(Matrix3d m) => m.Apply(this);
 
@@ -316,8 +295,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         private double[] V => m_v ?? new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
 
-        public double this[int row, int column] => V[row * 4 + column];
-
         public static Matrix3d Identity => new Matrix3d(null);
 
         public static Matrix3d Displacement(Vector3d v) => new Matrix3d(new double[] { 1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1 });
@@ -378,11 +355,6 @@ namespace Autodesk.AutoCAD.Geometry
         /// this x m: m is applied first.
         /// </summary>
         public Matrix3d PostMultiplyBy(Matrix3d m) => this * m;
-
-        /// <summary>
-        /// m x this: this is applied first.
-        /// </summary>
-        public Matrix3d PreMultiplyBy(Matrix3d m) => m * this;
 
         public Matrix3d Inverse()
         {
@@ -611,8 +583,6 @@ namespace Autodesk.AutoCAD.Geometry
         public double StartAngle { get; private set; }
 
         public double EndAngle { get; private set; }
-
-        public bool IsClosed() => EndAngle - StartAngle >= 2 * Math.PI - 1e-12;
 
         public void SetAngles(double startAngle, double endAngle)
         {
