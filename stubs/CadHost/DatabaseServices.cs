@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using Autodesk.Aec.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
@@ -569,6 +570,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             DimStyleTableRecord standard = new DimStyleTableRecord { Name = "Standard" };
             standard.AddTo(this);
             Dimstyle = standard.ObjectId;
+            // Label bubble definitions besides the one the plug-in adds, so there is a style to choose.
+            DictionaryMultiViewBlockDefinition bubbles = new DictionaryMultiViewBlockDefinition(this);
+            bubbles.AddNewRecord("Hexagon Bubble", new DictionaryRecord { Description = "Hexagonal label bubble" });
+            bubbles.AddNewRecord("Square Bubble", new DictionaryRecord { Description = "Square label bubble" });
         }
 
         public TransactionManager TransactionManager { get; }

@@ -54,12 +54,17 @@ namespace ColumnGridEx.Tests
             {
                 m_dialogs.Enqueue(dialog);
             }
+            // An exception in a dialog's own handlers fails the test rather than opening the
+            // runtime's error dialog.
+            System.Threading.ThreadExceptionEventHandler failed = (sender, e) => Fail(e.Exception);
+            Application.ThreadException += failed;
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (sender, e) => AnswerDialog();
                 timer.Start();
                 CommandLine.Execute(command);
             }
+            Application.ThreadException -= failed;
             if (m_failure != null)
             {
                 throw new InvalidOperationException("A dialog action failed.", m_failure);
@@ -84,6 +89,37 @@ namespace ColumnGridEx.Tests
             {
                 // The dialog is closed so that the command ends and the test can fail.
                 m_failure = e;
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action once the current one has returned, so that the dialogs it opens run in
+        /// the host's own loop and are answered by the actions queued after it.
+        /// </summary>
+        public void Later(Form form, Action action)
+        {
+            form.BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Fail(e);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Keeps the failure and closes the open forms, so that the command ends and Run throws.
+        /// </summary>
+        private void Fail(Exception e)
+        {
+            m_failure = e;
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
                 form.Close();
             }
         }

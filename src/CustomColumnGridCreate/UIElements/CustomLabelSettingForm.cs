@@ -36,11 +36,12 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         public CustomLabelSettingForm(bool Xdirection, CustomConfigure configure, CustomConfigure customSettings)
         {
             InitializeComponent();
-            // Must follow InitializeComponent, because txNumber is created there.
-            InitializeAecControls();
 
             m_setting = configure;
             m_customSetting = customSettings;
+            // Must follow InitializeComponent, because txNumber is created there, and the
+            // settings above, which txNumber checks the label against.
+            InitializeAecControls();
 
             LoadLocalizedStrings();
 

@@ -473,6 +473,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         /// </summary>
         public void Configure_Change()
         {
+            // The rows are painted from Configure; a form's Refresh does not reach this nested
+            // grid on every runtime.
+            this.dgvGridLineLayout.Invalidate();
             if (this.ConfigureType == TypeOfConfigure.Distances)
             {
                 return;
@@ -782,7 +785,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             }
             if (index < 0)  // append
             {
-                this.dgvGridLineLayout.Rows.Add(new DataGridView());
+                this.dgvGridLineLayout.Rows.Add(new DataGridViewRow());
                 double initDistance = this.GetDoubleFromString(this.lsbPreSetValue.Items[0].ToString());
                 if (newPair == null)
                     Configure.Add(
@@ -2423,6 +2426,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             this.dgvGridLineLayout.Name = "dgvGridLineLayout";
             this.dgvGridLineLayout.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             this.dgvGridLineLayout.RowTemplate.Height = 24;
+            // A right click selects the cell under it on some runtimes, so whole rows are selected
+            // for the row menu to act on.
+            this.dgvGridLineLayout.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvGridLineLayout.StandardTab = true;
             this.dgvGridLineLayout.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnScroll);
             this.dgvGridLineLayout.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView1_CellMouseClick);
