@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Aec.ColumnGridEx;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
@@ -29,7 +30,14 @@ namespace ColumnGridEx.Tests
                 Assert.Equal(new double[] { 0, 3000, 6000, 4500 }, config.RetGridLineInfo[0].NumberDistances.Select(p => p.Distance));
                 Assert.Equal(new[] { "1", "2", "3", "4" }, ((IGridEditable)config).ArbitraryLabelsOfXDirection.Select(l => l.Label.LabelString));
                 HostSession.ClickPresets(HostSession.Page<GridTabRectangle>(form, 0), "9000");
-                config.RetGridLineInfo[0].NumberDistances[2].IsMainSegment = false;
+                // The third row's type is set to Sub in its cell, as a click on the cell offers.
+                DataGridView bays = HostSession.Find<DataGridView>(HostSession.Page<GridTabRectangle>(form, 0), "dgvGridLineLayout");
+                bays.Focus();
+                typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(bays, new object[] { new DataGridViewCellMouseEventArgs(2, 2, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                ComboBox type = HostSession.Find<ComboBox>(HostSession.Page<GridTabRectangle>(form, 0), "cbEmbededDistanceEdit");
+                Assert.True(type.Visible);
+                type.SelectedIndex = 1;
                 HostSession.Find<CheckBox>(form, "chkLabelDown").Checked = false;
                 HostSession.Press(form, "btnOK");
             });

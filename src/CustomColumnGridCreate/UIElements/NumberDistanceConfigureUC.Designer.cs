@@ -1649,7 +1649,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private void dataGridView1_Leave(object sender, EventArgs e)
         {
-            this.txFocusBox.Focus();
+            // Focus that moves on to the cell's edit box stays there; some runtimes raise this
+            // while the box takes the focus.
+            if (!this.cbEmbededDistanceEdit.Visible)
+                this.txFocusBox.Focus();
         }
 
 
