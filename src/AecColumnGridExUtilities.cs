@@ -92,8 +92,7 @@ namespace Autodesk.Aec.ColumnGridEx
         public static double GetEcsXAxisRotationFromUcsXAxis(Database db)
         {
             CoordinateSystem3d ucs = ActiveDocument.Editor.CurrentUserCoordinateSystem.CoordinateSystem3d;
-            Plane plane = new Plane(ucs.Origin, ucs.Zaxis);
-            plane.GetCoordinateSystem(out Point3d origin, out Vector3d ecsX, out Vector3d ecsY);
+            GetUcsPlane(db).GetCoordinateSystem(out Point3d origin, out Vector3d ecsX, out Vector3d ecsY);
             return ecsX.GetAngleTo(ucs.Xaxis, ucs.Zaxis);
         }
 
@@ -179,7 +178,7 @@ namespace Autodesk.Aec.ColumnGridEx
         /// </summary>
         public static string GetStringFromDistance(double value, int unit, int precision)
         {
-            return Math.Round(value, precision).ToString("0." + new string('#', precision), CultureInfo.InvariantCulture);
+            return GetDecimalString(value, precision);
         }
 
         public static string GetStringFromAngle(double degrees)
@@ -192,7 +191,12 @@ namespace Autodesk.Aec.ColumnGridEx
         /// </summary>
         public static string GetStringFromAngle(double degrees, int unit, int precision)
         {
-            return Math.Round(degrees, precision).ToString("0." + new string('#', precision), CultureInfo.InvariantCulture);
+            return GetDecimalString(degrees, precision);
+        }
+
+        private static string GetDecimalString(double value, int precision)
+        {
+            return Math.Round(value, precision).ToString("0." + new string('#', precision), CultureInfo.InvariantCulture);
         }
 
         public static double GetDistanceFromString(string text)
@@ -208,8 +212,13 @@ namespace Autodesk.Aec.ColumnGridEx
         public static double GetAngleFromString(string text)
         {
             double value;
-            double.TryParse(text.Trim().TrimEnd('°', 'd'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            TryParseAngle(text, out value);
             return value;
+        }
+
+        private static bool TryParseAngle(string text, out double value)
+        {
+            return double.TryParse(text.Trim().TrimEnd('°', 'd'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         /// <summary>
@@ -245,7 +254,7 @@ namespace Autodesk.Aec.ColumnGridEx
         public static bool IsAngleValid(string text, string fieldName, bool message)
         {
             double value;
-            bool valid = double.TryParse(text.Trim().TrimEnd('°', 'd'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            bool valid = TryParseAngle(text, out value);
             if (!valid && message)
             {
                 ShowAlert(fieldName + ": " + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_INVALID_NUMBER"));

@@ -70,12 +70,11 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                PromptEntityResult picked = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE")), out GridCustomSegmentEx segmentEx);
-                if (picked.Status != PromptStatus.OK)
+                GridCustomColumnEx gridEx = PickGridLineForWrite(tr, out GridCustomSegmentEx segmentEx);
+                if (gridEx == null)
                 {
                     return;
                 }
-                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(picked.ObjectId, OpenMode.ForWrite));
                 ColumnGrid grid = gridEx.Grid;
                 GridCustomSegmentEx newSegmentEx = segmentEx.Copy();
                 if (segmentEx.ExtendType == TypeOfExtension.Arc)
@@ -131,12 +130,11 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             using (Transaction tr = AcadApp.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                PromptEntityResult picked = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE")), out GridCustomSegmentEx segmentEx);
-                if (picked.Status != PromptStatus.OK)
+                GridCustomColumnEx gridEx = PickGridLineForWrite(tr, out GridCustomSegmentEx segmentEx);
+                if (gridEx == null)
                 {
                     return;
                 }
-                GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(picked.ObjectId, OpenMode.ForWrite));
                 // The handlers tell an edge line by the index it had among its parallels, which
                 // a new grid does not carry yet.
                 gridEx.ReSortGridLines();
@@ -322,6 +320,20 @@ namespace Autodesk.Aec.ColumnGridEx
                     return gridEx;
                 }
             }
+        }
+
+        /// <summary>
+        /// Asks for a grid line and opens its grid for write in the transaction; null when the
+        /// user cancels.
+        /// </summary>
+        private static GridCustomColumnEx PickGridLineForWrite(Transaction tr, out GridCustomSegmentEx segmentEx)
+        {
+            PromptEntityResult picked = PickGridLine(new PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_GRID_LINE")), out segmentEx);
+            if (picked.Status != PromptStatus.OK)
+            {
+                return null;
+            }
+            return GridCustomColumnEx.CreateFrom((ColumnGrid)tr.GetObject(picked.ObjectId, OpenMode.ForWrite));
         }
 
         /// <summary>

@@ -93,9 +93,7 @@ namespace ColumnGridEx.Tests
             }
             catch (Exception e)
             {
-                // The dialog is closed so that the command ends and the test can fail.
-                m_failure = e;
-                form.Close();
+                Fail(e);
             }
         }
 
