@@ -40,15 +40,15 @@ internal class PreViewPainter
     public void Draw()
     {
         Brush brush = Brushes.Purple;
-        var penDash = new Pen(brush);
+        using var penDash = new Pen(brush);
         // One dashed pen is shared by all grid lines. Its color and pattern are reset for every
         // grid line, so an editing line's style never carries over to the next one.
         penDash.DashPattern = new float[] { 5, 2, 15, 4 };
 
-        var penSolid = new Pen(brush);
+        using var penSolid = new Pen(brush);
         penSolid.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 
-        var penYellow = new Pen(Brushes.Red);
+        using var penYellow = new Pen(Brushes.Red);
         penYellow.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 
         var allLines = m_config.GetAllLinesForPreview(Graphics.VisibleClipBounds, offsetMargin);
@@ -58,8 +58,8 @@ internal class PreViewPainter
                 // The origin marker is a 12 x 12 square centered on MidPoint, 6 px to each side.
                 if (line.Type == Line.LineType.OPointDrawing)
                 {
-                    var brushA = new SolidBrush(Color.FromArgb(0, 0, 255));
-                    var OPointPen = new Pen(SystemBrushes.Desktop);
+                    using var brushA = new SolidBrush(Color.FromArgb(0, 0, 255));
+                    using var OPointPen = new Pen(SystemBrushes.Desktop);
                     OPointPen.Color = Color.FromArgb(0, 0, 255);
                     Graphics.FillRectangle(brushA,
                         new Rectangle((int)line.MidPoint.X - 6, (int)line.MidPoint.Y - 6, 12, 12));
@@ -117,18 +117,17 @@ internal class PreViewPainter
                         // zero, which the Font constructor rejects.
                         if (r <= 0) continue;
                         var content = line.ExtendAttributes.LeftTopLabel.Text;
-                        Font fonts;
                         // Font size grows with the bubble radius and shrinks with DPI. For
                         // example, r 30 at 96 DPI gives 60 / (3 * 0.96), about 20.8.
-                        fonts = fonts = new Font(SystemFonts.DialogFont.FontFamily,
+                        using var fonts = new Font(SystemFonts.DialogFont.FontFamily,
                             (float)(r * 2 / (3 * (Graphics.DpiX / 100))), FontStyle.Regular);
                         var sizes = (int)Graphics.MeasureString(content, fonts).Width;
                         var sizel = fonts.Height;
                         // Centers the text on the bubble center by offsetting half its measured
                         // width and half the font height.
                         var dOriginPoint = new DPoint(line.MidPoint.X - sizes / 2, line.MidPoint.Y - sizel / 2);
-                        Graphics.DrawString(content, fonts, new SolidBrush(penSolid.Color),
-                            dOriginPoint.ToPoint());
+                        using var textBrush = new SolidBrush(penSolid.Color);
+                        Graphics.DrawString(content, fonts, textBrush, dOriginPoint.ToPoint());
                         var rect = new Rectangle((int)(line.MidPoint.X - r), (int)(line.MidPoint.Y - r),
                             (int)(2 * r), (int)(2 * r));
                         if (line.ExtendAttributes.IsClockWise)

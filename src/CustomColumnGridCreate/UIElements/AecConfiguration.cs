@@ -56,7 +56,7 @@ public static class UIUtilities
     /// </summary>
     public static Size MeasureDisplayStringWidth(Graphics graphics, string measureString, Font stringFont)
     {
-        var format = new StringFormat();
+        using var format = new StringFormat();
         // DisplayFormatControl renders control characters as visible glyphs, so they count toward
         // the measured width.
         format.FormatFlags = StringFormatFlags.DisplayFormatControl;

@@ -751,11 +751,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
          public void SetToolTip( Control control, string tipText )
          {
 
-             // A control already in the map gets its handlers added again, so they can fire more
-             // than once per event.
              if (m_controlTipMap.ContainsKey(control) == true)
              {
                  ControlTipInfo tipInfo = m_controlTipMap[control];
+                 ReleaseEventHandleForControl(control);
                  AddEventHandleForControl(control);
                  if (tipInfo != null)
                  {

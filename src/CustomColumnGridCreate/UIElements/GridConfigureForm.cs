@@ -125,7 +125,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             Database db = doc.Database;
             AcEd.Editor ed = doc.Editor;
 
-            Transaction tr = doc.TransactionManager.StartTransaction();
+            using Transaction tr = doc.TransactionManager.StartTransaction();
             try
             {
                 AcEd.PromptEntityOptions options = new AcEd.PromptEntityOptions("\n" + StringResource.GetString("AECID_STR_COLUMN_GRID_EX_CMD_SELECT_COLUMNGRID_OBJ"));
@@ -1264,7 +1264,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 if (CurrentConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm dlg = new CustomLabelSettingForm(true, this.CurrentConfig.CustomSetting, m_customConfigure);
+                    using CustomLabelSettingForm dlg = new CustomLabelSettingForm(true, this.CurrentConfig.CustomSetting, m_customConfigure);
                     DialogResult result = dlg.ShowDialog();
                     if (DialogResult.OK == result)
                     {
@@ -1295,7 +1295,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 if (CurrentConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm dlg = new CustomLabelSettingForm(false, CurrentConfig.CustomSetting, m_customConfigure);
+                    using CustomLabelSettingForm dlg = new CustomLabelSettingForm(false, CurrentConfig.CustomSetting, m_customConfigure);
                     DialogResult result = dlg.ShowDialog();
                     if (DialogResult.OK == result)
                     {
@@ -1323,9 +1323,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         /// <param name="originalString"></param>
         void updateToolTip_displayString(ComboBox cbLabels, string originalString)
         {
+            using Graphics g = cbLabels.CreateGraphics();
             // A tooltip is shown only when the full text is wider than the combobox minus the
             // scrollbar width. Any old tooltip is released first so it isn't set twice.
-            if (UIUtilities.MeasureDisplayStringWidth(cbLabels.CreateGraphics(), originalString, cbLabels.Font).Width <=
+            if (UIUtilities.MeasureDisplayStringWidth(g, originalString, cbLabels.Font).Width <=
                 cbLabels.Width - SystemInformation.VerticalScrollBarWidth)
             {
                 m_tooltip.ReleaseToolTip(cbLabels);
@@ -1346,7 +1347,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         /// <returns></returns>
         static string GetDisplayString(ComboBox cbLabels, string originalString)
         {
-            Graphics g = cbLabels.CreateGraphics();
+            using Graphics g = cbLabels.CreateGraphics();
             Size displayStringSize = UIUtilities.MeasureDisplayStringWidth(g, originalString, cbLabels.Font);
             // Text that fits is returned whole. Otherwise characters are added one at a time until
             // the text plus "..." no longer fits.
@@ -1375,7 +1376,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         // for btnSelectLabelStyle.Click 
         private void btnSelectLabelStyle_Click(object sender, System.EventArgs e)
         {
-            MvBlockRefStyleSelectForm dlg = new MvBlockRefStyleSelectForm(this.CurrentConfig.CustomSetting.LabelStyleName);
+            using MvBlockRefStyleSelectForm dlg = new MvBlockRefStyleSelectForm(this.CurrentConfig.CustomSetting.LabelStyleName);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 CurrentConfig.CustomSetting.LabelStyleName = dlg.SelectedStyleName;
@@ -1452,7 +1453,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             IGridEditable editableGrid = CurrentConfig as IGridEditable;
             if (editableGrid != null)
                 editable = CurrentConfig.GridValidness.IsEditable;
-            GridAdvancedSetting advancedSetting = new GridAdvancedSetting(editable);
+            using GridAdvancedSetting advancedSetting = new GridAdvancedSetting(editable);
             GridAdvancedSetting.EditingData data = new GridAdvancedSetting.EditingData();
             data.m_bubbleExtension = customConfig.LabelExtension;
             data.m_gridExtension = customConfig.GridLineExtension;

@@ -1174,7 +1174,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // messages are suspended, index 3 is accepted without opening the form.
                 if (this.CreatedConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isX */ true, m_labelCustomSetting, m_labelCustomSetting);
+                    using CustomLabelSettingForm form = new CustomLabelSettingForm(/* isX */ true, m_labelCustomSetting, m_labelCustomSetting);
                     DialogResult dr = form.ShowDialog();
                     if (DialogResult.OK == dr)
                     {
@@ -1207,7 +1207,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 if (this.CreatedConfig.CustomSetting.IsMessageActive)
                 {
-                    CustomLabelSettingForm form = new CustomLabelSettingForm(/* isY */ false, m_labelCustomSetting, m_labelCustomSetting);
+                    using CustomLabelSettingForm form = new CustomLabelSettingForm(/* isY */ false, m_labelCustomSetting, m_labelCustomSetting);
                     DialogResult dr = form.ShowDialog();
                     if (DialogResult.OK == dr)
                     {
@@ -1232,7 +1232,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private void updateToolTip_displayString(ComboBox cbLabels, string originalString)
         {
-            SizeF displaySize = UIUtilities.MeasureDisplayStringWidth(cbLabels.CreateGraphics(), originalString, cbLabels.Font);
+            using Graphics graphics = cbLabels.CreateGraphics();
+            SizeF displaySize = UIUtilities.MeasureDisplayStringWidth(graphics, originalString, cbLabels.Font);
             // The tooltip exists only when the full text is wider than the combobox less the
             // scrollbar width, i.e. only when the item text is shown shortened.
             bool shouldCreate = displaySize.Width > cbLabels.Width - SystemInformation.VerticalScrollBarWidth/*scroll bar*/;
@@ -1253,7 +1254,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private static string GetDisplayString(ComboBox cbLabels, string originalString)
         {
-            Graphics graphics = cbLabels.CreateGraphics();
+            using Graphics graphics = cbLabels.CreateGraphics();
             SizeF displaySize = UIUtilities.MeasureDisplayStringWidth(graphics, originalString, cbLabels.Font);
             if (displaySize.Width <= cbLabels.Width - SystemInformation.VerticalScrollBarWidth/*scroll bar*/)
             {
@@ -1281,7 +1282,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private void btnSelectLabelStyle_Click(object sender, System.EventArgs e)
         {
-            MvBlockRefStyleSelectForm form = new MvBlockRefStyleSelectForm(this.CreatedConfig.CustomSetting.LabelStyleName);
+            using MvBlockRefStyleSelectForm form = new MvBlockRefStyleSelectForm(this.CreatedConfig.CustomSetting.LabelStyleName);
             DialogResult dr = form.ShowDialog();
             if (dr == DialogResult.OK)
             {
@@ -1380,7 +1381,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // together. Cancelling the form leaves all three unchanged.
             tempCustomConfigure.SuspendMessage();
 
-            GridLineAdvancedSetting form = new GridLineAdvancedSetting();
+            using GridLineAdvancedSetting form = new GridLineAdvancedSetting();
             GridLineAdvancedSetting.EditingData data = new GridLineAdvancedSetting.EditingData();
             {
                 data.m_bubbleExtension = tempCustomConfigure.LabelExtension;

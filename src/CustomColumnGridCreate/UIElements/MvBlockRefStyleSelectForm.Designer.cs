@@ -50,7 +50,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Autodesk.AutoCAD.DatabaseServices.TransactionManager transManager = db.TransactionManager;
-            Transaction trans = transManager.StartTransaction();
+            using Transaction trans = transManager.StartTransaction();
             int selectedIndex = -1;
             try
             {

@@ -1245,7 +1245,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 this.m_toolTipToShowPreSetValue.CloseTip();
             }
 
-            Graphics graphics = lsbPreSetValue.CreateGraphics();
+            using Graphics graphics = lsbPreSetValue.CreateGraphics();
             for (int i = 0; i < this.lsbPreSetValue.Items.Count; i++)
             {
                 Rectangle rect = this.lsbPreSetValue.GetItemRectangle(i);

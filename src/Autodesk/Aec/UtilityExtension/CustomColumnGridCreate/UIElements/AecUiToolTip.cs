@@ -31,8 +31,7 @@ namespace Autodesk.Aec.UtilityExtension.CustomColumnGridCreate.UIElements
             if (m_controlTipMap.ContainsKey(control))
             {
                 ControlTipInfo info = m_controlTipMap[control];
-                // Handlers are added again even when the control is already mapped, so calling
-                // this twice on one control attaches each handler twice.
+                ReleaseEventHandleForControl(control);
                 AddEventHandleForControl(control);
                 if (info != null)
                     info.tipText = tipText;
