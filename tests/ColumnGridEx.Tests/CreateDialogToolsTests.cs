@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -200,6 +201,39 @@ namespace ColumnGridEx.Tests
 
             Assert.Contains("<Value>5000</Value>", File.ReadAllText(file));
             Assert.Equal(new[] { "0,-600 0,3600", "5000,-600 5000,3600" }, CreateCommandTests.LocalSegments(Grid(host)).Take(2));
+        }
+
+        [Fact]
+        public void FractionalBaysOfTheLastDialogComeBackUnderAnotherCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                // Kept with a comma as the decimal mark in force, read back with a point.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                HostSession host = new HostSession();
+                host.Run("CUSTOMCOLUMNGRIDCREATE", "0,0;0", form => host.Later(form, () =>
+                {
+                    Control top = HostSession.Page<GridTabRectangle>(form, 0);
+                    HostSession.ClickPresets(top, "4500");
+                    // The bay's size is typed in its cell.
+                    DataGridView bays = HostSession.Find<DataGridView>(top, "dgvGridLineLayout");
+                    bays.Focus();
+                    typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(bays, new object[] { new DataGridViewCellMouseEventArgs(0, 1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                    HostSession.Find<ComboBox>(top, "cbEmbededDistanceEdit").Text = "4500.5";
+                    HostSession.ClickPresets(HostSession.Page<GridTabRectangle>(form, 2), "3000");
+                    HostSession.Find<Button>(form, "btnOK").PerformClick();
+                }));
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+                host.Run("CUSTOMCOLUMNGRIDCREATE", "0,0;0", form => HostSession.Press(form, "btnOK"));
+
+                Assert.Equal(4500.5, Grid(host).CustomGrid.Segments[1].StartPoint.X);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>

@@ -466,7 +466,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData
             }
             StandardLabelInfoCollection labelGenerator2 = new StandardLabelInfoCollection(
                      CustomSetting.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(CustomSetting.SkipCharacters),
-                    CustomSetting.SplitChar, CustomSetting.XLabelSortStyle);
+                    CustomSetting.SplitChar, CustomSetting.YLabelSortStyle);
             LabelInfo iniLabelInfo2 = CustomSetting.LabelSettingY.StartLabel;
             if (linesDistance.Count > 0)
             {

@@ -58,9 +58,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData
 			}
 			set
 			{
+				m_numberdistances.Change -= new NumberDistanceList.ConfigureChangeHandle( OnNDLChange );
 				m_numberdistances = value;
-				// The handler is attached to the new list, but the old list's handler is not
-				// removed, so the old list can still raise changes.
 				m_numberdistances.Change += new NumberDistanceList.ConfigureChangeHandle( OnNDLChange );
 			}
 		}

@@ -199,10 +199,11 @@ internal class Line
         {
             if (!IsArc)
             {
-                StartPoint.X += value.X - MidPoint.X;
-                StartPoint.Y += value.Y - MidPoint.Y;
-                EndPoint.X += value.X - MidPoint.X;
-                EndPoint.Y += value.Y - MidPoint.Y;
+                var midPoint = MidPoint;
+                StartPoint.X += value.X - midPoint.X;
+                StartPoint.Y += value.Y - midPoint.Y;
+                EndPoint.X += value.X - midPoint.X;
+                EndPoint.Y += value.Y - midPoint.Y;
             }
             else
             {
@@ -246,7 +247,7 @@ internal class Line
         {
             if (!IsArc) return Math.Sqrt(Math.Pow(StartPoint.X - EndPoint.X, 2) + Math.Pow(StartPoint.Y - EndPoint.Y, 2));
 
-            return 2 * Math.PI * R * (StartAngle + SweepAngle);
+            return R * SweepAngle;
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 
 namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 
@@ -306,6 +307,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     public void Reverse()
     {
         m_values.Reverse();
+        OnChange();
     }
 
     public int IndexOf(NumberDistancePair item)
@@ -330,6 +332,8 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     {
         var p = m_values[index];
         m_values.RemoveAt(index);
+        p.Change -= OnItemChange;
+        p.Change -= OnDataChange;
         OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, index, p));
     }
 
@@ -342,6 +346,8 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     {
         var index = IndexOf(item);
         var result = m_values.Remove(item);
+        item.Change -= OnItemChange;
+        item.Change -= OnDataChange;
         if (result) OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, index, item));
 
         return result;
@@ -378,6 +384,11 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     public void Clear()
     {
         var count = m_values.Count;
+        foreach (var item in m_values)
+        {
+            item.Change -= OnItemChange;
+            item.Change -= OnDataChange;
+        }
         m_values.Clear();
         for (var i = 0; i < count; i++)
             OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, (NumberDistancePair)null));
@@ -417,7 +428,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
             double tmpDouble;
             if (arraySub.Length == 3 &&
                 int.TryParse(arraySub[0], out tmpInt) &&
-                double.TryParse(arraySub[1], out tmpDouble))
+                double.TryParse(arraySub[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpDouble))
             {
                 var bValue = stringToBool(arraySub[2]);
                 if (convertUnit) tmpDouble *= AecColumnGridExUtilities.GetCurrentFactor();
@@ -439,8 +450,8 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         res += index + ";";
         for (var i = 0; i < Count; i++)
         {
-            var distance = this[i].Distance.ToString();
-            if (convertUnit) distance = (this[i].Distance / factor).ToString();
+            var distance = this[i].Distance.ToString(CultureInfo.InvariantCulture);
+            if (convertUnit) distance = (this[i].Distance / factor).ToString(CultureInfo.InvariantCulture);
 
             res += this[i].Number + "&" + distance + "&" + boolToString(this[i].IsMainSegment);
             res += ";";

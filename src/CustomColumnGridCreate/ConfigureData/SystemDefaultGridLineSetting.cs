@@ -94,7 +94,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData
             {
                 if (DialogRegistry.IsImperial)
                 {
-                    return 136.8;
+                    return 120;
                 }
                 else
                     return 3000;

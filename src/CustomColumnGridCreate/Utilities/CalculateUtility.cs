@@ -86,6 +86,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
                 {
                     end = start + line.SweepAngle;
                 }
+                // The tests below look at the covered range, whichever way the arc turns.
+                double low = Math.Min(start, end);
+                double high = Math.Max(start, end);
 
                 // The chord endpoints always bound the arc; the circle's axis extremes are added
                 // only when the sweep passes through them.
@@ -106,41 +109,41 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
                 }
                 else
                 {
-                    // The first four tests handle a decreasing sweep that crosses 0, -π/2, -π or
-                    // -3π/2. For example, start 0.1 and end -0.2 cross 0, so the rightmost point
+                    // The first four tests handle a range that covers 0, -π/2, -π or -3π/2. For
+                    // example, start 0.1 and end -0.2 cross 0, so the rightmost point
                     // MidPoint.X + R is added.
-                    if ((start >= 0) && (end <= 0))
+                    if ((high >= 0) && (low <= 0))
                     {
                         xs.Add(line.MidPoint.X + line.R);
                     }
-                    if ((start > -Math.PI / 2) && (end < -Math.PI / 2))
+                    if ((high > -Math.PI / 2) && (low < -Math.PI / 2))
                     {
                         ys.Add(line.MidPoint.Y - line.R);
                     }
-                    if ((start > -Math.PI) && (end < -Math.PI))
+                    if ((high > -Math.PI) && (low < -Math.PI))
                     {
                         xs.Add(line.MidPoint.X - line.R);
                     }
-                    if ((start > -3 * Math.PI / 2) && (end < -3 * Math.PI / 2))
+                    if ((high > -3 * Math.PI / 2) && (low < -3 * Math.PI / 2))
                     {
                         ys.Add(line.MidPoint.Y + line.R);
                     }
-                    // The last four tests handle an increasing sweep that crosses 0, π/2, π or
-                    // 3π/2. For example, start 1.0 and end 2.0 cross π/2, so the top point
-                    // MidPoint.Y + R is added.
-                    if ((start <= 0) && (0 <= end))
+                    // The last four tests handle a range that covers 0, π/2, π or 3π/2. For
+                    // example, start 1.0 and end 2.0 cross π/2, so the top point MidPoint.Y + R
+                    // is added.
+                    if ((low <= 0) && (0 <= high))
                     {
                         xs.Add(line.MidPoint.X + line.R);
                     }
-                    if ((start <= Math.PI / 2) && (Math.PI / 2 <= end))
+                    if ((low <= Math.PI / 2) && (Math.PI / 2 <= high))
                     {
                         ys.Add(line.MidPoint.Y + line.R);
                     }
-                    if ((start <= Math.PI) && (Math.PI <= end))
+                    if ((low <= Math.PI) && (Math.PI <= high))
                     {
                         xs.Add(line.MidPoint.X - line.R);
                     }
-                    if ((start <= 3 * Math.PI / 2) && (3 * Math.PI / 2 <= end))
+                    if ((low <= 3 * Math.PI / 2) && (3 * Math.PI / 2 <= high))
                     {
                         ys.Add(line.MidPoint.Y - line.R);
                     }
