@@ -128,10 +128,13 @@ namespace ColumnGridEx.Tests
                 PressOk(advanced, "txGridEndExtension");
             }, "Grid end extension: The value cannot be negative.", advanced =>
             {
-                // Default puts back the 900 too; the message still holds the dialog, so the click
-                // is raised directly.
-                Raise(HostSession.Find<Button>(advanced, "btnDefault"), "OnClick", EventArgs.Empty);
-                HostSession.Find<TextBox>(advanced, "txBubbleExtension").Text = "2000";
+                // Default, clicked once the message has closed, puts back the 900 too.
+                HostSession.Find<TextBox>(advanced, "txGridEndExtension").Text = "0";
+                advanced.BeginInvoke(new Action(() =>
+                {
+                    Raise(HostSession.Find<Button>(advanced, "btnDefault"), "OnClick", EventArgs.Empty);
+                    HostSession.Find<TextBox>(advanced, "txBubbleExtension").Text = "2000";
+                }));
             });
 
             Assert.Equal(600, grid.EnhancedData.GridLineExtension);

@@ -88,6 +88,33 @@ namespace ColumnGridEx.Tests
             Assert.All(grid.CustomGrid.Segments.Select(s => s.Curve).OfType<CircularArc2d>(), arc => Assert.True(arc.IsClockWise));
         }
 
+        /// <summary>
+        /// The edit dialog's tab leaves its edit mode for the general one, where Set From is
+        /// usable again, and for the read-only mode of a grid that fails the editability check,
+        /// where only Reset stays usable.
+        /// </summary>
+        [Fact]
+        public void SetFromComesBackAndResetStaysUsableInTheReadOnlyMode()
+        {
+            HostSession host = new HostSession();
+            CreateCommandTests.CreateRectangular(host, "0,0;0");
+            CreateCommandTests.CreateRadial(host, "50000,0;0");
+            Action<Form> check = form =>
+            {
+                IWorkingModeSwitchable tab = HostSession.All(form).OfType<GridTab>().Single(t => t.Visible) as IWorkingModeSwitchable;
+                TabPage page = HostSession.All((Control)tab).OfType<TabControl>().First().TabPages[0];
+                tab.Mode = WorkingMode.General;
+                Assert.True(HostSession.Find<Button>(page, "btnSetFrom").Enabled);
+                tab.Mode = WorkingMode.EditDisabled;
+                Assert.True(HostSession.Find<Button>(page, "btnClear").Enabled);
+                Assert.False(HostSession.Find<Button>(page, "btnSetFrom").Enabled);
+                Assert.False(HostSession.Find<DataGridView>(page, "dgvGridLineLayout").Enabled);
+                HostSession.Press(form, "btnCancel");
+            };
+            host.Run("CUSTOMCOLUMNGRIDEDIT", "0,5000", check);
+            host.Run("CUSTOMCOLUMNGRIDEDIT", "59000,0", check);
+        }
+
         [Fact]
         public void SetFromFillsTheCreateDialogWithAPickedGrid()
         {

@@ -129,14 +129,14 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             // Bubble extension always resets; the other two reset only when their boxes are
             // enabled, so locked fields keep the values the caller supplied. The Enabled state of
-            // txGridEndExtension stands for the enableEdit flag.
-            Data.m_bubbleExtension=SystemDefaultGridLineSetting.BubbleExtention;
+            // txGridEndExtension stands for the enableEdit flag. Only the boxes change; OK copies
+            // them to Data.
+            txBubbleExtension.Value=SystemDefaultGridLineSetting.BubbleExtention;
             if (txGridEndExtension.Enabled)
             {
-                Data.m_gridExtension=SystemDefaultGridLineSetting.GridLineExtend;
-                Data.m_gridEndExtension=SystemDefaultGridLineSetting.GridEndExtension;
+                txGridExtension.Value=SystemDefaultGridLineSetting.GridLineExtend;
+                txGridEndExtension.Value=SystemDefaultGridLineSetting.GridEndExtension;
             }
-            UpdateConfigureDataToUI();
         }
 
         private void btnHelp_Click(object sender, EventArgs e)

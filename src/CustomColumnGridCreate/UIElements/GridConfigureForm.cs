@@ -206,6 +206,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 ed.WriteMessage(ex.Message + "\n");
                 tr.Abort();
+                this.Visible = true;
             }
         }
         void OnClear()
@@ -777,8 +778,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             //This is for avoid unnecessary update here as follows.
             if (!m_uiChangeEventAvailable)
                 return;
-            // This handler runs for every label control event. Errors are swallowed, but the
-            // finally block still refreshes the preview.
+            // This handler runs for every label control event. Errors go to the command line, and
+            // the finally block still refreshes the preview.
             CustomConfigure customConfig = CurrentConfig.CustomSetting;
             try
             {
@@ -823,6 +824,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 {
                     customConfig.YLabelSortKind = SortStyle.Positive;
                     customConfig.StartLabelY = label.CreateLabel("", "1","");
+                    customConfig.YLabelSortStyle = Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle.Std;
                 }
                 else if (this.cbYLabels.SelectedIndex == 1)
                 {
@@ -882,8 +884,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     customConfigRadial.CustomSetting.IsClockWiseArc = customConfigRadial.ArcGridLineInfo[0].ClockWise;
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage(ex.Message + "\n");
             }
             finally
             {
@@ -1391,7 +1394,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 if (this.btnOK.Enabled)
                     this.btnOK.PerformClick();
             }
-            else if (e.KeyCode == Keys.Cancel)
+            else if (e.KeyCode == Keys.Escape)
             {
                 if (this.btnCancel.Enabled)
                     this.btnCancel.PerformClick();

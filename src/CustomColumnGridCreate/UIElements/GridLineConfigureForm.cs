@@ -1054,8 +1054,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         #region Buttons' Responses
         private void btnOK_Click(object sender, System.EventArgs e)
         {
-            UpdateValuesToRegistry();
             UpdateLabelConfigUIToData();
+            UpdateValuesToRegistry();
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

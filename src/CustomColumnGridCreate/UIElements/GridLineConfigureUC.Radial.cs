@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
@@ -222,6 +223,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         {
                             child.Enabled = true;
                         }
+                        btnSetFrom.Enabled = true;
                         break;
                     case WorkingMode.Edit:
                         foreach (Control child in this.Controls)
@@ -232,13 +234,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         break;
                     case WorkingMode.EditDisabled:
                         this.txIndepth.Text = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_VARIES");
-                        foreach (Control child in this.Controls)
+                        // btnClear sits in a panel of the table panel, so both stay enabled for it.
+                        foreach (Control child in this.Controls.Cast<Control>().Concat(this.tableLayoutPanel1.Controls.Cast<Control>()))
                         {
-                            if (child != btnClear)
+                            if (!child.Contains(btnClear))
                             {
                                 child.Enabled = false;
                             }
                         }
+                        btnSetFrom.Enabled = false;
                         break;
                     default:
                         throw new InvalidProgramException("Unexpected editing type.");

@@ -145,6 +145,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         {
                             child.Enabled = true;
                         }
+                        btnSetFrom.Enabled = true;
                         break;
                     case WorkingMode.Edit:
                         foreach (Control child in this.Controls)
@@ -154,13 +155,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         btnSetFrom.Enabled = false;
                         break;
                     case WorkingMode.EditDisabled:
+                        // btnClear sits in the table panel, which stays enabled for it.
                         foreach (Control child in this.Controls)
                         {
-                            if (child != btnClear)
+                            if (!child.Contains(btnClear))
                             {
                                 child.Enabled = false;
                             }
                         }
+                        btnSetFrom.Enabled = false;
                         break;
                     default:
                         throw new InvalidProgramException("Unexpected editing type.");

@@ -1882,7 +1882,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     if (int.TryParse(valueString, out int valueInt))
                     {
                         double valueData = valueInt;
-                        if (e.ColumnIndex == (int)ColumnType.DistanceOrAngle)
+                        if (e.ColumnIndex == (int)ColumnType.Number)
                         {
                             if (valueData < 0 || valueData > 100)
                             {
