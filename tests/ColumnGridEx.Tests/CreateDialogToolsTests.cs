@@ -226,10 +226,15 @@ namespace ColumnGridEx.Tests
                         .Invoke(bays, new object[] { new DataGridViewCellMouseEventArgs(0, 1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
                     HostSession.Find<ComboBox>(top, "cbEmbededDistanceEdit").Text = "4500.5";
                     HostSession.ClickPresets(HostSession.Page<GridTabRectangle>(form, 2), "3000");
+                    EditPreset(top, "6000", "6000.5");
                     HostSession.Find<Button>(form, "btnOK").PerformClick();
                 }));
                 CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-                host.Run("CUSTOMCOLUMNGRIDCREATE", "0,0;0", form => HostSession.Press(form, "btnOK"));
+                host.Run("CUSTOMCOLUMNGRIDCREATE", "0,0;0", form =>
+                {
+                    Assert.Contains("6000.5", HostSession.Find<ListBox>(HostSession.Page<GridTabRectangle>(form, 0), "lsbPreSetValue").Items.Cast<string>());
+                    HostSession.Press(form, "btnOK");
+                });
 
                 Assert.Equal(4500.5, Grid(host).CustomGrid.Segments[1].StartPoint.X);
             }

@@ -5,6 +5,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
+    using System.Globalization;
     using System.Text;
     using System.Windows.Forms;
     using System.Linq;
@@ -384,7 +385,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     double factor = (double)AecColumnGridExUtilities.GetCurrentFactor();
                     foreach (String number in splittedValues)
                     {
-                        if (Double.TryParse(number, out double value))
+                        if (Double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                         {
                             value = value * factor;
                             this.lsbPreSetValue.Items.Add(AecColumnGridExUtilities.GetStringFromDistance(value));
@@ -398,7 +399,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     this.lsbPreSetValue.Items.Clear();
                     foreach (String number in splittedValues)
                     {
-                        if (Double.TryParse(number, out double value))
+                        if (Double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                         {
                             String angleValue = AecColumnGridExUtilities.GetStringFromAngle(value);
 
@@ -2226,10 +2227,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
             foreach (Object obj in values)
             {
-                String value = obj.ToString().Trim();
+                String value = Convert.ToString(obj, CultureInfo.InvariantCulture).Trim();
                 if (value != "")
                 {
-                    sa = sa + obj.ToString() + ",";
+                    sa = sa + Convert.ToString(obj, CultureInfo.InvariantCulture) + ",";
                 }
             }
             sa = sa.TrimEnd(new char[] { ',' });
