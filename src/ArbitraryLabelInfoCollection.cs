@@ -168,7 +168,10 @@ namespace Autodesk.Aec.ColumnGridEx
                 // When the previous line has no label, the sub number restarts at 1 under this
                 // line's own main label.
                 if (!this[index - 1].HasLabel)
+                {
                     this[index].Label = new LabelInfo(this[index].Label.Parent, this[index].Label.PrefixString, this[index].Label.MainLabelString, "1");
+                    rightLabels.SetInitialLabel(this[index].Label);
+                }
                 else
                 {
                     rightLabels.SetInitialLabel(this[index - 1].Label);
@@ -289,8 +292,6 @@ namespace Autodesk.Aec.ColumnGridEx
         /// </summary>
         internal void ResetLabelSettings(CustomConfigure customConfigure, bool regenerate)
         {
-            if (this.Count == 0)
-                return;
             if (IsXDirection)
             {
                 m_labelSettings = new StandardLabelInfoCollection(
@@ -309,6 +310,8 @@ namespace Autodesk.Aec.ColumnGridEx
                     customConfigure.YLabelSortStyle);
                 m_labelSettings.SetInitialLabel(customConfigure.StartLabelY);
             }
+            if (this.Count == 0)
+                return;
             //此时label collection是没有initial lable的，所以如果第一条线的label是subgridlabel，就把它剔除出去。
             if (this[0].GridLine.ExtendAttributes.IsMainGrid == false)
             {
@@ -606,6 +609,15 @@ namespace Autodesk.Aec.ColumnGridEx
                 else
                     initialLabel = LabelCustomSetting.StartLabelY;
                 refreshCollection.SetInitialLabel(initialLabel);
+                // As in ResetLabelSettings: a sub first line starts from a sub slot, and every
+                // line up to index takes its slot.
+                if (this[0].GridLine.ExtendAttributes.IsMainGrid == false)
+                {
+                    refreshCollection.Insert(0, false);
+                    refreshCollection.RawList.RemoveAt(1);
+                }
+                for (int i = 1; i <= index; ++i)
+                    refreshCollection.Append(this[i].GridLine.ExtendAttributes.IsMainGrid, this[i].Label);
             }
             else
             {

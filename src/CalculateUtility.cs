@@ -99,8 +99,12 @@ namespace Autodesk.Aec.ColumnGridEx
             }
             else
             {
-                // Clockwise sweeps go toward negative angles: each test checks whether the arc
-                // crosses 0, -π/2, -π or -3π/2 on its way down.
+                // Clockwise sweeps go toward lower angles: each test checks whether the arc
+                // crosses π, π/2, 0, -π/2, -π or -3π/2 on its way down.
+                if (startangle >= (Math.PI) && endangle <= (Math.PI))
+                    pxs.Add(line.MidPoint.X - line.R);
+                if (startangle >= (Math.PI / 2) && endangle <= (Math.PI / 2))
+                    pys.Add(line.MidPoint.Y + line.R);
                 if (startangle >= 0 && endangle <= 0)
                     pxs.Add(line.MidPoint.X + line.R);
                 if (startangle > (-Math.PI / 2) && endangle < (-Math.PI / 2))

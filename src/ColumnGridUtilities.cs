@@ -20,8 +20,8 @@ namespace Autodesk.Aec.ColumnGridEx
     {
         public static void SortPointList(List<Point3d> points, Point3d startPoint, Point3d endPoint)
         {
-            // Two or fewer points are left in their given order.
-            if (points.Count <= 2)
+            // Fewer than two points need no order.
+            if (points.Count < 2)
                 return;
 
             List<Point3d> pointList = new List<Point3d>();

@@ -282,10 +282,9 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
             }
 
-            // Reordering runs only when the two lists line up one-to-one. A label at position i
-            // whose line sits earlier in the grid line list is moved forward to that index.
-            // Example: labels on [B, A] with grid lines [A, B] gives i = 1, A at index 0, so the
-            // label moves to 0.
+            // Reordering runs only when the two lists line up one-to-one. The label of grid line i
+            // is moved forward to index i when it sits later. Example: labels on [C, B, A] with
+            // grid lines [A, B, C] move A to 0, giving [A, C, B], then B to 1.
             if (gridlines.Count == arbitraryLabels.Count)
             {
                 List<CustomColumnGridCreate.ConfigureData.Line> lines = new List<CustomColumnGridCreate.ConfigureData.Line>();
@@ -295,11 +294,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
                 for (int i = 0; i < lines.Count; i++)
                 {
-                    // The positions were taken before any moves, so each index refers to the order
-                    // before reordering began.
-                    int index = gridlines.IndexOf(lines[i]);
-                    if (index < i && index >= 0)
-                        arbitraryLabels.MoveForward(i, index);
+                    // lines follows each move, so each index refers to the current order.
+                    int index = lines.IndexOf(gridlines[i]);
+                    if (index > i)
+                    {
+                        arbitraryLabels.MoveForward(index, i);
+                        lines.RemoveAt(index);
+                        lines.Insert(i, gridlines[i]);
+                    }
                 }
             }
         }

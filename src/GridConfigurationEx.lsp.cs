@@ -210,20 +210,18 @@ namespace Autodesk.Aec.ColumnGridEx
             else if (segment.Segment.IsCurveCircularArc2d)
             {
                 CircularArc2d arcLine = segment.Segment.Curve as CircularArc2d;
-                // This flag is set on the Line that is replaced in the arc branch that follows, so
-                // the IsClockWise value does not reach the returned Line.
-                line.ExtendAttributes.IsClockWise = arcLine.IsClockWise;
-                // Counterclockwise arcs start at the arc's start point and clockwise arcs at its
-                // end point, with the sweep taken as the absolute angle difference.
+                // Both start at the arc's start point, with the sweep taken as the absolute angle
+                // difference; a clockwise line keeps the arc's flag and sweeps back from there.
                 if (arcLine.IsClockWise == false)
                 {
                     line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.StartPoint.X, arcLine.StartPoint.Y), Math.Abs(arcLine.EndAngle - arcLine.StartAngle));
                 }
                 else
                 {
-                    line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.EndPoint.X, arcLine.EndPoint.Y), Math.Abs(arcLine.StartAngle - arcLine.EndAngle));
+                    line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.StartPoint.X, arcLine.StartPoint.Y), Math.Abs(arcLine.StartAngle - arcLine.EndAngle));
                 }
                 line.IsArc = true;
+                line.ExtendAttributes.IsClockWise = arcLine.IsClockWise;
             }
 
             line.ExtendAttributes.ExtendType = segment.ExtendType;

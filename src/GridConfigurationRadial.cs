@@ -309,7 +309,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     // When a spoke lands a full turn past the first spoke, for example first at 0
                     // and total reaching 360, it lies on the first spoke; one of the two is
                     // flagged duplicated so it is neither previewed nor created.
-                    if (EqualityUtility.FuzzyEqualAngles(System.Math.Abs(roottotal - info.NumberDistances[0].Distance), 360.0))
+                    if (EqualityUtility.FuzzyEqualAngles(System.Math.Abs(roottotal - startAngle), 360.0))
                     { 
                         // Counter-clockwise with positive label order drops the closing spoke;
                         // otherwise every line of the first angular entry is flagged instead.
@@ -520,13 +520,13 @@ namespace Autodesk.Aec.ColumnGridEx
                         CustomSetting.IsClockWiseArc = false;
                         // get the arc first
                         NumberDistanceList nds = ArcGridLineInfo[0].NumberDistances;
-                        // V parameters are spoke angles in radians; the first is kept as the first
-                        // distance and each later one becomes the gap in degrees; zero parameters
+                        // V parameters are spoke angles in radians; the first becomes the first
+                        // distance and each later one the gap, both in degrees; zero parameters
                         // are skipped.
                         if (grid.BaseGrid.VParameters.Count > 0)
                         {
                             double pre = grid.BaseGrid.VParameters[0];
-                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre, true));
+                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre * 180.0 / 3.1415926535897931, true));
                             for (int i = 1; i < grid.BaseGrid.VParameters.Count; ++i)
                             {
                                 double t2 = grid.BaseGrid.VParameters[i];
@@ -546,13 +546,11 @@ namespace Autodesk.Aec.ColumnGridEx
                         }
                         // get the independ
                         nds = ArcGridLineInfo[1].NumberDistances;
-                        // Two zero-distance entries are added when U parameters exist, and only
-                        // one when there are none.
+                        // One zero-distance entry: the first ring lies at the start depth.
                         nds.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
                         if (grid.BaseGrid.UParameters.Count > 0)
                         {
                             double pre = grid.BaseGrid.UParameters[0];
-                            nds.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
                             // The first U parameter sets the start depth of both lists; later ones
                             // become radial gaps.
                             ArcGridLineInfo[0].IniIndepth = pre;

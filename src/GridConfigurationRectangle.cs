@@ -166,6 +166,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     AecColumnGridExUtilities.AecAssert("Grid type in-consistent");                   
                     return false;
                 case GridType.RectangularGrid:
+                    Clear();
                     // Extensions are zeroed because a layout grid read back here carries none, and
                     // stale settings from an earlier setup would lengthen every line.
                     CustomSetting.GridEndExtension = 0;
@@ -782,7 +783,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     // rejects Arc lines in the same way.
                     if (line1.ExtendAttributes.ExtendType != TypeOfExtension.Axes)
                     {
-                        if (line1.MidPoint.X < line2.MidPoint.X)
+                        if (line1.MidPoint.X < line2.MidPoint.X && !EqualityUtility.FuzzyEqualDistances(line1.MidPoint.X, line2.MidPoint.X))
                         {
                             return -1;
                         }
@@ -806,7 +807,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 {// 纵向排序
                     if (line1.ExtendAttributes.ExtendType != TypeOfExtension.Arc)
                     {
-                        if (line1.MidPoint.Y < line2.MidPoint.Y)
+                        if (line1.MidPoint.Y < line2.MidPoint.Y && !EqualityUtility.FuzzyEqualDistances(line1.MidPoint.Y, line2.MidPoint.Y))
                         {
                             return -1;
                         }

@@ -15,16 +15,16 @@ namespace Autodesk.Aec.ColumnGridEx
         //包含用户输入数据集合
         private CustomColumnGridCreate.ConfigureData.NumberDistanceList m_numberdistances = new CustomColumnGridCreate.ConfigureData.NumberDistanceList();
         /// <summary>
-        /// The setter removes the handler before adding it, so setting the same list again does not
-        /// subscribe twice. The old list keeps its subscription.
+        /// The setter moves the handler from the old list to the new one, so setting the same list
+        /// again does not subscribe twice.
         /// </summary>
         public CustomColumnGridCreate.ConfigureData.NumberDistanceList NumberDistances
         {
             get { return m_numberdistances; }
             set
             {
-                m_numberdistances = value;
                 m_numberdistances.Change -= new CustomColumnGridCreate.ConfigureData.NumberDistanceList.ConfigureChangeHandle(OnNDLChange);
+                m_numberdistances = value;
                 m_numberdistances.Change += new CustomColumnGridCreate.ConfigureData.NumberDistanceList.ConfigureChangeHandle(OnNDLChange);
             }
         }
@@ -95,6 +95,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
         public GridConfigureInfo()
         {
+            m_numberdistances.Change += new CustomColumnGridCreate.ConfigureData.NumberDistanceList.ConfigureChangeHandle(OnNDLChange);
             this.IsEditing = false;
         }
 

@@ -109,8 +109,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 double currentFactor = AecColumnGridExUtilities.GetCurrentFactor();
                 if (DialogRegistry.IsImperial)
                 {
-                    // Unlike the other imperial values, this one is not a whole number.
-                    return 136.80 * currentFactor;
+                    return 120.0 * currentFactor; // 加了一个换算因子
                 }
                 else
                 {

@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Xunit;
+using CalculateUtility = Autodesk.Aec.ColumnGridEx.CalculateUtility;
+using GridConfigurationRadialCreate = Autodesk.Aec.ColumnGridEx.GridConfigurationRadialCreate;
+using TypeOfExtension = Autodesk.Aec.ColumnGridEx.TypeOfExtension;
 
 namespace ColumnGridEx.Tests
 {
@@ -107,6 +111,31 @@ namespace ColumnGridEx.Tests
                 .Select(s => Math.Round((s.EndPoint - s.StartPoint).Angle * 180 / Math.PI, 6)).ToList();
             Assert.Equal(new double[] { 0, 30, 60, 90, 150 }, spokes);
             Assert.Equal(8400, grid.CustomGrid.Segments[0].StartPoint.GetDistanceTo(Point2d.Origin), 6);
+        }
+
+        [Fact]
+        public void AClockwiseFullCircleGetsEachSpokeOnce()
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Autodesk.AutoCAD.ApplicationServices.Document();
+            GridConfigurationRadialCreate config = new GridConfigurationRadialCreate();
+            int changes = 0;
+            config.Change += () => changes++;
+            config.ArcGridLineInfo[0].ClockWise = true;
+            config.ArcGridLineInfo[0].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 30, true));
+            config.ArcGridLineInfo[0].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(4, 90, true));
+            config.ArcGridLineInfo[1].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 3000, true));
+            // The dialog hears changes to the lists the configuration starts with.
+            Assert.Equal(4, changes);
+            config.RegenerateGridLinesAndLabels();
+            Assert.Equal(4, config.GetAllLinesToGenerate().Count(l => l.ExtendAttributes.ExtendType == TypeOfExtension.Axes));
+        }
+
+        [Fact]
+        public void ThePreviewBoxTakesInTheTopOfAClockwiseArc()
+        {
+            Line arc = new Line(new DPoint(0, 0), new DPoint(-1000 * Math.Sqrt(0.5), 1000 * Math.Sqrt(0.5)), Math.PI / 2);
+            arc.ExtendAttributes.IsClockWise = true;
+            Assert.Equal(1000, CalculateUtility.GetMXYFrom(arc, true).Y, 6);
         }
 
         [Fact]

@@ -59,6 +59,14 @@ namespace ColumnGridEx.Tests
 
             // No overall dimensions: the spans at both end spokes, the angles outside and inside.
             Assert.Equal(new double[] { 6000, 3000, 6000, 3000, 30, 30, 30, 60, 30, 30, 30, 60 }, Measurements(host));
+
+            // In an imperial drawing the dimensions lie 120 beyond the lines, 3000 / 25 as every
+            // other default.
+            host = new HostSession();
+            grid = CreateCommandTests.CreateRectangular(host, "0,0;0");
+            host.Database.IsImperial = true;
+            host.Run("CUSTOMCOLUMNGRIDDIMENSIONADD", At(grid, 0, 5000) + ";No");
+            Assert.Equal(World(grid, -720, 0), host.Entities.OfType<RotatedDimension>().First().DimLinePoint);
         }
 
         [Fact]

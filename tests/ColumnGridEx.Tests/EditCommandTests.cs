@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Aec.ColumnGridEx;
+using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData;
 using Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.Structural.DatabaseServices;
@@ -86,6 +87,38 @@ namespace ColumnGridEx.Tests
             Assert.True(grid.EnhancedData.IsArcClockwise);
             Assert.Equal(4, grid.CustomGrid.Segments.Count(s => s.Curve is LineSegment2d));
             Assert.All(grid.CustomGrid.Segments.Select(s => s.Curve).OfType<CircularArc2d>(), arc => Assert.True(arc.IsClockWise));
+        }
+
+        [Fact]
+        public void LayoutGridsAreReadWithTheirOwnBaysOnly()
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Autodesk.AutoCAD.ApplicationServices.Document();
+            GridConfigurationRectangleCreate rectangle = new GridConfigurationRectangleCreate();
+            rectangle.RetGridLineInfo[0].NumberDistances.Add(new NumberDistanceList.NumberDistancePair(1, 4500, true));
+            ColumnGrid layout = new ColumnGrid { GridType = GridType.RectangularGrid };
+            layout.BaseGrid.UParameters.AddRange(new double[] { 0, 3000, 6000 });
+            Assert.True(rectangle.GetConfigurationFromGrid(layout));
+            Assert.Equal(new double[] { 0, 3000 }, rectangle.RetGridLineInfo[0].NumberDistances.Select(p => p.Distance));
+
+            // Spokes at 30 and 90 degrees, rings at 9000 and 12000.
+            ColumnGrid radial = new ColumnGrid { GridType = GridType.Radial };
+            radial.BaseGrid.VParameters.AddRange(new[] { Math.PI / 6, Math.PI / 2 });
+            radial.BaseGrid.UParameters.AddRange(new double[] { 9000, 12000 });
+            GridConfigurationRadialCreate config = new GridConfigurationRadialCreate();
+            Assert.True(config.GetConfigurationFromGrid(radial));
+            Assert.Equal(new double[] { 30, 60 }, config.ArcGridLineInfo[0].NumberDistances.Select(p => Math.Round(p.Distance, 6)));
+            Assert.Equal(new double[] { 0, 3000 }, config.ArcGridLineInfo[1].NumberDistances.Select(p => p.Distance));
+        }
+
+        [Fact]
+        public void AClockwiseRingReadAsALineGivesTheSameClockwiseArc()
+        {
+            CircularArc2d arc = new CircularArc2d(Point2d.Origin, 9000, Math.PI / 6, Math.PI / 2, Vector2d.XAxis, true);
+            var line = GridConfiguration.ConvertSegmentToLine(new GridCustomSegmentEx(new GridCustomSegment(arc)));
+            CircularArc2d back = Assert.IsType<CircularArc2d>(GridConfiguration.ConvertLineToSegment(line).Segment.Curve);
+            Assert.True(back.IsClockWise);
+            Assert.Equal(arc.StartPoint, back.StartPoint);
+            Assert.Equal(arc.EndPoint, back.EndPoint);
         }
 
         [Fact]

@@ -72,6 +72,20 @@ namespace ColumnGridEx.Tests
         }
 
         [Fact]
+        public void ALineSetToSubAfterAnUnlabeledLineRenumbersTheLinesAfterIt()
+        {
+            StandardLabelInfoCollection settings = new StandardLabelInfoCollection(true, new char[0], '.', SortingStyle.Std);
+            ArbitraryLabelInfo[] lines = new[] { "1", null, "3", "4" }.Select(text => new ArbitraryLabelInfo
+            {
+                GridLine = new Line(),
+                SubLabelN = new SubArbitraryLabelInfo(0, text == null ? null : settings.Parse(text))
+            }).ToArray();
+            ArbitraryLabelInfoCollection labels = new ArbitraryLabelInfoCollection(lines, settings, true);
+            labels.ResetMainSubGridLine(2, false);
+            Assert.Equal(new[] { "1", null, "3.1", "4" }, labels.Select(l => l.Label?.LabelString));
+        }
+
+        [Fact]
         public void RingsOfARadialGridAreNumberedInTheVerticalStyle()
         {
             Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Autodesk.AutoCAD.ApplicationServices.Document();
