@@ -378,9 +378,9 @@ namespace Autodesk.Aec.ColumnGridEx
             for (int i = 0; i < arcSegments.Length; i++)
             {
                 // The first arc is the standard that every other arc must match for direction and
-                // start and end angles. If that first arc is not a CircularArc2d, the cast gives
-                // null and the next line would throw.
-                GridCustomSegmentEx standardArc = arcSegments[0];
+                // start and end angles. A segment here that is not a CircularArc2d is not taken as
+                // the standard; it gets a line type error below.
+                GridCustomSegmentEx standardArc = arcSegments.FirstOrDefault(s => s.Segment.IsCurveCircularArc2d);
                 GridCustomSegmentEx arcSegment = arcSegments[i];
                 //Must be of CircularArc2d type.
                 if (!arcSegment.Segment.IsCurveCircularArc2d)
@@ -770,10 +770,6 @@ namespace Autodesk.Aec.ColumnGridEx
             Vector2d referenceVector = this.getStartVector();
             double angle1 = CalculateUtility.GetClockWiseRotationTo(vector1, referenceVector);
             double angle2 = CalculateUtility.GetClockWiseRotationTo(vector2, referenceVector);
-            if (EqualityUtility.FuzzyEqualAngles(angle1, angle2))
-            {
-                return 0;
-            }
             // A clockwise rotation that comes out as a full turn is the same direction as the
             // start vector, so it is folded to 0. This way an axis along the start vector sorts
             // first and not last.
@@ -784,6 +780,10 @@ namespace Autodesk.Aec.ColumnGridEx
             if (EqualityUtility.FuzzyEqualAngles(angle2, 2 * Math.PI))
             {
                 angle2 = 0;
+            }
+            if (EqualityUtility.FuzzyEqualAngles(angle1, angle2))
+            {
+                return 0;
             }
             if (angle1 < angle2)
             {

@@ -650,7 +650,7 @@ namespace Autodesk.Aec.ColumnGridEx
 			List<GridCustomSegmentEx> segmentsIntersect = new List<GridCustomSegmentEx>();
 			foreach(GridCustomSegmentEx seg in segments1)
 			{
-				if(IsSegmentIntersectLine(seg, end))
+				if(end != null && IsSegmentIntersectLine(seg, end))
 				{
 					segmentsIntersect.Add(seg);
 				}
@@ -661,7 +661,7 @@ namespace Autodesk.Aec.ColumnGridEx
 		private GridCustomSegmentEx GetNearestSegmentAfterAdded(GridCustomSegmentEx segmentAdded, GridCustomSegmentEx[] segmentsIncludeAdded)
 		{
 			// The added line must be one of two or more parallels; otherwise there is no inner
-			// neighbour and the result is null. Callers that dereference it then fail.
+			// neighbour and the result is null, and no crossing line is stretched.
 			if(segmentsIncludeAdded.Length <= 1)
 				return null;
 			if(segmentAdded.Index == 0)
@@ -833,7 +833,7 @@ namespace Autodesk.Aec.ColumnGridEx
 						GridValidateResult.SegmentValidInfo info = new GridValidateResult.SegmentValidInfo(GridValidateResult.ValidType.OK);
 						info.SegmentValidType = GridValidateResult.ValidType.GridLineExtensionError;
 						info.GridLineExtensionOverrideP = true;
-						info.GridLineExtensionP = (ptStart.X - startPosition);
+						info.GridLineExtensionP = (startPosition - ptStart.X);
 						infos.Add(info);
 					}
 					// The expected right end is startPosition plus gross minus gridEndExtension,

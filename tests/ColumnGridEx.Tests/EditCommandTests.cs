@@ -61,6 +61,21 @@ namespace ColumnGridEx.Tests
         }
 
         [Fact]
+        public void EditKeepsTheLeftEndOfALineExtendedToTheLeftOnly()
+        {
+            HostSession host = new HostSession();
+            ColumnGrid grid = CreateCommandTests.CreateRectangular(host, "0,0;0",
+                form => HostSession.ClickPresets(HostSession.Page<GridTabRectangle>(form, 3), "7500", "7500"));
+            // The line at 10500 is set on the left side only, so it reaches out to the left only;
+            // its left end is moved, as a grip does.
+            GridCustomSegment line = grid.CustomGrid.Segments.Single(s => s.StartPoint.Y == 10500);
+            line.Curve = new LineSegment2d(new Point2d(-1000, 10500), line.EndPoint);
+
+            host.Run("CUSTOMCOLUMNGRIDEDIT", "0,5000", form => HostSession.Press(form, "btnOK"));
+            Assert.Contains("-1000,10500 13050,10500", CreateCommandTests.LocalSegments(grid));
+        }
+
+        [Fact]
         public void EditOfAClockwiseRadialGridKeepsItClockwise()
         {
             HostSession host = new HostSession();

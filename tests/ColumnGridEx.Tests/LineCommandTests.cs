@@ -107,6 +107,25 @@ namespace ColumnGridEx.Tests
         }
 
         [Fact]
+        public void AddingTheOnlyLineAcrossStretchesNoCrossingLine()
+        {
+            HostSession host = new HostSession();
+            ColumnGrid grid = CreateCommandTests.CreateRectangular(host, "1000,2000;30");
+            GridCustomSegmentEx bottom = new GridCustomSegmentEx(grid.CustomGrid.Segments[4]);
+            foreach (double y in new double[] { 0, 7500, 10500, 15000 })
+            {
+                host.Run(Remove, At(grid, 1500, y));
+            }
+            List<string> lines = CreateCommandTests.LocalSegments(grid);
+
+            // With no line across left to pick, the add job's own steps are taken directly.
+            GridCustomSegmentEx added = bottom.Copy();
+            grid.CustomGrid.Segments.Add(added.Segment);
+            GridCustomColumnEx.CreateFrom(grid).OnSegmentAdded(added);
+            Assert.Equal(lines.Concat(new[] { "-600,0 14100,0" }), CreateCommandTests.LocalSegments(grid));
+        }
+
+        [Fact]
         public void EscInTheDragOrAPickOffTheLinesChangesNothing()
         {
             HostSession host = new HostSession();
