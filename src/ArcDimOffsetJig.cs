@@ -24,7 +24,7 @@ namespace Autodesk.Aec.ColumnGridEx
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            Transaction transaction = doc.TransactionManager.StartTransaction();
+            using Transaction transaction = doc.TransactionManager.StartTransaction();
             try
             {
                 // Generate new dimension point

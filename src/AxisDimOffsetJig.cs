@@ -28,7 +28,7 @@ namespace Autodesk.Aec.ColumnGridEx
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            Transaction transaction = doc.TransactionManager.StartTransaction();
+            using Transaction transaction = doc.TransactionManager.StartTransaction();
             try
             {
                 // Generate new dimension point
@@ -38,6 +38,10 @@ namespace Autodesk.Aec.ColumnGridEx
                 Autodesk.Aec.DatabaseServices.GridCustomSegment seg2 = columnEx.GetSegmentFromId(segmentId2);
                 Autodesk.AutoCAD.Geometry.LineSegment2d ln1 = seg1.Curve as Autodesk.AutoCAD.Geometry.LineSegment2d;
                 Autodesk.AutoCAD.Geometry.LineSegment2d ln2 = seg2.Curve as Autodesk.AutoCAD.Geometry.LineSegment2d;
+                if (ln1 == null || ln2 == null)
+                {
+                    throw new InvalidProgramException("Axis dimension offset jig error - invalid line.");
+                }
 
                 // Elevation comes from the unprojected pick point, matching how the linear jig
                 // treats the cursor.
@@ -63,13 +67,6 @@ namespace Autodesk.Aec.ColumnGridEx
                 m_line2.TransformBy(columnGrid.Ecs);
                 startPt2 = m_line2.StartPoint;
                 endPt2 = m_line2.EndPoint;
-
-                // This check runs after ln1 and ln2 are dereferenced above, so non-line segments
-                // fail there first; either way the catch below handles it.
-                if (ln1 == null || ln2 == null)
-                {
-                    throw new InvalidProgramException("Axis dimension offset jig error - invalid line.");
-                }
 
                 Point2d iPt;
                 Point3d centerPt;

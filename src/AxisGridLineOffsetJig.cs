@@ -75,14 +75,17 @@ namespace Autodesk.Aec.ColumnGridEx
 		/// </summary>
 		/// <returns></returns>
 		protected override bool Update() {
+			// A pick exactly on the center gives no direction, so the line stays as it was.
+			if ( m_selectedPoint == m_center ) {
+				return false;
+			}
 			Line l = base.Entity as Line;
 			//To make the line reverse available.
 			l.StartPoint = new Point3d();
 			l.EndPoint = new Point3d();
 			Vector3d v = m_selectedPoint - m_center;
 			// Normalizing keeps the offset line the same length as the base line, e.g. distances 2
-			// and 5 give a line of length 3 from radius 2 to 5. A pick exactly on the center gives
-			// a zero vector here.
+			// and 5 give a line of length 3 from radius 2 to 5.
 			v /= v.Length;
 			l.StartPoint = m_center + v * distance1;
 			l.EndPoint = m_center + v * distance2;

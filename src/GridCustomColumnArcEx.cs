@@ -437,12 +437,6 @@ namespace Autodesk.Aec.ColumnGridEx
             Vector2d centerLine = getStartVector();
             double angle1 = CalculateUtility.GetClockWiseRotationTo(v1, centerLine);
             double angle2 = CalculateUtility.GetClockWiseRotationTo(v2, centerLine);
-            // Fuzzy-equal angles are treated as equal before the 2π fold. Example: 0.0 and 6.2831
-            // are first folded to 0 and 0, and then compare as equal.
-            if (EqualityUtility.FuzzyEqualAngles(angle1, angle2))
-            {
-                return 0;
-            }
             if (EqualityUtility.FuzzyEqualAngles(angle1, 2 * Math.PI))
             {
                 angle1 = 0;
@@ -451,8 +445,12 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 angle2 = 0;
             }
-            // There is no 0 result past this point, so two different lines at the same angle on
-            // opposite sides of the center sort by call order.
+            // Fuzzy-equal angles are treated as equal after the 2π fold. Example: 0.0 and 6.2831
+            // are first folded to 0 and 0, and then compare as equal.
+            if (EqualityUtility.FuzzyEqualAngles(angle1, angle2))
+            {
+                return 0;
+            }
             if (angle1 < angle2)
             {
                 return -1;

@@ -83,13 +83,17 @@ namespace Autodesk.Aec.ColumnGridEx
 
         protected override bool Update()
         {
+            // A cursor exactly on the centre gives no direction, so the line stays as it was.
+            if (m_selectedPoint == m_center)
+            {
+                return false;
+            }
             Line line = Entity as Line;
             line.StartPoint = new Point3d();
             line.EndPoint = new Point3d();
 
             Vector3d vec = m_selectedPoint - m_center;
-            // Unit direction from centre to cursor; a cursor exactly on the centre gives zero
-            // length and an undefined direction.
+            // Unit direction from centre to cursor.
             vec /= vec.Length;
 
             if (m_bCrossCenter)

@@ -32,7 +32,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // after works through dimId.
             AecColumnGridExUtilities.CloseObject(dimension);    //完成草绘，继续使用临时内存的dimension已经是没有意义了，应该让dimension接受autocad manager的接管
 
-            Db.Transaction trans = transMan.StartTransaction();
+            using Db.Transaction trans = transMan.StartTransaction();
             try
             {
                 // The cast is unchecked, so a non-dimension id would throw inside the try and end
@@ -88,7 +88,7 @@ namespace Autodesk.Aec.ColumnGridEx
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Db.TransactionManager transMan = db.TransactionManager;
 
-            Db.Transaction trans = transMan.StartTransaction();
+            using Db.Transaction trans = transMan.StartTransaction();
             int linearFormat = 4;
             int angularFormat = 2;
             double scale = 1;
@@ -148,7 +148,7 @@ namespace Autodesk.Aec.ColumnGridEx
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Db.TransactionManager transMan = db.TransactionManager;
 
-            Db.Transaction trans = transMan.StartTransaction();
+            using Db.Transaction trans = transMan.StartTransaction();
             try
             {
                 Db.BlockTable bt = (Db.BlockTable)trans.GetObject(db.BlockTableId, Db.OpenMode.ForRead);
@@ -174,7 +174,7 @@ namespace Autodesk.Aec.ColumnGridEx
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Db.TransactionManager transMan = db.TransactionManager;
 
-            Db.Transaction trans = transMan.StartTransaction();
+            using Db.Transaction trans = transMan.StartTransaction();
             try
             {
                 if (!entity.ObjectId.IsErased)

@@ -30,9 +30,9 @@ namespace Autodesk.Aec.ColumnGridEx
             Database db = doc.Database;
             Editor ed = doc.Editor;
 
-            // The transaction is aborted rather than disposed when the catch runs, so a failure
-            // leaves the dimension only partly set up.
-            Transaction tr = doc.TransactionManager.StartTransaction();
+            // The transaction is aborted when the catch runs, so a failure leaves the dimension
+            // only partly set up; it is disposed when the constructor ends.
+            using Transaction tr = doc.TransactionManager.StartTransaction();
 
             try
             {
