@@ -455,7 +455,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<GridCustomNode> result = new List<GridCustomNode>();
             foreach (int i in Grid.CustomGrid.LayoutNodeIds)
             {
-                GridCustomNode node = (GridCustomNode)Grid.CustomGrid.CustomGridNode(i);
+                GridCustomNode node = Grid.CustomGrid.CustomGridNode(i);
                 IntegerCollection interSectionIds = new IntegerCollection();
                 DoubleCollection interSectionParams = new DoubleCollection();
                 node.GetIntersectionIds(ref interSectionIds, ref interSectionParams);
@@ -507,7 +507,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<Point3d> result = new List<Point3d>();
             foreach (int i in Grid.CustomGrid.LayoutNodeIds)
             {
-                GridCustomNode node = (GridCustomNode)Grid.CustomGrid.CustomGridNode(i);
+                GridCustomNode node = Grid.CustomGrid.CustomGridNode(i);
                 if (node.NodeLocation != NodeLocationType.Intersection)
                 {
                     Point3d nodeLocation = Grid.CustomGrid.GetLayoutNodeLocation(node.NodeId);
