@@ -228,7 +228,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
             }
 
-            List<GridCustomSegmentEx> arcSegments = new List<GridCustomSegmentEx>();
+            List<GridCustomSegmentEx> axisSegments = new List<GridCustomSegmentEx>();
             // GetAllSegments is called a second time here, so the axis wrappers are separate
             // objects from the arc wrappers numbered above.
             foreach (GridCustomSegmentEx segment in this.GetAllSegments())
@@ -236,23 +236,23 @@ namespace Autodesk.Aec.ColumnGridEx
 
                 if (segment.IsYAxis)
                 {
-                    arcSegments.Add(segment);
+                    axisSegments.Add(segment);
                 }
             }
 
-            if (arcSegments.Count > 0)
+            if (axisSegments.Count > 0)
             {
                 // Axes are ordered by their clockwise rotation from the grid start vector. A
                 // descending X direction reverses that order.
-                arcSegments.Sort(SortArcSegmentsByAngle);
+                axisSegments.Sort(SortArcSegmentsByAngle);
                 
                 if (!IsXDirectionAscending)
                 {
-                    arcSegments.Reverse();
+                    axisSegments.Reverse();
                 }
-                for (int i = 0; i < arcSegments.Count; i++)
+                for (int i = 0; i < axisSegments.Count; i++)
                 {
-                    arcSegments[i].Index = i;
+                    axisSegments[i].Index = i;
                 }
             }
         }
@@ -858,14 +858,14 @@ namespace Autodesk.Aec.ColumnGridEx
         /// <exception cref="System.InvalidProgramException"></exception>
         private bool IsEdgeSegmentAfterRemove(GridCustomSegmentEx segmentEx)
         {
-            GridCustomSegmentEx[] otherArcs;
+            GridCustomSegmentEx[] segments;
             if (segmentEx.ExtendType == TypeOfExtension.Arc)
             {
-                otherArcs = this.GetSegmentsOfPlaneDirection();
+                segments = this.GetSegmentsOfPlaneDirection();
             }
             else if (segmentEx.ExtendType == TypeOfExtension.Axes)
             {
-                otherArcs = this.GetSegmentsOfVerticalDirection();
+                segments = this.GetSegmentsOfVerticalDirection();
             }
             else
             {
@@ -873,7 +873,7 @@ namespace Autodesk.Aec.ColumnGridEx
             }
 
             // With no lines of that kind left, there is no edge to fix, so nothing gets stretched.
-            if (otherArcs.Length == 0)
+            if (segments.Length == 0)
             {
                 return false;
             }
@@ -881,7 +881,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // The count is taken after the removal. An index equal to or beyond it means the
             // removed line had been last in the old order. For example, the old index 3 with three
             // lines left counts as an edge.
-            if (segmentEx.Index == 0 || segmentEx.Index >= otherArcs.Length)
+            if (segmentEx.Index == 0 || segmentEx.Index >= segments.Length)
             {
                 return true;
             }
@@ -1166,11 +1166,11 @@ namespace Autodesk.Aec.ColumnGridEx
         /// <returns></returns>
         private double GetAxesLengthenDistance(GridCustomSegmentEx segmentAdded)
         {
-            GridCustomSegmentEx[] axisSegments =
+            GridCustomSegmentEx[] arcSegments =
                 GetSegmentsOfPlaneDirection();
             // At least two arcs are needed to get a radius gap; with one or none, the axes are not
             // lengthened.
-            if (axisSegments.Length <= 1)
+            if (arcSegments.Length <= 1)
             {
                 return 0;
             }
@@ -1180,11 +1180,11 @@ namespace Autodesk.Aec.ColumnGridEx
             // example, 12 − 9 gives 3.
             if (segmentAdded.Index == 0)
             {
-                secondLast = axisSegments[1];
+                secondLast = arcSegments[1];
             }
             else
             {
-                secondLast = axisSegments[axisSegments.Length - 2];
+                secondLast = arcSegments[arcSegments.Length - 2];
             }
             CircularArc2d curve = secondLast.Segment.Curve as CircularArc2d;
             CircularArc2d addedCurve =
@@ -1203,9 +1203,9 @@ namespace Autodesk.Aec.ColumnGridEx
         /// <returns></returns>
         private double GetAxesShortenDistance(GridCustomSegmentEx segmentRemoved)
         {
-            GridCustomSegmentEx[] axisSegments =
+            GridCustomSegmentEx[] arcSegments =
                 GetSegmentsOfPlaneDirection();
-            if (axisSegments.Length == 0)
+            if (arcSegments.Length == 0)
             {
                 return 0;
             }
@@ -1215,11 +1215,11 @@ namespace Autodesk.Aec.ColumnGridEx
             // shorten by.
             if (segmentRemoved.Index == 0)
             {
-                secondLast = axisSegments[0];
+                secondLast = arcSegments[0];
             }
             else
             {
-                secondLast = axisSegments[axisSegments.Length - 1];
+                secondLast = arcSegments[arcSegments.Length - 1];
             }
             CircularArc2d curve = secondLast.Segment.Curve as CircularArc2d;
             CircularArc2d removedCurve =
