@@ -691,10 +691,10 @@ namespace Autodesk.Aec.ColumnGridEx
 			if(lineSeg == null)
 				throw new System.InvalidOperationException("The segment as grid axis is not line segment.");
 			Point2d ptEndDest;
-			// Despite its name, isEndPoint is true when the node is the start point, so ptEndDest
+			// isStartPoint is true when the node is the start point, so ptEndDest
 			// begins at the segment start and the new segment keeps the original end.
-			bool isEndPoint = this.IsNodeStartPoint(node, segmentToStretch);
-			if(isEndPoint)
+			bool isStartPoint = this.IsNodeStartPoint(node, segmentToStretch);
+			if(isStartPoint)
 				ptEndDest = segmentToStretch.Segment.StartPoint;
 			else
 				ptEndDest = segmentToStretch.Segment.EndPoint;
@@ -744,7 +744,7 @@ namespace Autodesk.Aec.ColumnGridEx
 					throw new System.InvalidProgramException("Invalid stretch direction.");
 			}
             LineSegment2d tempLineSeg;
-			if(isEndPoint)
+			if(isStartPoint)
                 tempLineSeg = new LineSegment2d(ptEndDest, segmentToStretch.Segment.Curve.EndPoint);
 			else
                 tempLineSeg = new LineSegment2d(segmentToStretch.Segment.Curve.StartPoint, ptEndDest);
