@@ -147,8 +147,8 @@ namespace Autodesk.Aec.ColumnGridEx
         protected override void OnDimensionValuedChangedEx(DynamicDimensionChangedEventArgs e)
         {
             RotatedDimension dim = m_dimDatas[0].Dimension as RotatedDimension;
-            LineSegment3d test = new LineSegment3d(m_selectPoint, m_arcLine.Center);
-            if (test.Length > m_originalArcLine.Radius)
+            LineSegment3d cursorToCenter = new LineSegment3d(m_selectPoint, m_arcLine.Center);
+            if (cursorToCenter.Length > m_originalArcLine.Radius)
             {
                 m_arcLine.Radius = m_originalArcLine.Radius + e.Value;
             }

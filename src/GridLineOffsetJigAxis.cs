@@ -121,21 +121,21 @@ namespace Autodesk.Aec.ColumnGridEx
             angularDim.XLine2Point = midPoint;
             GridCustomColumnRadialEx gridRadial = GridCustomColumnEx.CreateFrom(m_grid) as GridCustomColumnRadialEx;
 
-            double angle_1 = CalculateUtility.regulateAngle(gridRadial.CounterClockWiseStartAngle);
-            double angle_2 = CalculateUtility.regulateAngle(gridRadial.CounterClockWiseEndAngle);
+            double startAngle = CalculateUtility.regulateAngle(gridRadial.CounterClockWiseStartAngle);
+            double endAngle = CalculateUtility.regulateAngle(gridRadial.CounterClockWiseEndAngle);
 
             // Angles are measured from the grid's start direction, which is the grid's X axis
             // rotated by the counter-clockwise start angle.
-            Vector3d vec_1 = Vector3d.XAxis.TransformBy(m_grid.Ecs);
-            Vector3d vec_2 = vec_1.RotateBy(angle_1, m_grid.Normal);
-            double angle_3 = CalculateUtility.regulateAngle(vec_2.GetAngleTo(vec, m_grid.Normal));
-            Vector3d vec_3 = m_baseLine.GetPointAtParameter((m_baseLine.StartParam + m_baseLine.EndParam) / 2.0) - m_center;
-            double angle_4 = CalculateUtility.regulateAngle(vec_2.GetAngleTo(vec_3, m_grid.Normal));
+            Vector3d xAxis = Vector3d.XAxis.TransformBy(m_grid.Ecs);
+            Vector3d startDirection = xAxis.RotateBy(startAngle, m_grid.Normal);
+            double cursorAngle = CalculateUtility.regulateAngle(startDirection.GetAngleTo(vec, m_grid.Normal));
+            Vector3d baseDirection = m_baseLine.GetPointAtParameter((m_baseLine.StartParam + m_baseLine.EndParam) / 2.0) - m_center;
+            double baseAngle = CalculateUtility.regulateAngle(startDirection.GetAngleTo(baseDirection, m_grid.Normal));
 
             // Cursor angle past the base line but below half the total span plus pi counts as
             // counter-clockwise; every other angle counts as clockwise, so the dimension follows
             // the shorter side.
-            if (angle_3 < (gridRadial.TotalAngle / 2.0 + Math.PI) && angle_3 > angle_4)
+            if (cursorAngle < (gridRadial.TotalAngle / 2.0 + Math.PI) && cursorAngle > baseAngle)
             {
                 m_bClockWiseDirection = false;
             }
@@ -145,7 +145,7 @@ namespace Autodesk.Aec.ColumnGridEx
             }
 
             Point3d medPoint = angularDim.XLine1Point;
-            double angle = CalculateUtility.regulateAngle(vec_3.GetAngleTo(vec, m_grid.Normal));
+            double angle = CalculateUtility.regulateAngle(baseDirection.GetAngleTo(vec, m_grid.Normal));
             if (m_bClockWiseDirection)
             {
                 // Half the swept angle, measured the chosen way round, places the arc point midway

@@ -80,8 +80,8 @@ namespace Autodesk.Aec.ColumnGridEx
             PointOnCurve3d point = line.GetClosestPointTo(m_selectedPoint);
             m_originalPoint = point.Point;
 
-            RotatedDimension angular = m_dimDatas[0].Dimension as RotatedDimension;
-            angular.XLine1Point = m_baseLine.MidPoint;
+            RotatedDimension rotatedDimension = m_dimDatas[0].Dimension as RotatedDimension;
+            rotatedDimension.XLine1Point = m_baseLine.MidPoint;
 
             // Both endpoints shift by the same vector, keeping the new line parallel and equal in
             // length.
@@ -90,9 +90,9 @@ namespace Autodesk.Aec.ColumnGridEx
             Line entity = Entity as Line;
             entity.StartPoint = m_baseLine.StartPoint + vec;
             entity.EndPoint = m_baseLine.EndPoint + vec;
-            angular.XLine2Point = angular.XLine1Point + vec;
+            rotatedDimension.XLine2Point = rotatedDimension.XLine1Point + vec;
             // Dimension line passes through the second extension point.
-            angular.DimLinePoint = angular.XLine2Point;
+            rotatedDimension.DimLinePoint = rotatedDimension.XLine2Point;
 
             return true;
         }
