@@ -275,7 +275,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
 			bool breakFlag = false;
 
-			bool oKeyWord = false; //欲跳出选项标志
+			bool cancelled = false; //欲跳出选项标志
 
 			// DoIt is repeated for as long as it returns Keyword; OK gives OK and Cancel gives
 			// Cancel. An unexpected status marks cancel but does not end the loop.
@@ -296,15 +296,15 @@ namespace Autodesk.Aec.ColumnGridEx
 				{
 					breakFlag = true;
 
-					oKeyWord = true;
+					cancelled = true;
 				}
 				else
 				{
-					oKeyWord = true;
+					cancelled = true;
 				}
 			} while (!breakFlag);
 
-			if (!oKeyWord)
+			if (!cancelled)
 			{
 				return PromptStatus.OK;
 			}

@@ -266,7 +266,7 @@ namespace Autodesk.Aec.ColumnGridEx
             List<Point3d> listNodesLocation1 = new List<Point3d>();
             List<Point3d> listNodesLocation2 = new List<Point3d>();
 
-            double maxDistance1 = double.MaxValue;
+            double minDistance1 = double.MaxValue;
             GridCustomNode closestNode1 = null;
             Point3d closestNode1Location = node1Location;
 
@@ -283,17 +283,17 @@ namespace Autodesk.Aec.ColumnGridEx
                         && (item.NodeLocation == NodeLocationType.Start || item.NodeLocation == NodeLocationType.End)
                         )
                     {
-                        if (pt.DistanceTo(node1Location) < maxDistance1)
+                        if (pt.DistanceTo(node1Location) < minDistance1)
                         {
-                            maxDistance1 = pt.DistanceTo(node1Location);
+                            minDistance1 = pt.DistanceTo(node1Location);
                             closestNode1 = item;
                             closestNode1Location = pt;
                         }
                     }
 
-                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node1Location) < maxDistance1)
+                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node1Location) < minDistance1)
                     {
-                        maxDistance1 = pt.DistanceTo(node1Location);
+                        minDistance1 = pt.DistanceTo(node1Location);
                         closestNode1 = item;
                         closestNode1Location = pt;
                     }
@@ -306,7 +306,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 closestNode1 = node1;
             }
 
-            double maxDistance2 = double.MaxValue;
+            double minDistance2 = double.MaxValue;
             GridCustomNode closestNode2 = null;
             Point3d closestNode2Location = node2Location;
 
@@ -320,17 +320,17 @@ namespace Autodesk.Aec.ColumnGridEx
                         && (item.NodeLocation == NodeLocationType.Start || item.NodeLocation == NodeLocationType.End)
                         )
                     {
-                        if (pt.DistanceTo(node2Location) < maxDistance2)
+                        if (pt.DistanceTo(node2Location) < minDistance2)
                         {
-                            maxDistance2 = pt.DistanceTo(node2Location);
+                            minDistance2 = pt.DistanceTo(node2Location);
                             closestNode2 = item;
                             closestNode2Location = pt;
                         }
                     }
 
-                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node2Location) < maxDistance2)
+                    if (item.NodeLocation == NodeLocationType.Intersection && pt.DistanceTo(node2Location) < minDistance2)
                     {
-                        maxDistance2 = pt.DistanceTo(node2Location);
+                        minDistance2 = pt.DistanceTo(node2Location);
                         closestNode2 = item;
                         closestNode2Location = pt;
                     }

@@ -16,20 +16,20 @@ namespace Autodesk.Aec.ColumnGridEx
         internal static GridCustomColumnEx CreateFrom(ColumnGrid grid)
         {
             Autodesk.Aec.Structural.DatabaseServices.GridTypeEx gridType = grid.EnhancedData.GridType;
-            GridCustomColumnEx gridTypeEx = null;
+            GridCustomColumnEx gridEx = null;
             if (gridType == Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Rectangular)
             {
-                gridTypeEx = new GridCustomColumnRectangleEx(grid);
+                gridEx = new GridCustomColumnRectangleEx(grid);
             }
             else if (gridType == Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial)
             {
-                gridTypeEx = new GridCustomColumnRadialEx(grid);
+                gridEx = new GridCustomColumnRadialEx(grid);
             }
             else
             {
                 throw new NotSupportedException();
             }
-            return gridTypeEx;
+            return gridEx;
         }
     }
 }
