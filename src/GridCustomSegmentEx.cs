@@ -275,13 +275,13 @@ namespace Autodesk.Aec.ColumnGridEx
 		internal static int GetValueInPosition(
 			int valueToGet, int startDigit, int sizeOfDigit)
 		{
-			int mod1 = Convert.ToInt32(Math.Pow(2, startDigit));
-			int div = Convert.ToInt32(Math.Pow(2, sizeOfDigit));
+			int divisor = Convert.ToInt32(Math.Pow(2, startDigit));
+			int modulus = Convert.ToInt32(Math.Pow(2, sizeOfDigit));
 
 			// Division by 2^start followed by modulo 2^size pulls out the field, for example (50 +
 			// 3*128) / 128 % 8192 = 3.
-			int t = valueToGet / mod1;
-			t = t % div;
+			int t = valueToGet / divisor;
+			t = t % modulus;
 
 			return t;
 		}
