@@ -265,11 +265,11 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         {
             if (Count == 0) return 0;
 
-            double count = 0;
-            for (var i = 0; i < Count; i++) count += this[i].Distance * this[i].Number;
-            if (Count > 0) count -= this[0].Distance;
+            double gross = 0;
+            for (var i = 0; i < Count; i++) gross += this[i].Distance * this[i].Number;
+            if (Count > 0) gross -= this[0].Distance;
 
-            return count;
+            return gross;
         }
     }
 
