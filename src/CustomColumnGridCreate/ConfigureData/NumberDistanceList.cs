@@ -391,7 +391,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         }
         m_values.Clear();
         for (var i = 0; i < count; i++)
-            OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, (NumberDistancePair)null));
+            OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, null));
     }
 
     public int Count => m_values.Count;
