@@ -61,7 +61,6 @@ internal class LabelInfomation
     /// </summary>
     public LabelInfomation GetCopy()
     {
-        var label = new LabelInfomation(Frompoint, EdgePoint, Text, m_bubbleExtension);
-        return label;
+        return new LabelInfomation(Frompoint, EdgePoint, Text, m_bubbleExtension);
     }
 }

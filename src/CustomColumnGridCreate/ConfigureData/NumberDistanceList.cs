@@ -65,8 +65,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         if (arg.Type == ChangeType.MainSubChange || arg.Type == ChangeType.NumberChange ||
             arg.Type == ChangeType.ValueChange)
         {
-            var arg2 = new NumberDistanceChangeArg(arg);
-            OnDataChange(arg2);
+            OnDataChange(new NumberDistanceChangeArg(arg));
         }
     }
 
@@ -433,8 +432,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
                 var bValue = stringToBool(arraySub[2]);
                 if (convertUnit) tmpDouble *= AecColumnGridExUtilities.GetCurrentFactor();
 
-                var tmpData = new NumberDistancePair(tmpInt, tmpDouble, bValue);
-                Add(tmpData);
+                Add(new NumberDistancePair(tmpInt, tmpDouble, bValue));
             }
         }
     }
