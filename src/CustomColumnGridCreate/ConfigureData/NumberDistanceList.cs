@@ -416,7 +416,6 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         // Text without a ';' holds no segments.
         if (arrayString.Length <= 1)
             return;
-        var number = arrayString[0];
         for (var i = 1; i < arrayString.Length; i++)
         {
             var str = arrayString[i];
