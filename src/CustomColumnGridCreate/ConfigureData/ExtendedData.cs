@@ -58,9 +58,9 @@ internal class ExtendedData
     {
         get
         {
-            // The default value counts as Y direction, the same as UpperDown, Down and Axes. Every
+            // Upper counts as Y direction, the same as UpperDown, Down and Axes. Every
             // other extension type is X direction.
-            if (ExtendType == default || ExtendType == TypeOfExtension.UpperDown ||
+            if (ExtendType == TypeOfExtension.Upper || ExtendType == TypeOfExtension.UpperDown ||
                 ExtendType == TypeOfExtension.Down || ExtendType == TypeOfExtension.Axes)
                 return true;
 
