@@ -110,7 +110,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.ConfigureData
             {
                 if (DialogRegistry.IsImperial)
                 {
-                    return (double)2 / (double)3 * 48;
+                    return (double)2 / 3 * 48;
                 }
                 else
                     return 800;
