@@ -271,29 +271,29 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
             {
                 if (!line.IsArc)
                 {
-                    double x = ((double)(line.StartPoint.X));
+                    double x = line.StartPoint.X;
                     x /= zoom;
-                    double y = ((double)(line.StartPoint.Y));
+                    double y = line.StartPoint.Y;
                     y /= zoom;
                     // Coordinates are truncated toward zero after scaling, so each one can shift
                     // by up to one view unit.
                     line.StartPoint = new CoordinateConfigureData.DPoint((int)x, (int)y);
-                    double x1 = ((double)(line.EndPoint.X));
+                    double x1 = line.EndPoint.X;
                     x1 /= zoom;
-                    double y1 = ((double)(line.EndPoint.Y));
+                    double y1 = line.EndPoint.Y;
                     y1 /= zoom;
                     line.EndPoint = new CoordinateConfigureData.DPoint((int)x1, (int)y1);
                 }
                 else
                 {
-                    double x = ((double)(line.StartPoint.X));
+                    double x = line.StartPoint.X;
                     x /= zoom;
-                    double y = ((double)(line.StartPoint.Y));
+                    double y = line.StartPoint.Y;
                     y /= zoom;
                     line.StartPoint = new CoordinateConfigureData.DPoint((int)x, (int)y);
-                    double x1 = ((double)(line.MidPoint.X));
+                    double x1 = line.MidPoint.X;
                     x1 /= zoom;
-                    double y1 = ((double)(line.MidPoint.Y));
+                    double y1 = line.MidPoint.Y;
                     y1 /= zoom;
                     line.MidPoint = new CoordinateConfigureData.DPoint((int)x1, (int)y1);
                 }
