@@ -424,10 +424,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         {
             CoordinateConfigureData.Line line3 = new CoordinateConfigureData.Line(line1.StartPoint, line2.StartPoint);
             CoordinateConfigureData.Line line4 = new CoordinateConfigureData.Line(line1.EndPoint, line2.EndPoint);
-            double line3DisSquare = line3.Length;
-            double line4DisSquare = line4.Length;
-            double x = (line3DisSquare * line2.EndPoint.X - line4DisSquare * line2.StartPoint.X) / (line3DisSquare - line4DisSquare);
-            double y = (line3DisSquare * line2.EndPoint.Y - line4DisSquare * line2.StartPoint.Y) / (line3DisSquare - line4DisSquare);
+            double line3Length = line3.Length;
+            double line4Length = line4.Length;
+            double x = (line3Length * line2.EndPoint.X - line4Length * line2.StartPoint.X) / (line3Length - line4Length);
+            double y = (line3Length * line2.EndPoint.Y - line4Length * line2.StartPoint.Y) / (line3Length - line4Length);
             return new CoordinateConfigureData.DPoint(x, y);
         }
 
