@@ -203,25 +203,25 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static void ReverseYForReview(List<CoordinateConfigureData.Line> lines)
         {
-            CoordinateConfigureData.DPoint maxint;
-            if (!GetMaxXY(out maxint, lines))
+            CoordinateConfigureData.DPoint maxPoint;
+            if (!GetMaxXY(out maxPoint, lines))
             {
                 return;
             }
             foreach (CoordinateConfigureData.Line line in lines)
             {
-                CoordinateConfigureData.DPoint va = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxint.Y - line.StartPoint.Y);
+                CoordinateConfigureData.DPoint va = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxPoint.Y - line.StartPoint.Y);
                 line.StartPoint = va;
                 // An arc keeps only its start point, centre and sweep here. Mirroring reverses the
                 // sweep direction, so the sweep sign is flipped.
                 if (!line.IsArc)
                 {
-                    CoordinateConfigureData.DPoint vb = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxint.Y - line.EndPoint.Y);
+                    CoordinateConfigureData.DPoint vb = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxPoint.Y - line.EndPoint.Y);
                     line.EndPoint = vb;
                 }
                 else
                 {
-                    CoordinateConfigureData.DPoint vc = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxint.Y - line.MidPoint.Y);
+                    CoordinateConfigureData.DPoint vc = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxPoint.Y - line.MidPoint.Y);
                     line.MidPoint = vc;
                     line.SweepAngle = 0 - line.SweepAngle;
                 }
@@ -250,18 +250,18 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static void AutoSizeToRect(List<CoordinateConfigureData.Line> lines, System.Drawing.RectangleF viewRectangle)
         {
-            CoordinateConfigureData.DPoint maxint;
-            if (!GetMaxXY(out maxint, lines))
+            CoordinateConfigureData.DPoint maxPoint;
+            if (!GetMaxXY(out maxPoint, lines))
             {
                 return;
             }
-            CoordinateConfigureData.DPoint minint;
-            if (!GetMinXY(out minint, lines))
+            CoordinateConfigureData.DPoint minPoint;
+            if (!GetMinXY(out minPoint, lines))
             {
                 return;
             }
-            double w = maxint.X - minint.X;
-            double h = maxint.Y - minint.Y;
+            double w = maxPoint.X - minPoint.X;
+            double h = maxPoint.Y - minPoint.Y;
             // If the lines have zero extent on both axes, zoom becomes 0 and the divisions below
             // give infinity or NaN.
             double zoomw = w / viewRectangle.Width;
