@@ -210,19 +210,16 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
             }
             foreach (CoordinateConfigureData.Line line in lines)
             {
-                CoordinateConfigureData.DPoint va = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxPoint.Y - line.StartPoint.Y);
-                line.StartPoint = va;
+                line.StartPoint = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxPoint.Y - line.StartPoint.Y);
                 // An arc keeps only its start point, centre and sweep here. Mirroring reverses the
                 // sweep direction, so the sweep sign is flipped.
                 if (!line.IsArc)
                 {
-                    CoordinateConfigureData.DPoint vb = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxPoint.Y - line.EndPoint.Y);
-                    line.EndPoint = vb;
+                    line.EndPoint = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxPoint.Y - line.EndPoint.Y);
                 }
                 else
                 {
-                    CoordinateConfigureData.DPoint vc = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxPoint.Y - line.MidPoint.Y);
-                    line.MidPoint = vc;
+                    line.MidPoint = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxPoint.Y - line.MidPoint.Y);
                     line.SweepAngle = 0 - line.SweepAngle;
                 }
             }
@@ -400,8 +397,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
             }
             double xEnd = length * Math.Cos(angle) + to.X;
             double yEnd = length * Math.Sin(angle) + to.Y;
-            CoordinateConfigureData.DPoint endPoint = new CoordinateConfigureData.DPoint(xEnd, yEnd);
-            return new CoordinateConfigureData.Line(to, endPoint);
+            return new CoordinateConfigureData.Line(to, new CoordinateConfigureData.DPoint(xEnd, yEnd));
         }
 
         /// <summary>
@@ -409,11 +405,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static RectangleF GetViewRect(RectangleF viewRectangle, int offset)
         {
-            RectangleF viewRect = new RectangleF(viewRectangle.Left + offset,
+            return new RectangleF(viewRectangle.Left + offset,
                     viewRectangle.Top + offset,
                     viewRectangle.Width - 2 * offset,
                     viewRectangle.Height - 2 * offset);
-            return viewRect;
         }
 
         /// <summary>
