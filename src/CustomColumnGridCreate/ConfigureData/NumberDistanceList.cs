@@ -65,8 +65,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         if (arg.Type == ChangeType.MainSubChange || arg.Type == ChangeType.NumberChange ||
             arg.Type == ChangeType.ValueChange)
         {
-            var arg2 = new NumberDistanceChangeArg(arg);
-            OnDataChange(arg2);
+            OnDataChange(new NumberDistanceChangeArg(arg));
         }
     }
 
@@ -265,11 +264,11 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         {
             if (Count == 0) return 0;
 
-            double count = 0;
-            for (var i = 0; i < Count; i++) count += this[i].Distance * this[i].Number;
-            if (Count > 0) count -= this[0].Distance;
+            double gross = 0;
+            for (var i = 0; i < Count; i++) gross += this[i].Distance * this[i].Number;
+            if (Count > 0) gross -= this[0].Distance;
 
-            return count;
+            return gross;
         }
     }
 
@@ -391,7 +390,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         }
         m_values.Clear();
         for (var i = 0; i < count; i++)
-            OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, (NumberDistancePair)null));
+            OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, null));
     }
 
     public int Count => m_values.Count;
@@ -417,7 +416,6 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
         // Text without a ';' holds no segments.
         if (arrayString.Length <= 1)
             return;
-        var number = arrayString[0];
         for (var i = 1; i < arrayString.Length; i++)
         {
             var str = arrayString[i];
@@ -433,8 +431,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
                 var bValue = stringToBool(arraySub[2]);
                 if (convertUnit) tmpDouble *= AecColumnGridExUtilities.GetCurrentFactor();
 
-                var tmpData = new NumberDistancePair(tmpInt, tmpDouble, bValue);
-                Add(tmpData);
+                Add(new NumberDistancePair(tmpInt, tmpDouble, bValue));
             }
         }
     }

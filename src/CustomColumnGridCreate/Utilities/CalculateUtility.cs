@@ -203,26 +203,23 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static void ReverseYForReview(List<CoordinateConfigureData.Line> lines)
         {
-            CoordinateConfigureData.DPoint maxint;
-            if (!GetMaxXY(out maxint, lines))
+            CoordinateConfigureData.DPoint maxPoint;
+            if (!GetMaxXY(out maxPoint, lines))
             {
                 return;
             }
             foreach (CoordinateConfigureData.Line line in lines)
             {
-                CoordinateConfigureData.DPoint va = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxint.Y - line.StartPoint.Y);
-                line.StartPoint = va;
+                line.StartPoint = new CoordinateConfigureData.DPoint(line.StartPoint.X, maxPoint.Y - line.StartPoint.Y);
                 // An arc keeps only its start point, centre and sweep here. Mirroring reverses the
                 // sweep direction, so the sweep sign is flipped.
                 if (!line.IsArc)
                 {
-                    CoordinateConfigureData.DPoint vb = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxint.Y - line.EndPoint.Y);
-                    line.EndPoint = vb;
+                    line.EndPoint = new CoordinateConfigureData.DPoint(line.EndPoint.X, maxPoint.Y - line.EndPoint.Y);
                 }
                 else
                 {
-                    CoordinateConfigureData.DPoint vc = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxint.Y - line.MidPoint.Y);
-                    line.MidPoint = vc;
+                    line.MidPoint = new CoordinateConfigureData.DPoint(line.MidPoint.X, maxPoint.Y - line.MidPoint.Y);
                     line.SweepAngle = 0 - line.SweepAngle;
                 }
             }
@@ -250,18 +247,18 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static void AutoSizeToRect(List<CoordinateConfigureData.Line> lines, System.Drawing.RectangleF viewRectangle)
         {
-            CoordinateConfigureData.DPoint maxint;
-            if (!GetMaxXY(out maxint, lines))
+            CoordinateConfigureData.DPoint maxPoint;
+            if (!GetMaxXY(out maxPoint, lines))
             {
                 return;
             }
-            CoordinateConfigureData.DPoint minint;
-            if (!GetMinXY(out minint, lines))
+            CoordinateConfigureData.DPoint minPoint;
+            if (!GetMinXY(out minPoint, lines))
             {
                 return;
             }
-            double w = maxint.X - minint.X;
-            double h = maxint.Y - minint.Y;
+            double w = maxPoint.X - minPoint.X;
+            double h = maxPoint.Y - minPoint.Y;
             // If the lines have zero extent on both axes, zoom becomes 0 and the divisions below
             // give infinity or NaN.
             double zoomw = w / viewRectangle.Width;
@@ -271,29 +268,29 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
             {
                 if (!line.IsArc)
                 {
-                    double x = ((double)(line.StartPoint.X));
+                    double x = line.StartPoint.X;
                     x /= zoom;
-                    double y = ((double)(line.StartPoint.Y));
+                    double y = line.StartPoint.Y;
                     y /= zoom;
                     // Coordinates are truncated toward zero after scaling, so each one can shift
                     // by up to one view unit.
                     line.StartPoint = new CoordinateConfigureData.DPoint((int)x, (int)y);
-                    double x1 = ((double)(line.EndPoint.X));
+                    double x1 = line.EndPoint.X;
                     x1 /= zoom;
-                    double y1 = ((double)(line.EndPoint.Y));
+                    double y1 = line.EndPoint.Y;
                     y1 /= zoom;
                     line.EndPoint = new CoordinateConfigureData.DPoint((int)x1, (int)y1);
                 }
                 else
                 {
-                    double x = ((double)(line.StartPoint.X));
+                    double x = line.StartPoint.X;
                     x /= zoom;
-                    double y = ((double)(line.StartPoint.Y));
+                    double y = line.StartPoint.Y;
                     y /= zoom;
                     line.StartPoint = new CoordinateConfigureData.DPoint((int)x, (int)y);
-                    double x1 = ((double)(line.MidPoint.X));
+                    double x1 = line.MidPoint.X;
                     x1 /= zoom;
-                    double y1 = ((double)(line.MidPoint.Y));
+                    double y1 = line.MidPoint.Y;
                     y1 /= zoom;
                     line.MidPoint = new CoordinateConfigureData.DPoint((int)x1, (int)y1);
                 }
@@ -400,8 +397,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
             }
             double xEnd = length * Math.Cos(angle) + to.X;
             double yEnd = length * Math.Sin(angle) + to.Y;
-            CoordinateConfigureData.DPoint endPoint = new CoordinateConfigureData.DPoint(xEnd, yEnd);
-            return new CoordinateConfigureData.Line(to, endPoint);
+            return new CoordinateConfigureData.Line(to, new CoordinateConfigureData.DPoint(xEnd, yEnd));
         }
 
         /// <summary>
@@ -409,11 +405,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         /// </summary>
         public static RectangleF GetViewRect(RectangleF viewRectangle, int offset)
         {
-            RectangleF viewRect = new RectangleF(viewRectangle.Left + offset,
+            return new RectangleF(viewRectangle.Left + offset,
                     viewRectangle.Top + offset,
                     viewRectangle.Width - 2 * offset,
                     viewRectangle.Height - 2 * offset);
-            return viewRect;
         }
 
         /// <summary>
@@ -424,10 +419,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
         {
             CoordinateConfigureData.Line line3 = new CoordinateConfigureData.Line(line1.StartPoint, line2.StartPoint);
             CoordinateConfigureData.Line line4 = new CoordinateConfigureData.Line(line1.EndPoint, line2.EndPoint);
-            double line3DisSquare = line3.Length;
-            double line4DisSquare = line4.Length;
-            double x = (line3DisSquare * line2.EndPoint.X - line4DisSquare * line2.StartPoint.X) / (line3DisSquare - line4DisSquare);
-            double y = (line3DisSquare * line2.EndPoint.Y - line4DisSquare * line2.StartPoint.Y) / (line3DisSquare - line4DisSquare);
+            double line3Length = line3.Length;
+            double line4Length = line4.Length;
+            double x = (line3Length * line2.EndPoint.X - line4Length * line2.StartPoint.X) / (line3Length - line4Length);
+            double y = (line3Length * line2.EndPoint.Y - line4Length * line2.StartPoint.Y) / (line3Length - line4Length);
             return new CoordinateConfigureData.DPoint(x, y);
         }
 
