@@ -1269,7 +1269,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     // trimming dots already at the end so they are not counted twice. Example: a
                     // 120 px combobox with a 17 px scrollbar leaves 103 px, and the first
                     // character that would push the measured text past 103 px ends the loop.
-                    displaySize = (SizeF)UIUtilities.MeasureDisplayStringWidth(graphics, result.TrimEnd('.') + c + "...", cbLabels.Font);
+                    displaySize = UIUtilities.MeasureDisplayStringWidth(graphics, result.TrimEnd('.') + c + "...", cbLabels.Font);
                     if (displaySize.Width + SystemInformation.VerticalScrollBarWidth/*scroll bar*/ > cbLabels.Width)
                     {
                         return result + "...";

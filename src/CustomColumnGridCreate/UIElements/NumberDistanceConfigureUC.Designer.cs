@@ -36,7 +36,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
             // preset value editbox
             this.m_presetValueEditBox = new AecDistanceEditBox("", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_SIZE"), DistanceType.NoNegNoZero);
-            this.lsbPreSetValue.Controls.Add((Control)m_presetValueEditBox);
+            this.lsbPreSetValue.Controls.Add(m_presetValueEditBox);
             this.m_presetValueEditBox.HandleEscape = true;
             this.m_presetValueEditBox.Visible = false;
             this.m_presetValueEditBox.Leave += new EventHandler(this.m_presetValueEditBox_Leave);
@@ -44,7 +44,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             this.m_presetValueEditBox.KillFocus += new AecEditBox.KillFocusDelegate(m_presetValueEditBox_KillFocus);
             // angle box
             this.m_presetAngleEditBox = new AecAngleEditBox("", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_ANGLE"), 0.0, 360.0);
-            this.lsbPreSetValue.Controls.Add((Control)m_presetAngleEditBox);
+            this.lsbPreSetValue.Controls.Add(m_presetAngleEditBox);
             this.m_presetAngleEditBox.HandleEscape = true;
             this.m_presetAngleEditBox.Visible = false;
             this.m_presetAngleEditBox.Leave += new EventHandler(this.m_presetAngleEditBox_Leave);
@@ -382,7 +382,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         splittedValues = SplitString(s_defaultDistanceListM);
                     }
                     this.lsbPreSetValue.Items.Clear();
-                    double factor = (double)AecColumnGridExUtilities.GetCurrentFactor();
+                    double factor = AecColumnGridExUtilities.GetCurrentFactor();
                     foreach (String number in splittedValues)
                     {
                         if (Double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
@@ -418,7 +418,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 List<double> values = new List<double>();
                 String strPreSetValues = "";
-                double factor = (double)AecColumnGridExUtilities.GetCurrentFactor();
+                double factor = AecColumnGridExUtilities.GetCurrentFactor();
                 foreach (Object obj in lsbPreSetValue.Items)
                 {
                     double v = AecColumnGridExUtilities.GetDistanceFromString(obj.ToString()) / factor;
@@ -1123,7 +1123,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 }
                 else if (parsedInteger <= 0 || parsedInteger >= 100)
                 {
-                    if (message && !AecColumnGridExUtilities.IsAngleValueInRange((double)parsedInteger, 1, 99, StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_NUMBER"), message))
+                    if (message && !AecColumnGridExUtilities.IsAngleValueInRange(parsedInteger, 1, 99, StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_NUMBER"), message))
                     {
                         this.cbEmbededDistanceEdit.Focus();     // for give message back to user.
                     }
@@ -1388,7 +1388,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         }
                         else
                         {
-                            distanceString = AecColumnGridExUtilities.GetStringFromAngle((double)(this.m_information[e.RowIndex].Distance));
+                            distanceString = AecColumnGridExUtilities.GetStringFromAngle(this.m_information[e.RowIndex].Distance);
                         }
 
                         DrawString(e.Graphics,
@@ -2592,7 +2592,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             float ratio = splitContainer.Orientation == Orientation.Vertical ? scale.Width : scale.Height;
             if (splitContainer.FixedPanel == FixedPanel.Panel1)
             {
-                splitContainer.SplitterDistance = (int)Math.Round((double)(splitContainer.SplitterDistance * ratio));
+                splitContainer.SplitterDistance = (int)Math.Round(splitContainer.SplitterDistance * ratio);
             }
         }
 
