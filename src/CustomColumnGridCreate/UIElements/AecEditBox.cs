@@ -341,7 +341,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             else
             {
                 // this does the message for us
-                AecColumnGridExUtilities.IsDistanceValid("Invalid", FieldName, 0, message); 
+                AecColumnGridExUtilities.IsDistanceValid("Invalid", FieldName, (int)DistanceType.Any, message); 
             }
 
             return (ret);

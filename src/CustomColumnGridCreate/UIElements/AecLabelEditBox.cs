@@ -49,7 +49,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             {
                 if (message)
                 {
-                    AecColumnGridExUtilities.IsDistanceValid("invalid", FieldName, 0, true);
+                    AecColumnGridExUtilities.IsDistanceValid("invalid", FieldName, (int)DistanceType.Any, true);
                 }
             }
             else if (val == StandardLabelInfoCollection.LabelParseResult.TooMuchDelimiter)

@@ -903,7 +903,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             // can distance value
             if (lsbPreSetValue.Tag.ToString() == "D")
             {
-                return AecColumnGridExUtilities.IsDistanceValid(strFromList1, StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_SIZE"), 3, message);
+                return AecColumnGridExUtilities.IsDistanceValid(strFromList1, StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_SIZE"), (int)DistanceType.NoNegNoZero, message);
             }
             else
             {
@@ -1117,7 +1117,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 {
                     if (message)
                     {
-                        AecColumnGridExUtilities.IsDistanceValid("Invalid", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_NUMBER"), 0, message);
+                        AecColumnGridExUtilities.IsDistanceValid("Invalid", StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_BAY_NUMBER"), (int)DistanceType.Any, message);
                     }
                     return;
                 }
