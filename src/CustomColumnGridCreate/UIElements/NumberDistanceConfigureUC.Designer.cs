@@ -531,11 +531,11 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         [DllImport("user32.dll")]
         internal static extern int SendMessage(IntPtr hwnd, int wMsg, int wParam, int lParam);
-        private const int COMBOBOX_HEIGHTCONST = 339;   // Combo box height const.
+        private const int CB_SETITEMHEIGHT = 339;   // Combo box message that sets an item height.
 
         internal static void AdjustComboBoxHeight(ComboBox control, int height)
         {
-            SendMessage(control.Handle, COMBOBOX_HEIGHTCONST, -1, height);
+            SendMessage(control.Handle, CB_SETITEMHEIGHT, -1, height);
         }
 
 
