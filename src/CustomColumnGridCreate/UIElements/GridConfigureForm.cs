@@ -248,7 +248,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         private void InitializeAecComponent()
         {
             //It's mandatory to initialize bubble style at the very first.
-            ObjectId referenceBubble = AecColumnGridExUtilities.GetHardWireGridBubble(SystemDefaultGridLineSetting.LabelStyleName);
+            AecColumnGridExUtilities.GetHardWireGridBubble(SystemDefaultGridLineSetting.LabelStyleName);
         }
         void UpdateDlgGeoToRegistry()
         {
@@ -623,13 +623,11 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                     StandardLabelInfoCollection xLabels = new StandardLabelInfoCollection(configure.CustomSetting.IsMainBeforeSub,
                         StandardLabelInfoCollection.ToCharArray(configure.CustomSetting.SkipCharacters),
                         configure.CustomSetting.SplitChar, configure.CustomSetting.XLabelSortStyle);
-                    LabelInfo xLabelx = xLabels.CreateLabel(xPrefix, xStartLabel);
-                    configure.CustomSetting.StartLabelX = xLabelx;
+                    configure.CustomSetting.StartLabelX = xLabels.CreateLabel(xPrefix, xStartLabel);
                     StandardLabelInfoCollection yLabels = new StandardLabelInfoCollection(configure.CustomSetting.IsMainBeforeSub,
                         StandardLabelInfoCollection.ToCharArray(configure.CustomSetting.SkipCharacters),
                         configure.CustomSetting.SplitChar, configure.CustomSetting.YLabelSortStyle);
-                    LabelInfo yLabelx = yLabels.CreateLabel(yPrefix, yStartLabel);
-                    configure.CustomSetting.StartLabelY = yLabelx;
+                    configure.CustomSetting.StartLabelY = yLabels.CreateLabel(yPrefix, yStartLabel);
 
                     configure.CustomSetting.RestoreMessage();
                 }
