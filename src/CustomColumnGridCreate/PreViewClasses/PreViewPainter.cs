@@ -48,9 +48,6 @@ internal class PreViewPainter
         using var penSolid = new Pen(brush);
         penSolid.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 
-        using var penYellow = new Pen(Brushes.Red);
-        penYellow.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
-
         var allLines = m_config.GetAllLinesForPreview(Graphics.VisibleClipBounds, offsetMargin);
         foreach (var line in allLines)
             try
@@ -59,8 +56,6 @@ internal class PreViewPainter
                 if (line.Type == Line.LineType.OPointDrawing)
                 {
                     using var brushA = new SolidBrush(Color.FromArgb(0, 0, 255));
-                    using var OPointPen = new Pen(SystemBrushes.Desktop);
-                    OPointPen.Color = Color.FromArgb(0, 0, 255);
                     Graphics.FillRectangle(brushA,
                         new Rectangle((int)line.MidPoint.X - 6, (int)line.MidPoint.Y - 6, 12, 12));
                 }

@@ -488,8 +488,6 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             }
             {
                 AecColumnGridExUtilities.IsAngleValueInRange(Configure.Gross, 0, 360, StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_TOTAL_ANGLE_1"), true);
-                int total = Configure.Count;
-                int deleteLine = Configure.Count - 1;
                 while (Configure.Gross > 360)
                 {
                     this.dgvGridLineLayout.Focus();

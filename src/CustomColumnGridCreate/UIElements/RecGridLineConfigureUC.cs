@@ -113,8 +113,6 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private void RecGridLineConfigureUC_Resize(object sender, EventArgs e)
         {
-            int cHeight = splitContainer1.Panel2.Height;
-            int pHeight = this.Height;
         }
     }
 }
