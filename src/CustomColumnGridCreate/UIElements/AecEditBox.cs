@@ -61,12 +61,12 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 // gives null when that window is not a WinForms control, which then takes the
                 // Validate path.
                 Control newCtl = Control.FromHandle(wParam);
-                Button foo = newCtl as Button;
+                Button button = newCtl as Button;
                 // When focus moves to an OK or Yes button, the entry is checked before the click
                 // so the dialog only closes with a valid value in this box.
-                if (foo != null &&
-                    (foo.DialogResult == DialogResult.OK ||
-                     foo.DialogResult == DialogResult.Yes))
+                if (button != null &&
+                    (button.DialogResult == DialogResult.OK ||
+                     button.DialogResult == DialogResult.Yes))
                 {
                     if (m_bValidateIt == true)
                     {
@@ -75,7 +75,7 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                         {
                             // The click is raised here directly, so the button's action runs while
                             // this box is still handling its focus loss.
-                            foo.PerformClick();
+                            button.PerformClick();
                         }
                         else
                         {

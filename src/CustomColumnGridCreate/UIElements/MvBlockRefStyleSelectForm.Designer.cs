@@ -54,10 +54,10 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             int selectedIndex = -1;
             try
             {
-                DictionaryMultiViewBlockDefinition 取图块组件= new DictionaryMultiViewBlockDefinition(db);
-                for (int i = 0; i < 取图块组件.Records.Count; i++)
+                DictionaryMultiViewBlockDefinition blockDefinitions= new DictionaryMultiViewBlockDefinition(db);
+                for (int i = 0; i < blockDefinitions.Records.Count; i++)
                 {
-                    ObjectId objId = 取图块组件.Records[i];
+                    ObjectId objId = blockDefinitions.Records[i];
                     DictionaryRecord record = trans.GetObject(objId, OpenMode.ForRead) as DictionaryRecord;
                     string styleName = record.Name;
                     string styleDescript = record.Description;

@@ -77,15 +77,15 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         private void OnClear(object sender, EventArgs e)
         {
             // Relies on the editor being the first control in Panel1, as the constructor adds it.
-            NumberDistanceConfigureUC ub = this.splitContainer1.Panel1.Controls[0] as NumberDistanceConfigureUC;
+            NumberDistanceConfigureUC configUC = this.splitContainer1.Panel1.Controls[0] as NumberDistanceConfigureUC;
             // An empty editor has nothing to reset, so the click does nothing.
-            if (ub.Configure.Count == 0)
+            if (configUC.Configure.Count == 0)
             {
                 return;
             }
-            if (ub != null)
+            if (configUC != null)
             {
-                ub.Clear();
+                configUC.Clear();
             }
         }
 
