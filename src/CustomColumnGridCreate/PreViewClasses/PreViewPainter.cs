@@ -114,15 +114,15 @@ internal class PreViewPainter
                         var content = line.ExtendAttributes.LeftTopLabel.Text;
                         // Font size grows with the bubble radius and shrinks with DPI. For
                         // example, r 30 at 96 DPI gives 60 / (3 * 0.96), about 20.8.
-                        using var fonts = new Font(SystemFonts.DialogFont.FontFamily,
+                        using var font = new Font(SystemFonts.DialogFont.FontFamily,
                             (float)(r * 2 / (3 * (Graphics.DpiX / 100))), FontStyle.Regular);
-                        var sizes = (int)Graphics.MeasureString(content, fonts).Width;
-                        var sizel = fonts.Height;
+                        var textWidth = (int)Graphics.MeasureString(content, font).Width;
+                        var textHeight = font.Height;
                         // Centers the text on the bubble center by offsetting half its measured
                         // width and half the font height.
-                        var dOriginPoint = new DPoint(line.MidPoint.X - sizes / 2, line.MidPoint.Y - sizel / 2);
+                        var dOriginPoint = new DPoint(line.MidPoint.X - textWidth / 2, line.MidPoint.Y - textHeight / 2);
                         using var textBrush = new SolidBrush(penSolid.Color);
-                        Graphics.DrawString(content, fonts, textBrush, dOriginPoint.ToPoint());
+                        Graphics.DrawString(content, font, textBrush, dOriginPoint.ToPoint());
                         var rect = new Rectangle((int)(line.MidPoint.X - r), (int)(line.MidPoint.Y - r),
                             (int)(2 * r), (int)(2 * r));
                         if (line.ExtendAttributes.IsClockWise)
