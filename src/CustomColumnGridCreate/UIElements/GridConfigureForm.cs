@@ -1081,41 +1081,41 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
         {
 
             LabelInfo startLabel;
-            SortStyle sortStyle;
-            Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle styleSort;
+            SortStyle sortKind;
+            Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle sortingStyle;
             if (isLabelSettingX)
             {
-                sortStyle = config.XLabelSortKind;
+                sortKind = config.XLabelSortKind;
                 startLabel = config.StartLabelX;
-                styleSort = config.XLabelSortStyle;
+                sortingStyle = config.XLabelSortStyle;
             }
             else
             {
-                sortStyle = config.YLabelSortKind;
+                sortKind = config.YLabelSortKind;
                 startLabel = config.StartLabelY;
-                styleSort = config.YLabelSortStyle;
+                sortingStyle = config.YLabelSortStyle;
             }
             string text_values = "";
             string text4custom = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_CUSTOM_LABEL") + "  ";
             // The three preset combinations return their fixed combobox text. The custom prefix is
             // added only when isCustom is set.
-            if (startLabel.LabelString == "1" && sortStyle == SortStyle.Positive)
+            if (startLabel.LabelString == "1" && sortKind == SortStyle.Positive)
             {
                 text_values = "1,2,3... ";
                 if (isCustom)
                     text_values = text4custom + text_values;
                 return text_values;
             }
-            else if (startLabel.LabelString == "A" && sortStyle == SortStyle.Positive
-                && styleSort == Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle.Std)
+            else if (startLabel.LabelString == "A" && sortKind == SortStyle.Positive
+                && sortingStyle == Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle.Std)
             {
                 text_values = "A,B,C...A1,B1,C1";
                 if (isCustom)
                     text_values = text4custom + text_values;
                 return text_values;
             }
-            else if (startLabel.LabelString == "A" && sortStyle == SortStyle.Positive
-                && styleSort == Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle.NoNumAtStart)
+            else if (startLabel.LabelString == "A" && sortKind == SortStyle.Positive
+                && sortingStyle == Autodesk.Aec.Structural.DatabaseServices.LabelSortingStyle.NoNumAtStart)
             {
                 text_values = "A,B,C...AA,AB,AC";
                 if (isCustom)
@@ -1123,12 +1123,12 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
                 return text_values;
             }
 
-            StandardLabelInfoCollection label = new StandardLabelInfoCollection(config.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(config.SkipCharacters), config.SplitChar, styleSort);
+            StandardLabelInfoCollection label = new StandardLabelInfoCollection(config.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(config.SkipCharacters), config.SplitChar, sortingStyle);
             // The initial label plus two appends gives three labels, which the code reads as
             // indices 0–2.
             label.SetInitialLabel(startLabel);
 
-            bool isPositive = sortStyle == SortStyle.Positive;
+            bool isPositive = sortKind == SortStyle.Positive;
 
             label.Append(true);
             label.Append(true);

@@ -925,19 +925,19 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
 
         private string GetCustomLabelSettingString(CustomConfigure config, bool isLabelSettingX, bool isCustom)
         {
-            LabelInfo lblStyle;
+            LabelInfo startLabel;
             SortStyle lblKind;
             LabelSortingStyle labelStyle;
             if (isLabelSettingX)
             {
                 lblKind = config.XLabelSortKind;
-                lblStyle = config.StartLabelX;
+                startLabel = config.StartLabelX;
                 labelStyle = config.XLabelSortStyle;
             }
             else
             {
                 lblKind = config.YLabelSortKind;
-                lblStyle = config.StartLabelY;
+                startLabel = config.StartLabelY;
                 labelStyle = config.YLabelSortStyle;
             }
 
@@ -945,19 +945,19 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             string prefix = StringResource.GetString("AECID_STR_COLUMN_GRID_EX_GUI_GRID_CUSTOM_LABEL") + "  ";
             // The three presets return their fixed pattern, with the custom prefix only when
             // isCustom is true. Any other setting always gets the prefix.
-            if (lblStyle.LabelString == "1" && lblKind == SortStyle.Positive)
+            if (startLabel.LabelString == "1" && lblKind == SortStyle.Positive)
             {
                 result = "1,2,3... ";
                 if (isCustom)
                     result = prefix + result;
             }
-            else if (lblStyle.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.Std)
+            else if (startLabel.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.Std)
             {
                 result = "A,B,C...A1,B1,C1";
                 if (isCustom)
                     result = prefix + result;
             }
-            else if (lblStyle.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.NoNumAtStart)
+            else if (startLabel.LabelString == "A" && lblKind == SortStyle.Positive && labelStyle == LabelSortingStyle.NoNumAtStart)
             {
                 result = "A,B,C...AA,AB,AC";
                 if (isCustom)
@@ -966,14 +966,14 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.UIElements
             else
             {
                 StandardLabelInfoCollection lblInfoColl = new StandardLabelInfoCollection(config.IsMainBeforeSub, StandardLabelInfoCollection.ToCharArray(config.SkipCharacters), config.SplitChar, labelStyle);
-                lblInfoColl.SetInitialLabel(lblStyle);
-                // reverse is true for Positive, which lists the labels start-first. Example: with
+                lblInfoColl.SetInitialLabel(startLabel);
+                // Positive lists the labels start-first. Example: with
                 // a start label S and two appended labels L1 and L2, Positive gives "S,L1,L2..."
                 // and any other kind gives "...L2,L1,S".
-                bool reverse = lblKind == SortStyle.Positive;
+                bool isPositive = lblKind == SortStyle.Positive;
                 lblInfoColl.Append(true);
                 lblInfoColl.Append(true);
-                if (reverse)
+                if (isPositive)
                 {
                     result += lblInfoColl[0].LabelString;
                     result += ",";
