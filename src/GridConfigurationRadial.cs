@@ -292,7 +292,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     if (gridline.ExtendAttributes.IsEditable == false)
                         continue;
                     // Degrees to radians; for example 90 degrees gives about 1.5708.
-                    double roottemp = (double)(((3.1415926535897931 * roottotal) / 180.0));
+                    double roottemp = (double)(((System.Math.PI * roottotal) / 180.0));
                     double roottempex1 = getGridLineExtension(nd, true, additionalLineLength);
                     double roottempex2 = getGridLineExtension(nd, false, additionalLineLength);
                     // The inner end is pulled toward the centre by the inner extension; the outer
@@ -349,7 +349,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     for (int i = 0; i < nd.Number; ++i)
                     {
                         total += nd.Distance;
-                        double roottemp = (this.startAngle * 3.1415926535897931) / 180.0;
+                        double roottemp = (this.startAngle * System.Math.PI) / 180.0;
                         DPoint p = new DPoint(total * System.Math.Cos(roottemp), total * System.Math.Sin(roottemp));
                         Line gridline = nd.GridLines[i];
                         // Radius is accumulated before the editable check, so a non-editable ring
@@ -359,7 +359,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         gridline.IsArc = true;
                         gridline.MidPoint = new DPoint(0.0, 0.0);
                         gridline.StartPoint = p;
-                        gridline.SweepAngle = (totalarc * 3.1415926535897931) / 180.0;
+                        gridline.SweepAngle = (totalarc * System.Math.PI) / 180.0;
                         gridline.ExtendAttributes.ExtendType = TypeOfExtension.Arc;
                         gridline.ExtendAttributes.IsClockWise = ArcGridLineInfo[0].ClockWise;
                         gridline.ExtendAttributes.IsMainGrid = nd.IsMainSegment;
@@ -526,13 +526,13 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (grid.BaseGrid.VParameters.Count > 0)
                         {
                             double pre = grid.BaseGrid.VParameters[0];
-                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre * 180.0 / 3.1415926535897931, true));
+                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre * 180.0 / System.Math.PI, true));
                             for (int i = 1; i < grid.BaseGrid.VParameters.Count; ++i)
                             {
                                 double t2 = grid.BaseGrid.VParameters[i];
                                 if (t2 != 0.0)
                                 {
-                                    double v = (t2 - pre) * 180.0 / 3.1415926535897931;
+                                    double v = (t2 - pre) * 180.0 / System.Math.PI;
                                     pre = t2;
                                     // Equal consecutive gaps are merged by increasing the count;
                                     // this uses exact comparison, so nearly equal gaps stay
