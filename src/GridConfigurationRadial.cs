@@ -292,17 +292,17 @@ namespace Autodesk.Aec.ColumnGridEx
                     if (gridline.ExtendAttributes.IsEditable == false)
                         continue;
                     // Degrees to radians; for example 90 degrees gives about 1.5708.
-                    double roottemp = (double)(((System.Math.PI * roottotal) / 180.0));
+                    double roottemp = ((System.Math.PI * roottotal) / 180.0);
                     double roottempex1 = getGridLineExtension(nd, true, additionalLineLength);
                     double roottempex2 = getGridLineExtension(nd, false, additionalLineLength);
                     // The inner end is pulled toward the centre by the inner extension; the outer
                     // end adds both extensions back, so the visible span stays lineLength between
                     // the extensions.
                     double tempinidepth = inidepth - roottempex1;
-                    gridline.StartPoint = new DPoint((((double)System.Math.Cos(roottemp)) * tempinidepth),
-                                                     (((double)System.Math.Sin(roottemp)) * tempinidepth));
-                    gridline.EndPoint = new DPoint((((double)System.Math.Cos(roottemp)) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)),
-                                                   (((double)System.Math.Sin(roottemp)) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)));
+                    gridline.StartPoint = new DPoint((System.Math.Cos(roottemp) * tempinidepth),
+                                                     (System.Math.Sin(roottemp) * tempinidepth));
+                    gridline.EndPoint = new DPoint((System.Math.Cos(roottemp) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)),
+                                                   (System.Math.Sin(roottemp) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)));
                     gridline.ExtendAttributes.ExtendType = TypeOfExtension.Axes;
                     gridline.ExtendAttributes.IsMainGrid = nd.IsMainSegment;
                     gridline.ExtendAttributes.IsDuplicated = false;
@@ -433,7 +433,7 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 ang = l.StartAngle;
             }
-            Vector2d dirc = new Vector2d((double)(System.Math.Cos(ang)), (double)(System.Math.Sin(ang)));
+            Vector2d dirc = new Vector2d(System.Math.Cos(ang), System.Math.Sin(ang));
             return (dirc);
         }
 
@@ -615,7 +615,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
                 else
                 {
-                    Autodesk.AutoCAD.Geometry.CircularArc2d arc = ((Curve2d)tempSeg.Segment.Curve) as Autodesk.AutoCAD.Geometry.CircularArc2d;
+                    Autodesk.AutoCAD.Geometry.CircularArc2d arc = tempSeg.Segment.Curve as Autodesk.AutoCAD.Geometry.CircularArc2d;
                     ArcGridLineInfo[1].IniIndepth = arc.Radius;
                     ArcGridLineInfo[0].IniIndepth = arc.Radius;
                 }
@@ -629,7 +629,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 GridCustomSegmentEx seg = tempCurveSegments[i];
                 if (seg.ExtendType == TypeOfExtension.Arc)
                 {
-                    Autodesk.AutoCAD.Geometry.CircularArc2d ca = ((Curve2d)seg.Segment.Curve) as Autodesk.AutoCAD.Geometry.CircularArc2d;
+                    Autodesk.AutoCAD.Geometry.CircularArc2d ca = seg.Segment.Curve as Autodesk.AutoCAD.Geometry.CircularArc2d;
                     // AngleGross keeps the sweep of the last arc seen and is later compared
                     // against a full circle.
                     AngleGross = System.Math.Abs(ca.EndAngle - ca.StartAngle);
