@@ -150,7 +150,7 @@ namespace Autodesk.Aec.ColumnGridEx
 
         internal override bool GetConfigurationFromGrid(Autodesk.Aec.Structural.DatabaseServices.ColumnGrid grid)
         {
-            GridType gridType = ((LayoutGrid2d)grid).GridType;
+            GridType gridType = grid.GridType;
             switch(gridType)
             {
                 case GridType.Custom:
@@ -173,18 +173,18 @@ namespace Autodesk.Aec.ColumnGridEx
                     CustomSetting.GridLineExtension = 0;
                     NumberDistanceList numDistList;
 
-                    if (((LayoutGrid2d)grid).BaseGrid.UParameters.Count > 0)
+                    if (grid.BaseGrid.UParameters.Count > 0)
                     {
                         //The X Axis
                         numDistList = RetGridLineInfo[0].NumberDistances;
 
                         //Check for First
-                        double prevDist = ((LayoutGrid2d)grid).BaseGrid.UParameters[0];
+                        double prevDist = grid.BaseGrid.UParameters[0];
                         numDistList.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
 
-                        for (int i = 1; i < ((LayoutGrid2d)grid).BaseGrid.UParameters.Count; i++)
+                        for (int i = 1; i < grid.BaseGrid.UParameters.Count; i++)
                         {
-                            double dist = ((LayoutGrid2d)grid).BaseGrid.UParameters[i];
+                            double dist = grid.BaseGrid.UParameters[i];
                             // A parameter of exactly zero is skipped and does not update prevDist,
                             // so the next gap is measured from the last non-zero value.
                             if (dist != 0)
@@ -205,17 +205,17 @@ namespace Autodesk.Aec.ColumnGridEx
 
 
                     //Setting Left at Y Axis
-                    if (((LayoutGrid2d)grid).BaseGrid.VParameters.Count > 0)
+                    if (grid.BaseGrid.VParameters.Count > 0)
                     {
                         numDistList = RetGridLineInfo[2].NumberDistances;
 
                         //Check for First
-                        double prevDist = ((LayoutGrid2d)grid).BaseGrid.VParameters[0];
+                        double prevDist = grid.BaseGrid.VParameters[0];
                         numDistList.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
 
-                        for (int i = 1; i < ((LayoutGrid2d)grid).BaseGrid.VParameters.Count; i++)
+                        for (int i = 1; i < grid.BaseGrid.VParameters.Count; i++)
                         {
-                            double dist = ((LayoutGrid2d)grid).BaseGrid.VParameters[i];
+                            double dist = grid.BaseGrid.VParameters[i];
                             if (dist != 0)
                             {
                                 double iDist = dist - prevDist;
@@ -301,14 +301,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 if (curveSeg.ExtendType == TypeOfExtension.Left)
                 {
                     y1 = line.StartPoint.Y;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Left], curveSeg, prev1);
                 }
                 else if (curveSeg.ExtendType == TypeOfExtension.Right)
                 {
                     y2 = line.StartPoint.Y;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Right], curveSeg, prev1);
                 }
@@ -323,12 +323,12 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (hasLeft || hasRight)
                         {
                             y2 = line.StartPoint.Y;
-                            np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                            np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                             addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                                 TypeOfConfigure.Right], curveSeg, prev1, true);
                         }
                         y1 = line.StartPoint.Y;
-                        np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                        np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                         addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Left], curveSeg, prev1);
                     }
@@ -375,14 +375,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 if (curveSeg.ExtendType == TypeOfExtension.Upper)
                 {
                     x1 = line.StartPoint.X;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Upper], curveSeg, prev2);
                 }
                 else if (curveSeg.ExtendType == TypeOfExtension.Down)
                 {
                     x2 = line.StartPoint.X;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Down], curveSeg, prev2);
                 }
@@ -396,12 +396,12 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (hasUpper || hasDown)
                         {
                             x2 = line.StartPoint.X;
-                            np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                            np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                             addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                                 TypeOfConfigure.Down], curveSeg, prev2, true);
                         }
                         x1 = line.StartPoint.X;
-                        np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                        np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                         addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                             TypeOfConfigure.Upper], curveSeg, prev2);
                     }
