@@ -298,7 +298,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // or less adds nothing.
             List<double> list = new List<double>();
             double distance = 0;
-            foreach (var pair in (IEnumerable<CustomColumnGridCreate.ConfigureData.NumberDistanceList.NumberDistancePair>)numberDistanceList)
+            foreach (var pair in numberDistanceList)
             {
                 for (int i = 0; i < pair.Number; i++)
                 {

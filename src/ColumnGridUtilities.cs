@@ -141,7 +141,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 else if (config is GridConfigurationRadial)
                     grid.EnhancedData.GridType = Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial;
                 // The ECS is set on the saved grid before creating GridCustomColumnEx from it.
-                AecColumnGridExUtilities.SetEcs(grid, ((Autodesk.AutoCAD.DatabaseServices.Entity)grid).Ecs);
+                AecColumnGridExUtilities.SetEcs(grid, grid.Ecs);
                 GridCustomColumnEx agc = GridCustomColumnEx.CreateFrom(grid);
                 config.UpdateGridAttributes(agc);
                 agc.IsRecognisedGrid = true;
