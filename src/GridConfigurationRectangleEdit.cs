@@ -17,7 +17,7 @@ namespace Autodesk.Aec.ColumnGridEx
             for (int i = 0; i < 4; i++)
             {
                 // Distance edits in any of the four groups rebuild the lines and labels at once.
-                this.RetGridLineInfo[i].NumberDistances.DataChange += new CustomColumnGridCreate.ConfigureData.NumberDistanceList.ConfigureDataChangeHandle(OnDateChange);
+                this.RetGridLineInfo[i].NumberDistances.DataChange += new CustomColumnGridCreate.ConfigureData.NumberDistanceList.ConfigureDataChangeHandle(OnDataChange);
             }
             this.m_editDelegate = new GridConfigurationEditDelegate(this);
         }
@@ -32,7 +32,7 @@ namespace Autodesk.Aec.ColumnGridEx
             m_editDelegate.SaveCurrentGridLineStatus();
         }
 
-        private void OnDateChange(CustomColumnGridCreate.ConfigureData.NumberDistanceList.NumberDistanceChangeArg arg)
+        private void OnDataChange(CustomColumnGridCreate.ConfigureData.NumberDistanceList.NumberDistanceChangeArg arg)
         {
             GenerateGridLines();
             // The delegate sees the new lines before the labels are rebuilt, so the labels use its
