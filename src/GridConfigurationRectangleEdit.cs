@@ -43,12 +43,12 @@ namespace Autodesk.Aec.ColumnGridEx
 
         internal override void GenerateLabels()
         {
-            CustomColumnGridCreate.ConfigureData.Line[] arrayEndPointDown = GetGridLinesOfXDirection(false);
-            CustomColumnGridCreate.ConfigureData.Line[] arrayEndPointUp = GetGridLinesOfXDirection(true);
+            CustomColumnGridCreate.ConfigureData.Line[] linesOfXDirection = GetGridLinesOfXDirection(false);
+            CustomColumnGridCreate.ConfigureData.Line[] linesOfXDirectionWithDuplicates = GetGridLinesOfXDirection(true);
             IGridEditable editable = this;
             // When the edited labels no longer match the line count, no label is changed and the
             // previous ones stay in place.
-            if (editable.ArbitraryLabelsOfYDirection == null || editable.ArbitraryLabelsOfYDirection.Count != arrayEndPointDown.Length)
+            if (editable.ArbitraryLabelsOfYDirection == null || editable.ArbitraryLabelsOfYDirection.Count != linesOfXDirection.Length)
             {
                 return;
             }
@@ -56,10 +56,10 @@ namespace Autodesk.Aec.ColumnGridEx
             // Consecutive lines with identical endpoints share one label entry; the index only
             // moves forward when the endpoints differ.
             int labelArrayIndex = 0;
-            for (int i = 0; i < arrayEndPointUp.Length; i++)
+            for (int i = 0; i < linesOfXDirectionWithDuplicates.Length; i++)
             {
-                CustomColumnGridCreate.ConfigureData.Line upline = arrayEndPointUp[i];
-                CustomColumnGridCreate.ConfigureData.Line lastLine = (i == 0) ? null : arrayEndPointUp[i - 1];
+                CustomColumnGridCreate.ConfigureData.Line upline = linesOfXDirectionWithDuplicates[i];
+                CustomColumnGridCreate.ConfigureData.Line lastLine = (i == 0) ? null : linesOfXDirectionWithDuplicates[i - 1];
                 if (lastLine != null)
                 {
                     if (!upline.StartPoint.Equals(lastLine.StartPoint) || !upline.EndPoint.Equals(lastLine.EndPoint))
@@ -94,21 +94,21 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
             }
 
-            CustomColumnGridCreate.ConfigureData.Line[] arrayGlHorizonUp = GetGridLinesOfYDirection(false);
-            CustomColumnGridCreate.ConfigureData.Line[] arrayGlHorizonDown = GetGridLinesOfYDirection(true);
+            CustomColumnGridCreate.ConfigureData.Line[] linesOfYDirection = GetGridLinesOfYDirection(false);
+            CustomColumnGridCreate.ConfigureData.Line[] linesOfYDirectionWithDuplicates = GetGridLinesOfYDirection(true);
             // This check is separate, so a mismatch here leaves the first axis already relabelled.
-            if (editable.ArbitraryLabelsOfXDirection == null || editable.ArbitraryLabelsOfXDirection.Count != arrayGlHorizonUp.Length)
+            if (editable.ArbitraryLabelsOfXDirection == null || editable.ArbitraryLabelsOfXDirection.Count != linesOfYDirection.Length)
             {
                 return;
             }
             labelArrayIndex = 0;
-            for (int i = 0; i < arrayGlHorizonDown.Length; i++)
+            for (int i = 0; i < linesOfYDirectionWithDuplicates.Length; i++)
             {
-                CustomColumnGridCreate.ConfigureData.Line down = arrayGlHorizonDown[i];
-                CustomColumnGridCreate.ConfigureData.Line spec = (i == 0) ? null : arrayGlHorizonDown[i - 1];
-                if (spec != null)
+                CustomColumnGridCreate.ConfigureData.Line down = linesOfYDirectionWithDuplicates[i];
+                CustomColumnGridCreate.ConfigureData.Line lastLine = (i == 0) ? null : linesOfYDirectionWithDuplicates[i - 1];
+                if (lastLine != null)
                 {
-                    if (!down.StartPoint.Equals(spec.StartPoint) || !down.EndPoint.Equals(spec.EndPoint))
+                    if (!down.StartPoint.Equals(lastLine.StartPoint) || !down.EndPoint.Equals(lastLine.EndPoint))
                     {
                         labelArrayIndex++;
                     }
