@@ -208,13 +208,13 @@ namespace Autodesk.Aec.ColumnGridEx
                 return ;
             List<CustomColumnGridCreate.ConfigureData.Line> gridlines = new List<CustomColumnGridCreate.ConfigureData.Line>();
              ArbitraryLabelInfoCollection arbitraryLabels ;
-             Dictionary<ArbitraryLabelInfo, CustomColumnGridCreate.ConfigureData.Line> copiedGridLine;
+             Dictionary<ArbitraryLabelInfo, CustomColumnGridCreate.ConfigureData.Line> copiedLineMap;
             if (forXLines)
             {
                 //create gridlines of X direction	
                 gridlines.AddRange(GridConfig.GetGridLinesOfXDirection());
                 arbitraryLabels = ArbitraryLabelsOfYDirection;
-                copiedGridLine = m_arbitraryLabelsCopiedLineMapY;
+                copiedLineMap = m_arbitraryLabelsCopiedLineMapY;
                 //update the labels of y axis
             }
             else
@@ -222,7 +222,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 gridlines.AddRange(GridConfig.GetGridLinesOfYDirection());
 
                 arbitraryLabels = ArbitraryLabelsOfXDirection;
-                copiedGridLine = m_arbitraryLabelsCopiedLineMapX;
+                copiedLineMap = m_arbitraryLabelsCopiedLineMapX;
             }
 
             // Adds a label for every grid line that no label matches with ==. It is inserted at
@@ -268,14 +268,14 @@ namespace Autodesk.Aec.ColumnGridEx
             for (int i = 0; i < arbitraryLabels.Count; i++)
             {
                 CustomColumnGridCreate.ConfigureData.Line gridLine = arbitraryLabels[i].GridLine;
-                CustomColumnGridCreate.ConfigureData.Line copiedGridLIne = null;
-                if (copiedGridLine.TryGetValue(arbitraryLabels[i], out copiedGridLIne))
+                CustomColumnGridCreate.ConfigureData.Line copiedGridLine = null;
+                if (copiedLineMap.TryGetValue(arbitraryLabels[i], out copiedGridLine))
                 {
-                    if (copiedGridLIne.ExtendAttributes.IsMainGrid != gridLine.ExtendAttributes.IsMainGrid)
+                    if (copiedGridLine.ExtendAttributes.IsMainGrid != gridLine.ExtendAttributes.IsMainGrid)
                     {
                         arbitraryLabels.ResetMainSubGridLine(i, gridLine.ExtendAttributes.IsMainGrid);
                     }
-                    if (copiedGridLIne.ExtendAttributes.ExtendType != gridLine.ExtendAttributes.ExtendType)
+                    if (copiedGridLine.ExtendAttributes.ExtendType != gridLine.ExtendAttributes.ExtendType)
                     {
                         arbitraryLabels.ResetExtendType(i, gridLine.ExtendAttributes.ExtendType);
                     }
