@@ -607,11 +607,11 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 //处理第一个轴
                 //上面一个，下面一个是垂直的轴线
-                GridConfigureInfoRectangle gridLine = RetGridLineInfo[i];
+                GridConfigureInfoRectangle sideInfo = RetGridLineInfo[i];
                 double x = 0;
-                for (int j = 0; j < gridLine.NumberDistances.Count; j++)
+                for (int j = 0; j < sideInfo.NumberDistances.Count; j++)
                 {
-                    NumberDistanceList.NumberDistancePair np = gridLine.NumberDistances[j];
+                    NumberDistanceList.NumberDistancePair np = sideInfo.NumberDistances[j];
                     for (int k = 0; k < np.Number; k++)
                     {
                         // x is the running sum of spacings from zero. Pairs (1,0),(2,3000) give
@@ -628,7 +628,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         // them.
                         if (line.ExtendAttributes.IsEditable)
                         {
-                            if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Upper)
+                            if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Upper)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Upper;
                                 // An Upper line spans the full height, starting below the bottom
@@ -660,7 +660,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     }
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Down)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Down)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Down;
                                 pt1 = new DPoint(x, yLinesStart - gridLineExtendI1);
@@ -694,7 +694,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     line.ExtendAttributes.IsDuplicated = false;
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Left)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Left)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Left;
                                 pt1 = new DPoint(xLinesStart - gridLineExtendI1, x);
@@ -718,7 +718,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     }
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Right)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Right)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Right;
                                 pt2 = new DPoint(xLinesStart + xLinesGross + gridLineExtendI2, x);
