@@ -174,20 +174,17 @@ namespace Autodesk.Aec.ColumnGridEx
             foreach (var line in lines)
             {
                 //reverse the sweepangle and get the new created line
-                CustomColumnGridCreate.ConfigureData.DPoint newSp = new CustomColumnGridCreate.ConfigureData.DPoint(line.StartPoint.X, mxy.Y - line.StartPoint.Y);
-                line.StartPoint = newSp;
+                line.StartPoint = new CustomColumnGridCreate.ConfigureData.DPoint(line.StartPoint.X, mxy.Y - line.StartPoint.Y);
                 if (line.IsArc)
                 {
-                    CustomColumnGridCreate.ConfigureData.DPoint newMp = new CustomColumnGridCreate.ConfigureData.DPoint(line.MidPoint.X, mxy.Y - line.MidPoint.Y);
-                    line.MidPoint = newMp;
+                    line.MidPoint = new CustomColumnGridCreate.ConfigureData.DPoint(line.MidPoint.X, mxy.Y - line.MidPoint.Y);
                     // Mirroring reverses the turn direction of an arc, so the sweep sign is
                     // flipped.
                     line.SweepAngle = -line.SweepAngle;
                 }
                 else
                 {
-                    CustomColumnGridCreate.ConfigureData.DPoint newEp = new CustomColumnGridCreate.ConfigureData.DPoint(line.EndPoint.X, mxy.Y - line.EndPoint.Y);
-                    line.EndPoint = newEp;
+                    line.EndPoint = new CustomColumnGridCreate.ConfigureData.DPoint(line.EndPoint.X, mxy.Y - line.EndPoint.Y);
                 }
             }
         }
@@ -354,8 +351,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 angle = Math.PI + angle;
             double ex = length * Math.Cos(angle) + to.X;
             double ey = length * Math.Sin(angle) + to.Y;
-            CustomColumnGridCreate.ConfigureData.DPoint newP = new CustomColumnGridCreate.ConfigureData.DPoint(ex, ey);
-            return new CustomColumnGridCreate.ConfigureData.Line(to, newP);
+            return new CustomColumnGridCreate.ConfigureData.Line(to, new CustomColumnGridCreate.ConfigureData.DPoint(ex, ey));
         }
 
         /// <summary>
@@ -365,8 +361,7 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             // Shrinks by offset on every side. An offset above half the width or height gives a
             // negative size.
-            RectangleF newrec = new RectangleF(viewRectangle.Left + offset, viewRectangle.Top + offset, viewRectangle.Width - (2 * offset), viewRectangle.Height - (2 * offset));
-            return newrec;
+            return new RectangleF(viewRectangle.Left + offset, viewRectangle.Top + offset, viewRectangle.Width - (2 * offset), viewRectangle.Height - (2 * offset));
         }
 
         internal static CustomColumnGridCreate.ConfigureData.DPoint GetAxisIntersection(CustomColumnGridCreate.ConfigureData.Line line1, CustomColumnGridCreate.ConfigureData.Line line2)
@@ -379,8 +374,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // zero divisor.
             double x_intersection = (leftDistance * line2.EndPoint.X - rightDistance * line2.StartPoint.X) / (leftDistance - rightDistance);
             double y_intersection = (leftDistance * line2.EndPoint.Y - rightDistance * line2.StartPoint.Y) / (leftDistance - rightDistance);
-            CustomColumnGridCreate.ConfigureData.DPoint intersection = new CustomColumnGridCreate.ConfigureData.DPoint(x_intersection, y_intersection);
-            return intersection;
+            return new CustomColumnGridCreate.ConfigureData.DPoint(x_intersection, y_intersection);
         }
         internal static CustomColumnGridCreate.ConfigureData.DPoint GetLeftEdgePoint(CustomColumnGridCreate.ConfigureData.Line line)
         {

@@ -88,8 +88,7 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Vector2d v = new Vector2d(vector3d.X, vector3d.Y);
-            double angle = v.Angle;
-            return angle;
+            return v.Angle;
         }
 
         public static void MoveXY(GridCustomSegment segment, Vector2d offset)
