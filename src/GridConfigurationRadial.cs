@@ -87,8 +87,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // configuration yields an empty list.
             if(allLines.Count > 0)
             { 
-              Line l = generateOPointLine();
-              lineList.Add(l);
+              lineList.Add(generateOPointLine());
             }
             return lineList;
         }
@@ -213,17 +212,14 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 foreach (Line l in GetAllLines())
                 {
-                    DPoint p = new DPoint(l.StartPoint.X - ZeroPoint.X, l.StartPoint.Y - ZeroPoint.Y);
-                    l.StartPoint = p;
+                    l.StartPoint = new DPoint(l.StartPoint.X - ZeroPoint.X, l.StartPoint.Y - ZeroPoint.Y);
                     if (l.IsArc == false)
                     {
-                        DPoint p2 = new DPoint(l.EndPoint.X - ZeroPoint.X, l.EndPoint.Y - ZeroPoint.Y);
-                        l.EndPoint = p2;
+                        l.EndPoint = new DPoint(l.EndPoint.X - ZeroPoint.X, l.EndPoint.Y - ZeroPoint.Y);
                     }
                     else
                     {
-                        DPoint p2 = new DPoint(l.MidPoint.X - ZeroPoint.X, l.MidPoint.Y - ZeroPoint.Y);
-                        l.MidPoint = p2;
+                        l.MidPoint = new DPoint(l.MidPoint.X - ZeroPoint.X, l.MidPoint.Y - ZeroPoint.Y);
                     }
                 }
             }
@@ -433,8 +429,7 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 ang = l.StartAngle;
             }
-            Vector2d dirc = new Vector2d(System.Math.Cos(ang), System.Math.Sin(ang));
-            return (dirc);
+            return (new Vector2d(System.Math.Cos(ang), System.Math.Sin(ang)));
         }
 
         /// <summary>
@@ -688,7 +683,6 @@ namespace Autodesk.Aec.ColumnGridEx
                 // passing through the centre gets extension minus its inner radius.
                 if (tempCurveSegments.Count == 0)
                 {
-                    GridCustomSegmentEx tempSeg = seg;
                     if (GridValidness.HasKey(seg.Segment) == false || GridValidness.GridValidResults[seg.Segment].Valid == true)
                     {
                         LineSegment2d line = seg.Segment.Curve as LineSegment2d;

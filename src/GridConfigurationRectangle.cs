@@ -91,8 +91,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // add zero point
             if (lines.Count > 0)
             {
-                Line zeroPointLine = generateZeroPointLine(getOriginPoint());
-                lines.Add(zeroPointLine);
+                lines.Add(generateZeroPointLine(getOriginPoint()));
             }
 
             return lines;
@@ -157,8 +156,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     // A curvilinear grid is converted and handed to the GridCustomColumnEx
                     // overload. That overload accepts only the rectangle subtype and returns false
                     // otherwise.
-                    GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom(grid);
-                    return this.GetConfigurationFromGrid(gridEx);
+                    return this.GetConfigurationFromGrid(GridCustomColumnEx.CreateFrom(grid));
                 case GridType.D3:
                     AecColumnGridExUtilities.AecAssert("3D grid not supported");                    
                     return false;
