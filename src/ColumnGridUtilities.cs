@@ -88,8 +88,7 @@ namespace Autodesk.Aec.ColumnGridEx
         {
             Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Vector2d v = new Vector2d(vector3d.X, vector3d.Y);
-            double angle = v.Angle;
-            return angle;
+            return v.Angle;
         }
 
         public static void MoveXY(GridCustomSegment segment, Vector2d offset)
@@ -141,7 +140,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 else if (config is GridConfigurationRadial)
                     grid.EnhancedData.GridType = Autodesk.Aec.Structural.DatabaseServices.GridTypeEx.Radial;
                 // The ECS is set on the saved grid before creating GridCustomColumnEx from it.
-                AecColumnGridExUtilities.SetEcs(grid, ((Autodesk.AutoCAD.DatabaseServices.Entity)grid).Ecs);
+                AecColumnGridExUtilities.SetEcs(grid, grid.Ecs);
                 GridCustomColumnEx agc = GridCustomColumnEx.CreateFrom(grid);
                 config.UpdateGridAttributes(agc);
                 agc.IsRecognisedGrid = true;

@@ -87,8 +87,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // configuration yields an empty list.
             if(allLines.Count > 0)
             { 
-              Line l = generateOPointLine();
-              lineList.Add(l);
+              lineList.Add(generateOPointLine());
             }
             return lineList;
         }
@@ -213,17 +212,14 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 foreach (Line l in GetAllLines())
                 {
-                    DPoint p = new DPoint(l.StartPoint.X - ZeroPoint.X, l.StartPoint.Y - ZeroPoint.Y);
-                    l.StartPoint = p;
+                    l.StartPoint = new DPoint(l.StartPoint.X - ZeroPoint.X, l.StartPoint.Y - ZeroPoint.Y);
                     if (l.IsArc == false)
                     {
-                        DPoint p2 = new DPoint(l.EndPoint.X - ZeroPoint.X, l.EndPoint.Y - ZeroPoint.Y);
-                        l.EndPoint = p2;
+                        l.EndPoint = new DPoint(l.EndPoint.X - ZeroPoint.X, l.EndPoint.Y - ZeroPoint.Y);
                     }
                     else
                     {
-                        DPoint p2 = new DPoint(l.MidPoint.X - ZeroPoint.X, l.MidPoint.Y - ZeroPoint.Y);
-                        l.MidPoint = p2;
+                        l.MidPoint = new DPoint(l.MidPoint.X - ZeroPoint.X, l.MidPoint.Y - ZeroPoint.Y);
                     }
                 }
             }
@@ -292,17 +288,17 @@ namespace Autodesk.Aec.ColumnGridEx
                     if (gridline.ExtendAttributes.IsEditable == false)
                         continue;
                     // Degrees to radians; for example 90 degrees gives about 1.5708.
-                    double roottemp = (double)(((3.1415926535897931 * roottotal) / 180.0));
+                    double roottemp = ((System.Math.PI * roottotal) / 180.0);
                     double roottempex1 = getGridLineExtension(nd, true, additionalLineLength);
                     double roottempex2 = getGridLineExtension(nd, false, additionalLineLength);
                     // The inner end is pulled toward the centre by the inner extension; the outer
                     // end adds both extensions back, so the visible span stays lineLength between
                     // the extensions.
                     double tempinidepth = inidepth - roottempex1;
-                    gridline.StartPoint = new DPoint((((double)System.Math.Cos(roottemp)) * tempinidepth),
-                                                     (((double)System.Math.Sin(roottemp)) * tempinidepth));
-                    gridline.EndPoint = new DPoint((((double)System.Math.Cos(roottemp)) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)),
-                                                   (((double)System.Math.Sin(roottemp)) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)));
+                    gridline.StartPoint = new DPoint((System.Math.Cos(roottemp) * tempinidepth),
+                                                     (System.Math.Sin(roottemp) * tempinidepth));
+                    gridline.EndPoint = new DPoint((System.Math.Cos(roottemp) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)),
+                                                   (System.Math.Sin(roottemp) * ((tempinidepth + lineLength) + roottempex1 + roottempex2)));
                     gridline.ExtendAttributes.ExtendType = TypeOfExtension.Axes;
                     gridline.ExtendAttributes.IsMainGrid = nd.IsMainSegment;
                     gridline.ExtendAttributes.IsDuplicated = false;
@@ -349,7 +345,7 @@ namespace Autodesk.Aec.ColumnGridEx
                     for (int i = 0; i < nd.Number; ++i)
                     {
                         total += nd.Distance;
-                        double roottemp = (this.startAngle * 3.1415926535897931) / 180.0;
+                        double roottemp = (this.startAngle * System.Math.PI) / 180.0;
                         DPoint p = new DPoint(total * System.Math.Cos(roottemp), total * System.Math.Sin(roottemp));
                         Line gridline = nd.GridLines[i];
                         // Radius is accumulated before the editable check, so a non-editable ring
@@ -359,7 +355,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         gridline.IsArc = true;
                         gridline.MidPoint = new DPoint(0.0, 0.0);
                         gridline.StartPoint = p;
-                        gridline.SweepAngle = (totalarc * 3.1415926535897931) / 180.0;
+                        gridline.SweepAngle = (totalarc * System.Math.PI) / 180.0;
                         gridline.ExtendAttributes.ExtendType = TypeOfExtension.Arc;
                         gridline.ExtendAttributes.IsClockWise = ArcGridLineInfo[0].ClockWise;
                         gridline.ExtendAttributes.IsMainGrid = nd.IsMainSegment;
@@ -433,8 +429,7 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 ang = l.StartAngle;
             }
-            Vector2d dirc = new Vector2d((double)(System.Math.Cos(ang)), (double)(System.Math.Sin(ang)));
-            return (dirc);
+            return (new Vector2d(System.Math.Cos(ang), System.Math.Sin(ang)));
         }
 
         /// <summary>
@@ -526,13 +521,13 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (grid.BaseGrid.VParameters.Count > 0)
                         {
                             double pre = grid.BaseGrid.VParameters[0];
-                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre * 180.0 / 3.1415926535897931, true));
+                            nds.Add(new NumberDistanceList.NumberDistancePair(1, pre * 180.0 / System.Math.PI, true));
                             for (int i = 1; i < grid.BaseGrid.VParameters.Count; ++i)
                             {
                                 double t2 = grid.BaseGrid.VParameters[i];
                                 if (t2 != 0.0)
                                 {
-                                    double v = (t2 - pre) * 180.0 / 3.1415926535897931;
+                                    double v = (t2 - pre) * 180.0 / System.Math.PI;
                                     pre = t2;
                                     // Equal consecutive gaps are merged by increasing the count;
                                     // this uses exact comparison, so nearly equal gaps stay
@@ -615,7 +610,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 }
                 else
                 {
-                    Autodesk.AutoCAD.Geometry.CircularArc2d arc = ((Curve2d)tempSeg.Segment.Curve) as Autodesk.AutoCAD.Geometry.CircularArc2d;
+                    Autodesk.AutoCAD.Geometry.CircularArc2d arc = tempSeg.Segment.Curve as Autodesk.AutoCAD.Geometry.CircularArc2d;
                     ArcGridLineInfo[1].IniIndepth = arc.Radius;
                     ArcGridLineInfo[0].IniIndepth = arc.Radius;
                 }
@@ -629,7 +624,7 @@ namespace Autodesk.Aec.ColumnGridEx
                 GridCustomSegmentEx seg = tempCurveSegments[i];
                 if (seg.ExtendType == TypeOfExtension.Arc)
                 {
-                    Autodesk.AutoCAD.Geometry.CircularArc2d ca = ((Curve2d)seg.Segment.Curve) as Autodesk.AutoCAD.Geometry.CircularArc2d;
+                    Autodesk.AutoCAD.Geometry.CircularArc2d ca = seg.Segment.Curve as Autodesk.AutoCAD.Geometry.CircularArc2d;
                     // AngleGross keeps the sweep of the last arc seen and is later compared
                     // against a full circle.
                     AngleGross = System.Math.Abs(ca.EndAngle - ca.StartAngle);
@@ -688,7 +683,6 @@ namespace Autodesk.Aec.ColumnGridEx
                 // passing through the centre gets extension minus its inner radius.
                 if (tempCurveSegments.Count == 0)
                 {
-                    GridCustomSegmentEx tempSeg = seg;
                     if (GridValidness.HasKey(seg.Segment) == false || GridValidness.GridValidResults[seg.Segment].Valid == true)
                     {
                         LineSegment2d line = seg.Segment.Curve as LineSegment2d;

@@ -91,8 +91,7 @@ namespace Autodesk.Aec.ColumnGridEx
             // add zero point
             if (lines.Count > 0)
             {
-                Line zeroPointLine = generateZeroPointLine(getOriginPoint());
-                lines.Add(zeroPointLine);
+                lines.Add(generateZeroPointLine(getOriginPoint()));
             }
 
             return lines;
@@ -150,15 +149,14 @@ namespace Autodesk.Aec.ColumnGridEx
 
         internal override bool GetConfigurationFromGrid(Autodesk.Aec.Structural.DatabaseServices.ColumnGrid grid)
         {
-            GridType gridType = ((LayoutGrid2d)grid).GridType;
+            GridType gridType = grid.GridType;
             switch(gridType)
             {
                 case GridType.Custom:
                     // A curvilinear grid is converted and handed to the GridCustomColumnEx
                     // overload. That overload accepts only the rectangle subtype and returns false
                     // otherwise.
-                    GridCustomColumnEx gridEx = GridCustomColumnEx.CreateFrom(grid);
-                    return this.GetConfigurationFromGrid(gridEx);
+                    return this.GetConfigurationFromGrid(GridCustomColumnEx.CreateFrom(grid));
                 case GridType.D3:
                     AecColumnGridExUtilities.AecAssert("3D grid not supported");                    
                     return false;
@@ -173,18 +171,18 @@ namespace Autodesk.Aec.ColumnGridEx
                     CustomSetting.GridLineExtension = 0;
                     NumberDistanceList numDistList;
 
-                    if (((LayoutGrid2d)grid).BaseGrid.UParameters.Count > 0)
+                    if (grid.BaseGrid.UParameters.Count > 0)
                     {
                         //The X Axis
                         numDistList = RetGridLineInfo[0].NumberDistances;
 
                         //Check for First
-                        double prevDist = ((LayoutGrid2d)grid).BaseGrid.UParameters[0];
+                        double prevDist = grid.BaseGrid.UParameters[0];
                         numDistList.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
 
-                        for (int i = 1; i < ((LayoutGrid2d)grid).BaseGrid.UParameters.Count; i++)
+                        for (int i = 1; i < grid.BaseGrid.UParameters.Count; i++)
                         {
-                            double dist = ((LayoutGrid2d)grid).BaseGrid.UParameters[i];
+                            double dist = grid.BaseGrid.UParameters[i];
                             // A parameter of exactly zero is skipped and does not update prevDist,
                             // so the next gap is measured from the last non-zero value.
                             if (dist != 0)
@@ -205,17 +203,17 @@ namespace Autodesk.Aec.ColumnGridEx
 
 
                     //Setting Left at Y Axis
-                    if (((LayoutGrid2d)grid).BaseGrid.VParameters.Count > 0)
+                    if (grid.BaseGrid.VParameters.Count > 0)
                     {
                         numDistList = RetGridLineInfo[2].NumberDistances;
 
                         //Check for First
-                        double prevDist = ((LayoutGrid2d)grid).BaseGrid.VParameters[0];
+                        double prevDist = grid.BaseGrid.VParameters[0];
                         numDistList.Add(new NumberDistanceList.NumberDistancePair(1, 0, true));
 
-                        for (int i = 1; i < ((LayoutGrid2d)grid).BaseGrid.VParameters.Count; i++)
+                        for (int i = 1; i < grid.BaseGrid.VParameters.Count; i++)
                         {
-                            double dist = ((LayoutGrid2d)grid).BaseGrid.VParameters[i];
+                            double dist = grid.BaseGrid.VParameters[i];
                             if (dist != 0)
                             {
                                 double iDist = dist - prevDist;
@@ -301,14 +299,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 if (curveSeg.ExtendType == TypeOfExtension.Left)
                 {
                     y1 = line.StartPoint.Y;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Left], curveSeg, prev1);
                 }
                 else if (curveSeg.ExtendType == TypeOfExtension.Right)
                 {
                     y2 = line.StartPoint.Y;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Right], curveSeg, prev1);
                 }
@@ -323,12 +321,12 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (hasLeft || hasRight)
                         {
                             y2 = line.StartPoint.Y;
-                            np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                            np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                             addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                                 TypeOfConfigure.Right], curveSeg, prev1, true);
                         }
                         y1 = line.StartPoint.Y;
-                        np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                        np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                         addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Left], curveSeg, prev1);
                     }
@@ -375,14 +373,14 @@ namespace Autodesk.Aec.ColumnGridEx
                 if (curveSeg.ExtendType == TypeOfExtension.Upper)
                 {
                     x1 = line.StartPoint.X;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Upper], curveSeg, prev2);
                 }
                 else if (curveSeg.ExtendType == TypeOfExtension.Down)
                 {
                     x2 = line.StartPoint.X;
-                    np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                    np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                     addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                         TypeOfConfigure.Down], curveSeg, prev2);
                 }
@@ -396,12 +394,12 @@ namespace Autodesk.Aec.ColumnGridEx
                         if (hasUpper || hasDown)
                         {
                             x2 = line.StartPoint.X;
-                            np = new NumberDistanceList.NumberDistancePair((int)1, d2, curveSeg.IsMainSegment);
+                            np = new NumberDistanceList.NumberDistancePair(1, d2, curveSeg.IsMainSegment);
                             addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                                 TypeOfConfigure.Down], curveSeg, prev2, true);
                         }
                         x1 = line.StartPoint.X;
-                        np = new NumberDistanceList.NumberDistancePair((int)1, d1, curveSeg.IsMainSegment);
+                        np = new NumberDistanceList.NumberDistancePair(1, d1, curveSeg.IsMainSegment);
                         addNewSegmentIntoConfigure(np, RetGridLineInfo[(int)GridConfigureInfoRectangle.
                             TypeOfConfigure.Upper], curveSeg, prev2);
                     }
@@ -607,11 +605,11 @@ namespace Autodesk.Aec.ColumnGridEx
             {
                 //处理第一个轴
                 //上面一个，下面一个是垂直的轴线
-                GridConfigureInfoRectangle gridLine = RetGridLineInfo[i];
+                GridConfigureInfoRectangle sideInfo = RetGridLineInfo[i];
                 double x = 0;
-                for (int j = 0; j < gridLine.NumberDistances.Count; j++)
+                for (int j = 0; j < sideInfo.NumberDistances.Count; j++)
                 {
-                    NumberDistanceList.NumberDistancePair np = gridLine.NumberDistances[j];
+                    NumberDistanceList.NumberDistancePair np = sideInfo.NumberDistances[j];
                     for (int k = 0; k < np.Number; k++)
                     {
                         // x is the running sum of spacings from zero. Pairs (1,0),(2,3000) give
@@ -628,7 +626,7 @@ namespace Autodesk.Aec.ColumnGridEx
                         // them.
                         if (line.ExtendAttributes.IsEditable)
                         {
-                            if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Upper)
+                            if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Upper)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Upper;
                                 // An Upper line spans the full height, starting below the bottom
@@ -660,7 +658,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     }
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Down)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Down)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Down;
                                 pt1 = new DPoint(x, yLinesStart - gridLineExtendI1);
@@ -694,7 +692,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     line.ExtendAttributes.IsDuplicated = false;
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Left)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Left)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Left;
                                 pt1 = new DPoint(xLinesStart - gridLineExtendI1, x);
@@ -718,7 +716,7 @@ namespace Autodesk.Aec.ColumnGridEx
                                     }
                                 }
                             }
-                            else if (gridLine.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Right)
+                            else if (sideInfo.ConfigureType == GridConfigureInfoRectangle.TypeOfConfigure.Right)
                             {
                                 line.ExtendAttributes.ExtendType = TypeOfExtension.Right;
                                 pt2 = new DPoint(xLinesStart + xLinesGross + gridLineExtendI2, x);
