@@ -331,8 +331,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     {
         var p = m_values[index];
         m_values.RemoveAt(index);
-        p.Change -= OnItemChange;
-        p.Change -= OnDataChange;
+        DetachItem(p);
         OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, index, p));
     }
 
@@ -345,11 +344,20 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     {
         var index = IndexOf(item);
         var result = m_values.Remove(item);
-        item.Change -= OnItemChange;
-        item.Change -= OnDataChange;
+        DetachItem(item);
         if (result) OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, index, item));
 
         return result;
+    }
+
+    /// <summary>
+    /// Takes this list's handlers off a pair that leaves it, whichever of Insert or Add attached
+    /// them.
+    /// </summary>
+    private void DetachItem(NumberDistancePair item)
+    {
+        item.Change -= OnItemChange;
+        item.Change -= OnDataChange;
     }
 
     public void Add(NumberDistancePair item)
@@ -383,11 +391,7 @@ internal class NumberDistanceList : Autodesk.Aec.ColumnGridEx.SuspendableMessage
     public void Clear()
     {
         var count = m_values.Count;
-        foreach (var item in m_values)
-        {
-            item.Change -= OnItemChange;
-            item.Change -= OnDataChange;
-        }
+        foreach (var item in m_values) DetachItem(item);
         m_values.Clear();
         for (var i = 0; i < count; i++)
             OnDataChange(new NumberDistanceChangeArg(ChangeType.Remove, 0, null));
