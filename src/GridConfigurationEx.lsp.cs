@@ -210,16 +210,10 @@ namespace Autodesk.Aec.ColumnGridEx
             else if (segment.Segment.IsCurveCircularArc2d)
             {
                 CircularArc2d arcLine = segment.Segment.Curve as CircularArc2d;
-                // Both start at the arc's start point, with the sweep taken as the absolute angle
-                // difference; a clockwise line keeps the arc's flag and sweeps back from there.
-                if (arcLine.IsClockWise == false)
-                {
-                    line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.StartPoint.X, arcLine.StartPoint.Y), Math.Abs(arcLine.EndAngle - arcLine.StartAngle));
-                }
-                else
-                {
-                    line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.StartPoint.X, arcLine.StartPoint.Y), Math.Abs(arcLine.StartAngle - arcLine.EndAngle));
-                }
+                // Either way the line starts at the arc's start point, with the sweep taken as the
+                // absolute angle difference; a clockwise line keeps the arc's flag and sweeps back
+                // from there.
+                line = new Line(new DPoint(arcLine.Center.X, arcLine.Center.Y), new DPoint(arcLine.StartPoint.X, arcLine.StartPoint.Y), Math.Abs(arcLine.EndAngle - arcLine.StartAngle));
                 line.IsArc = true;
                 line.ExtendAttributes.IsClockWise = arcLine.IsClockWise;
             }
