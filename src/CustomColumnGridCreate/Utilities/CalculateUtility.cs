@@ -109,13 +109,8 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
                 }
                 else
                 {
-                    // The first four tests handle a range that covers 0, -π/2, -π or -3π/2. For
-                    // example, start 0.1 and end -0.2 cross 0, so the rightmost point
-                    // MidPoint.X + R is added.
-                    if ((high >= 0) && (low <= 0))
-                    {
-                        xs.Add(line.MidPoint.X + line.R);
-                    }
+                    // The first three tests handle a range that covers -π/2, -π or -3π/2; the 0
+                    // test among the last four serves both signs.
                     if ((high > -Math.PI / 2) && (low < -Math.PI / 2))
                     {
                         ys.Add(line.MidPoint.Y - line.R);
@@ -129,8 +124,9 @@ namespace Autodesk.Aec.ColumnGridEx.CustomColumnGridCreate.Utilities
                         ys.Add(line.MidPoint.Y + line.R);
                     }
                     // The last four tests handle a range that covers 0, π/2, π or 3π/2. For
-                    // example, start 1.0 and end 2.0 cross π/2, so the top point MidPoint.Y + R
-                    // is added.
+                    // example, start 0.1 and end -0.2 cover 0, so the rightmost point
+                    // MidPoint.X + R is added; start 1.0 and end 2.0 cover π/2, so the top point
+                    // MidPoint.Y + R is added.
                     if ((low <= 0) && (0 <= high))
                     {
                         xs.Add(line.MidPoint.X + line.R);
